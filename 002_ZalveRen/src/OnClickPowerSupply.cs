@@ -11,7 +11,7 @@ public class OnClickPowerSupply : MonoBehaviour
 	public GameObject tip;
 	public GameObject Cam;
 	public GameObject Cam1;
-	public CursorIconWaterElectro Cur;
+	public CursorIcon Cur;
 	public GameObject ReturnButton;
 
 	public Dropper_WaterElectroLysis DropperScript;

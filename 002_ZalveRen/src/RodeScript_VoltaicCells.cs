@@ -19,7 +19,7 @@ public class RodeScript_VoltaicCells : MonoBehaviour
 
     IEnumerator CopperRodeImmersion()
     {
-        GetComponent<MouseTarget2D_VoltaicCells>().enabled = false;
+        GetComponent<MouseTarget2D>().enabled = false;
         GetComponent<Animation>().Play(RodeType == RodeType.Copper ? "CopperRodeImmersion Anim" : "ZincRodeImmersion Anim");
         yield return new WaitForSeconds(2f);
         if (RodeType == RodeType.Copper)

@@ -54,7 +54,7 @@ public class UTubeScript_VolataicCells : MonoBehaviour
 
     IEnumerator FillUTube()
     {
-        GetComponent<MouseTarget2D_VoltaicCells>().enabled = false;
+        GetComponent<MouseTarget2D>().enabled = false;
         GetComponent<Animation>().Play("UTube Fill");
         yield return new WaitForSeconds(1.5f);
         ExperimentStepManager.Instance.CurrentStep = 5;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class CursorIconWaterElectro : MonoBehaviour
+public class CursorIcon : MonoBehaviour
 {
     public Texture2D curs;
     public Vector2 hotSpot = Vector2.zero;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class MouseTarget2D_VoltaicCells : MonoBehaviour
+public class MouseTarget2D : MonoBehaviour
 {
     public MouseTarget2DAxis Axis = MouseTarget2DAxis.Object_Forward;
     public Vector3 Offset = new Vector3(0, 0, 0);
@@ -97,4 +97,19 @@ public class MouseTarget2D_VoltaicCells : MonoBehaviour
     {
         pressed = false;
     }
+
+    public bool IsDragged()
+    {
+        return pressed;
+    }
+}
+
+public enum MouseTarget2DAxis
+{
+    Object_Forward,
+    Object_Right,
+    Object_Up,
+    World_Forward,
+    World_Right,
+    World_Up
 }
