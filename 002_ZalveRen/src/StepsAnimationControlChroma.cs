@@ -1,12 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves the step panel animations and tick marks as GameManag reaches certain values.
+/// Moves the step panel animations and tick marks as the experiment's step reaches certain values.
 /// </summary>
 public class StepsAnimationControlChroma : MonoBehaviour
 {
 
-    public GameSteps GM;
     public Animator anim;
     public Animator anim1;
     public GameObject Check1;
@@ -18,34 +17,34 @@ public class StepsAnimationControlChroma : MonoBehaviour
     {
 
         // Runs every frame while the value matches, so the state is played again each frame.
-        if (GM.GameManag == 2)
+        if (ExperimentStepManager.Instance.CurrentStep == 2)
         {
             anim.Play("OneToTwo");
 
         }
 
-        if (GM.GameManag == 5)
+        if (ExperimentStepManager.Instance.CurrentStep == 5)
         {
             anim.Play("TwoToThree");
 
         }
 
 
-        if (GM.GameManag == 6)
+        if (ExperimentStepManager.Instance.CurrentStep == 6)
         {
             Check1.SetActive(true);
         }
 
-        if (GM.GameManag == 7)
+        if (ExperimentStepManager.Instance.CurrentStep == 7)
         {
             Check2.SetActive(true);
         }
-        if (GM.GameManag == 9)
+        if (ExperimentStepManager.Instance.CurrentStep == 9)
         {
             Check3.SetActive(true);
 
         }
-        if (GM.GameManag == 10)
+        if (ExperimentStepManager.Instance.CurrentStep == 10)
         {
             Check4.SetActive(true);
 
@@ -53,12 +52,12 @@ public class StepsAnimationControlChroma : MonoBehaviour
 
 
         // At 10 the fourth tick and the ThreeToFour move happen together.
-        if (GM.GameManag == 10)
+        if (ExperimentStepManager.Instance.CurrentStep == 10)
         {
             anim.Play("ThreeToFour");
 
         }
-        if (GM.GameManag == 12)
+        if (ExperimentStepManager.Instance.CurrentStep == 12)
         {
             anim.Play("FourToFive");
 
