@@ -146,7 +146,8 @@ namespace UnityEngine
             return all.Length > 0;
         }
 
-        /// <summary>Every enabled collider of an active object whose bounds the ray meets, nearest first.</summary>
+        /// <summary>Every enabled collider of an active object whose bounds the ray meets, nearest first;
+        /// as in the engine, a collider the ray starts inside is not hit.</summary>
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
         {
             var ray = new Ray(origin, direction);
@@ -155,7 +156,7 @@ namespace UnityEngine
             {
                 if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 var b = c.bounds;
-                if (!b.IntersectRay(ray, out float d) || d > maxDistance) continue;
+                if (!b.IntersectRay(ray, out float d) || d < 0f || d > maxDistance) continue;
                 var p = ray.GetPoint(d);
                 hits.Add(new RaycastHit { collider = c, distance = d, point = p, normal = FaceNormal(b, p) });
             }
