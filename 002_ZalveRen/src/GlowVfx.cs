@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The hint glow on an object: StartGlow switches its materials' emission on, StopGlow off.
+/// The hint glow on an object: it glows while the component is enabled, its materials' emission
+/// on. StartGlow and StopGlow enable and disable it, as the scripts that set .enabled do.
 /// </summary>
 public class GlowVfx : MonoBehaviour
 {
@@ -11,17 +12,26 @@ public class GlowVfx : MonoBehaviour
 
     public void StartGlow()
     {
-        SetGlow(true);
+        enabled = true;
     }
 
     public void StopGlow()
+    {
+        enabled = false;
+    }
+
+    void OnEnable()
+    {
+        SetGlow(true);
+    }
+
+    void OnDisable()
     {
         SetGlow(false);
     }
 
     void SetGlow(bool on)
     {
-        if (!enabled) { return; }
         IsGlowing = on;
         foreach (Renderer rend in GetComponentsInChildren<Renderer>())
         {
