@@ -1,5 +1,6 @@
 // Test helpers that build the shared parts of an experiment scene: the step manager, the main camera
-// and a lab object with a collider and a tag.
+// and a lab object with a collider and a tag; and the Inspector's setting of a serialized field.
+using System.Reflection;
 using UnityEngine;
 
 public static class Lab
@@ -29,5 +30,11 @@ public static class Lab
         if (parent != null) go.transform.SetParent(parent, false);
         go.transform.position = position;
         return go;
+    }
+
+    /// <summary>Sets a field, private ones too, as the Inspector sets a [SerializeField].</summary>
+    public static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
 }

@@ -138,10 +138,10 @@ public class SharedPartsTests : EngineTest
         EngineLoop.MouseDown(pipette.gameObject);
         EngineLoop.Step();
         Assert.True(pipette.IsDragged());
-        Assert.True(Vector3.Distance(new Vector3(0.5f, 2f, 0f), pipette.transform.position) < 0.01f);
+        Assert.True(new Vector3(0.5f, 2f, 0f) == pipette.transform.position);
         Input.mousePosition = camera.WorldToScreenPoint(new Vector3(5f, -4f, 0f));
         EngineLoop.Step();
-        Assert.True(Vector3.Distance(new Vector3(2f, 0f, 0f), pipette.transform.position) < 0.01f);
+        Assert.True(new Vector3(2f, 0f, 0f) == pipette.transform.position);
         EngineLoop.MouseUp();
         EngineLoop.Step();
         Assert.False(pipette.IsDragged());
