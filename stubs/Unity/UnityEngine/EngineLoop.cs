@@ -43,7 +43,7 @@ namespace UnityEngine
             builders.Clear(); sceneIndexes.Clear(); Logs.Clear();
             building = 0; mouseHeld = mouseOver = null; FrameCount = 0; Now = 0; InFrame = false;
             QuitRequested = false; ActiveSceneIndex = -1; ActiveSceneName = ""; pendingScene = -1;
-            FrameEnded = null; Input.Reset(); Application.Reset();
+            FrameEnded = null; Input.Reset(); Application.Reset(); Cursor.SetCursor(null, Vector2.zero, CursorMode.Auto);
             ResetHooks?.Invoke();
         }
         /// <summary>Other stand-ins clear their static state here.</summary>
@@ -387,6 +387,7 @@ namespace UnityEngine
         public static void MouseDown(GameObject go)
         {
             Input.SetMouseButton(0, true);
+            if (!Pointable(go)) return;
             mouseHeld = go;
             Send(go, "OnMouseDown", null, false);
         }
@@ -412,8 +413,15 @@ namespace UnityEngine
         {
             if (mouseOver == go) return;
             if (mouseOver != null) Send(mouseOver, "OnMouseExit", null, false);
-            mouseOver = go;
+            mouseOver = Pointable(go) ? go : null;
             if (go != null) Send(go, "OnMouseEnter", null, false);
+        }
+
+        // The engine sends mouse messages only to objects whose collider is enabled.
+        static bool Pointable(GameObject go)
+        {
+            var colliders = go == null ? new Collider[0] : go.GetComponents<Collider>();
+            return colliders.Length == 0 || colliders.Any(c => c.enabled);
         }
 
         /// <summary>Both objects receive OnCollisionEnter (or Stay/Exit), as the physics engine sends them.</summary>
