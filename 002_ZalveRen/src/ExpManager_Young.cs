@@ -36,6 +36,9 @@ public class ExpManager_Young : MonoBehaviour
                     return;
             }
 
+            if (index > 5)
+                return;
+
             TableData[index].d.text = DoubleSlitScript.Distance.ToString("N2");
             TableData[index].x.text = DoubleSlitScript.HemWidth.ToString("N2");
             TableData[index].x3.text = (DoubleSlitScript.HemWidth * 3).ToString("N2");
@@ -47,9 +50,8 @@ public class ExpManager_Young : MonoBehaviour
             {
                 if (!Once)
                 {
-                    // This assigns a reference, not a copy, so Remove below empties TableData
-                    // itself.
-                    TableDataTemp = TableData;
+                    // A copy, so Remove below leaves TableData itself whole.
+                    TableDataTemp = new List<YoungTableData>(TableData);
                     // This is a selection sort by ascending distance: each pass takes the smallest
                     // remaining entry.
                     for (int j = 0; j < 6; j++)
