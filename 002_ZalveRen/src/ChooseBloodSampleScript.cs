@@ -118,6 +118,7 @@ public class ChooseBloodSampleScript : MonoBehaviour
         yield return new WaitForSeconds(2f);
 
         SampleTypeUp = BloodSampleType.None;
+        BloodSamplesManagerScript.BloodSamples[SampleIndex].GetComponent<ChooseBloodSampleScript>().IsDown = true;
 
         if (!PenScript_BloodTest.UseHisBlood)
         {
@@ -130,7 +131,7 @@ public class ChooseBloodSampleScript : MonoBehaviour
 
             SampleTypeUp = SampleTypePressed;
 
-            // Only this tube's IsDown is updated here.
+            // The lowered tube was marked down above; this sets the clicked tube's own flag.
             if (SampleType == SampleTypeUp)
             {
                 IsDown = false;

@@ -66,14 +66,14 @@ public class ExpManagerScript_BloodTestNew : MonoBehaviour
     public GameObject ABMinus;
 
     [Header("TableUI")]
-    public TooltipContent tip_APlus;
-    public TooltipContent tip_AMinus;
-    public TooltipContent tip_BPlus;
-    public TooltipContent tip_BMinus;
-    public TooltipContent tip_OPlus;
-    public TooltipContent tip_OMinus;
-    public TooltipContent tip_ABPlus;
-    public TooltipContent tip_ABMinus;
+    public TooltipObject tip_APlus;
+    public TooltipObject tip_AMinus;
+    public TooltipObject tip_BPlus;
+    public TooltipObject tip_BMinus;
+    public TooltipObject tip_OPlus;
+    public TooltipObject tip_OMinus;
+    public TooltipObject tip_ABPlus;
+    public TooltipObject tip_ABMinus;
 
     public GameObject PauseButton;
 

@@ -35,8 +35,8 @@ public class PenScript_BloodTest : MonoBehaviour
             UseHisBlood = true;
             // A sample still up or pressed gets 2 s to be put down first; otherwise DelayTime
             // stays 0 and the camera starts at once.
-            if (ChooseBloodSampleScript.SampleTypeUp != BloodSampleType.NONE 
-                || ChooseBloodSampleScript.SampleTypePressed != BloodSampleType.NONE)
+            if (ChooseBloodSampleScript.SampleTypeUp != BloodSampleType.None 
+                || ChooseBloodSampleScript.SampleTypePressed != BloodSampleType.None)
             {
                 DelayTime = 2f;
             }
@@ -117,7 +117,7 @@ public class PenScript_BloodTest : MonoBehaviour
     public void DownCurrentUpSample()
     {        
         // Only the raised sample is put down; break stops after the first matching type.
-        if (ChooseBloodSampleScript.SampleTypeUp!=BloodSampleType.NONE)
+        if (ChooseBloodSampleScript.SampleTypeUp!=BloodSampleType.None)
         {
             foreach (var BloodSample in BloodSamples)
             {

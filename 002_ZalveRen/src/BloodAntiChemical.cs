@@ -1,0 +1,6 @@
+public enum BloodAntiChemical
+{
+    Yellow,
+    Blue,
+    White
+}

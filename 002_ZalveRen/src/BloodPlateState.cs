@@ -1,0 +1,7 @@
+public enum BloodPlateState
+{
+    UnFilled,
+    FilledWithYellow,
+    FilledWithBlue,
+    FilledWithWhite
+}
