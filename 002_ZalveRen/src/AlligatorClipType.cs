@@ -1,0 +1,5 @@
+public enum AlligatorClipType
+{
+    RedClip,
+    BlackClip
+}

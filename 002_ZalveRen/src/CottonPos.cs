@@ -1,0 +1,5 @@
+public enum CottonPos
+{
+    Right,
+    Left
+}

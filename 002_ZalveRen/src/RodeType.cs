@@ -1,0 +1,5 @@
+public enum RodeType
+{
+    Copper,
+    Zinc
+}

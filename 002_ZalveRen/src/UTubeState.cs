@@ -1,0 +1,6 @@
+public enum UTubeState
+{
+    None,
+    Down,
+    Up
+}
