@@ -1,0 +1,290 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class WaterElectrolysisTests : EngineTest
+{
+    /// <summary>The electrolysis scene's objects, tagged and joined as the scene holds them.</summary>
+    class Lab
+    {
+        public ExperimentStepManager Steps;
+        public GameObject Pool, Anode, AnodeReference, Cathode, CathodeReference, Bottle, RightTube, LeftTube;
+        public GameObject RightTubeLiquid, LeftTubeLiquid, RightTubeReference, LeftTubeReference, AcidBottle, AcidCap, Dropper;
+        public GameObject RightLiquid, LeftLiquidMesh, GasesCamera, RightLabel, LeftLabel, PauseButton, RightOnCarrier, LeftOnCarrier;
+        public GameObject PowerSupply, Canvas, PowerCanvas, Tip, PowerCamera, PlayerCamera, Switch, Controller, Knob;
+        public GameObject Focus, FocusObject, FocusUI;
+        public ParticleSystem RightStream, Acid, Bubbles;
+        public Button Return;
+
+        public static Lab Build()
+        {
+            var lab = new Lab();
+            EngineLoop.Build(() =>
+            {
+                lab.Steps = Make<ExperimentStepManager>();
+                var main = Make<Camera>("Main camera");
+                main.tag = "MainCamera";
+                main.transform.position = new Vector3(0f, 0f, -10f);
+                lab.Pool = Thing("Water pool", "WaterPool");
+
+                lab.Anode = Tool("Anode", "Electrode");
+                var anode = lab.Anode.AddComponent<AnodeScript>();
+                anode.AnodeWire = new GameObject("Anode wire");
+                lab.AnodeReference = anode.AnodeReferenceObject = Hidden("Anode in pool");
+                anode.AnodeReferenceWire = Hidden("Anode wire in pool");
+                lab.Cathode = Tool("Cathode", "Electrode");
+                var cathode = lab.Cathode.AddComponent<CathodeScript>();
+                cathode.CathodeWire = new GameObject("Cathode wire");
+                lab.CathodeReference = cathode.CathodeReferenceObject = Hidden("Cathode in pool");
+                cathode.CathodeReferenceWire = Hidden("Cathode wire in pool");
+
+                lab.RightTube = Tool("Right tube", "TestTubeRight");
+                lab.RightTube.AddComponent<CursorIcon>();
+                lab.RightTubeReference = lab.RightTube.AddComponent<RightTestTube_WaterElectroLysisi>().RightTestTubeReferenceObject = Hidden("Right tube in pool");
+                lab.LeftTube = Tool("Left tube", "TestTubeLeft");
+                lab.LeftTube.AddComponent<CursorIcon>();
+                lab.LeftTubeReference = lab.LeftTube.AddComponent<LeftTestTube_WaterElectroLysisi>().LeftTestTubeReferenceObject = Hidden("Left tube in pool");
+                lab.Bottle = Tool("Water bottle", "WaterBottle");
+                var bottle = lab.Bottle.AddComponent<WaterBottleScript_WaterElectrolysyis>();
+                bottle.RightTestTubeWater_PS = lab.RightStream = Make<ParticleSystem>("Right stream");
+                bottle.LeftTestTubeWater_PS = Make<ParticleSystem>("Left stream");
+                lab.RightTubeLiquid = bottle.TestTubeRightLiquid = Hidden("Right tube water");
+                lab.LeftTubeLiquid = bottle.TestTubeLeftLiquid = Hidden("Left tube water");
+                bottle.RightTubeMT = lab.RightTube.GetComponent<MouseTarget2D>();
+                bottle.LeftTubeMT = lab.LeftTube.GetComponent<MouseTarget2D>();
+
+                lab.AcidBottle = Thing("Acid bottle", "Acid1");
+                lab.AcidCap = Thing("Acid cap", "Untagged");
+                lab.AcidCap.AddComponent<TakeOff>().newpos = Vector3.up;
+                lab.Dropper = Tool("Dropper", "Dropper");
+                var dropper = lab.Dropper.AddComponent<Dropper_WaterElectroLysis>();
+                dropper.Acid_CAP = lab.AcidCap.GetComponent<TakeOff>();
+                dropper.DropperLiquid = Hidden("Dropper liquid");
+                dropper.Acid_PS = lab.Acid = Make<ParticleSystem>("Acid drops");
+                dropper.LeftTestTubeBubbles = Make<ParticleSystem>("Left bubbles");
+                dropper.RightTestTubeBubbles = lab.Bubbles = Make<ParticleSystem>("Right bubbles");
+                lab.RightLiquid = dropper.RightReferenceTestTubeLiquid = Hidden("Right tube gas liquid");
+                dropper.LeftReferenceTestTubeLiquid = Hidden("Left tube gas liquid");
+                dropper.RightReferenceTestTubeLiquidMesh = new GameObject("Right tube liquid mesh");
+                lab.LeftLiquidMesh = dropper.LeftReferenceTestTubeLiquidMesh = new GameObject("Left tube liquid mesh");
+                dropper.RightReferenceTestTubeObject = lab.RightTubeReference;
+                dropper.LeftReferenceTestTubeObject = lab.LeftTubeReference;
+                lab.RightTubeReference.AddComponent<Animation>();
+                lab.LeftTubeReference.AddComponent<Animation>();
+                lab.RightOnCarrier = dropper.RightReferenceTestTubeObjectOnCarrier = Hidden("Right tube on carrier");
+                lab.LeftOnCarrier = dropper.LeftReferenceTestTubeObjectOnCarrier = Hidden("Left tube on carrier");
+                lab.GasesCamera = dropper.GasesVirtualCamera = Hidden("Gases camera");
+                lab.RightLabel = dropper.RightTubeLableUI = Hidden("H2 label");
+                lab.RightLabel.AddComponent<Animation>();
+                lab.LeftLabel = dropper.LeftTubeLableUI = Hidden("O2 label");
+                lab.LeftLabel.AddComponent<Animation>();
+                lab.PauseButton = dropper.PauseButton = Hidden("Pause button");
+                lab.PauseButton.AddComponent<Animator>();
+
+                lab.PowerSupply = Thing("Power supply", "PowerSupply");
+                var power = lab.PowerSupply.AddComponent<OnClickPowerSupply>();
+                power.Cur = lab.PowerSupply.AddComponent<CursorIcon>();
+                lab.Canvas = power.Cv = new GameObject("Experiment canvas");
+                lab.PowerCanvas = power.Cv1 = Hidden("Power supply canvas");
+                lab.Tip = power.tip = new GameObject("Tip");
+                lab.PowerCamera = power.Cam = Hidden("Power supply camera");
+                lab.PlayerCamera = power.Cam1 = new GameObject("Player camera");
+                lab.Return = Make<Button>("Return button");
+                lab.Return.transform.SetParent(lab.PowerCanvas.transform);
+                lab.Return.gameObject.AddComponent<Animation>();
+                lab.Return.onClick.AddListener(power.UIExist);
+                power.ReturnButton = lab.Return.gameObject;
+                power.DropperScript = dropper;
+                lab.Switch = Thing("Switch", "Untagged");
+                lab.Switch.AddComponent<SwitchButton>().PowerSupplyCamera = lab.PowerCamera;
+                lab.Controller = Thing("Voltage controller", "Untagged");
+                var controller = lab.Controller.AddComponent<VoltageController>();
+                controller.PlayerCamera = lab.PlayerCamera;
+                controller.PowerSupplyCamera = lab.PowerCamera;
+                lab.Knob = Thing("Voltage knob", "PowerSupplyOn");
+
+                lab.Focus = Thing("Focus", "Untagged");
+                lab.Focus.AddComponent<dragRotate>();
+                var focus = lab.Focus.AddComponent<Trun_Focus_WaterElectrolysis>();
+                lab.FocusObject = focus.dragGam = new GameObject("Power supply model");
+                lab.FocusUI = focus.dragGamUI = new GameObject("Power supply UI copy");
+            });
+            EngineLoop.Step();
+            return lab;
+        }
+
+        static GameObject Thing(string name, string tag)
+        {
+            var go = new GameObject(name) { tag = tag };
+            go.AddComponent<BoxCollider>();
+            return go;
+        }
+
+        static GameObject Tool(string name, string tag)
+        {
+            var go = Thing(name, tag);
+            go.AddComponent<Animation>();
+            go.AddComponent<MouseTarget2D>();
+            return go;
+        }
+
+        static GameObject Hidden(string name)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            return go;
+        }
+
+        /// <summary>The player brings a tool to an object and waits.</summary>
+        public void Bring(GameObject tool, GameObject to, float seconds)
+        {
+            EngineLoop.Collide(tool, to);
+            EngineLoop.Run(seconds);
+        }
+    }
+
+    static string Clip(GameObject go) { return go.GetComponent<Animation>().LastPlayed; }
+
+    [Fact]
+    public void ElectrodesWaterTubesAndAcidGoIntoThePoolStepByStep()
+    {
+        var lab = Lab.Build();
+        lab.Bring(lab.Anode, lab.Pool, 4f);
+        Assert.Equal("Anode Anim", Clip(lab.Anode));
+        Assert.True(lab.AnodeReference.activeSelf);
+        Assert.False(lab.Anode.activeSelf);
+        lab.Bring(lab.Cathode, lab.Pool, 4f);
+        Assert.Equal("Cathode Anim", Clip(lab.Cathode));
+        Assert.True(lab.CathodeReference.activeSelf);
+        Assert.Equal(2, lab.Steps.CurrentStep);
+
+        EngineLoop.MouseDown(lab.Bottle);
+        lab.Bring(lab.Bottle, lab.RightTube, 8.5f);
+        Assert.Equal("WaterBottleRightTestTube Anim", Clip(lab.Bottle));
+        Assert.True(lab.RightStream.isPlaying && lab.RightTubeLiquid.activeSelf);
+        Assert.Equal(3, lab.Steps.CurrentStep);
+        lab.Bring(lab.Bottle, lab.LeftTube, 8.5f);
+        Assert.Equal("WaterBottleLeftTestTube Anim", Clip(lab.Bottle));
+        Assert.True(lab.LeftTubeLiquid.activeSelf);
+        Assert.Equal(4, lab.Steps.CurrentStep);
+        EngineLoop.MouseUp();
+
+        lab.Bring(lab.RightTube, lab.Pool, 3f);
+        Assert.Equal("RightTestTubeWaterPool Anim", Clip(lab.RightTube));
+        Assert.True(lab.RightTubeReference.activeSelf && !lab.RightTube.activeSelf);
+        lab.Bring(lab.LeftTube, lab.Pool, 3.5f);
+        Assert.True(lab.LeftTubeReference.activeSelf && !lab.LeftTube.activeSelf);
+        Assert.Equal(6, lab.Steps.CurrentStep);
+
+        EngineLoop.Click(lab.AcidCap);
+        lab.Bring(lab.Dropper, lab.AcidBottle, 4f);
+        Assert.Equal("Dropper Anim", Clip(lab.Dropper));
+        Assert.Equal(7, lab.Steps.CurrentStep);
+        lab.Bring(lab.Dropper, lab.Pool, 5f);
+        Assert.Equal("DropperWaterPool Anim", Clip(lab.Dropper));
+        Assert.True(lab.Acid.isPlaying);
+        Assert.Equal(8, lab.Steps.CurrentStep);
+        Assert.False(lab.Steps.IsCurrentStepRunning());
+    }
+
+    [Fact]
+    public void ThePowerSupplyViewSwitchAndVoltageStartTheElectrolysis()
+    {
+        var lab = Lab.Build();
+        lab.Steps.CurrentStep = 8;
+        EngineLoop.Click(lab.PowerSupply);
+        Assert.True(lab.PowerCamera.activeSelf && lab.PowerCanvas.activeSelf);
+        Assert.False(lab.PlayerCamera.activeSelf || lab.Canvas.activeSelf || lab.Tip.activeSelf);
+        Assert.False(lab.PowerSupply.GetComponent<CursorIcon>().callme);
+        EngineLoop.MouseOver(lab.Switch);
+        EngineLoop.Click(lab.Switch);
+        Assert.Equal(345f, lab.Switch.transform.eulerAngles.x, 1);
+        Assert.Equal(9, lab.Steps.CurrentStep);
+        EngineLoop.Trigger(lab.Knob, lab.Controller);
+        Assert.Equal(10, lab.Steps.CurrentStep);
+
+        lab.Return.Press();
+        Assert.Equal("CanvasExit", Clip(lab.Return.gameObject));
+        Assert.True(lab.PlayerCamera.activeSelf && lab.Canvas.activeSelf && lab.Tip.activeSelf);
+        Assert.False(lab.PowerCamera.activeSelf);
+        Assert.Equal(11, lab.Steps.CurrentStep);
+        Assert.True(lab.Steps.IsCurrentStepRunning());
+        EngineLoop.Run(3f);
+        Assert.True(lab.GasesCamera.activeSelf && lab.Bubbles.isPlaying && lab.RightLiquid.activeSelf);
+        Assert.False(lab.LeftLiquidMesh.activeSelf);
+        EngineLoop.Run(1f);
+        Assert.True(lab.RightLabel.activeSelf && lab.LeftLabel.activeSelf && lab.PauseButton.activeSelf);
+        EngineLoop.Run(15f);
+        Assert.Equal("NoteReverseRight", Clip(lab.RightLabel));
+        EngineLoop.Run(1f);
+        Assert.Equal("HideFreezeButton", lab.PauseButton.GetComponent<Animator>().CurrentState);
+        Assert.False(lab.GasesCamera.activeSelf);
+        Assert.Equal("ReferenceLeftAnodeO2Tube", Clip(lab.LeftTubeReference));
+        EngineLoop.Run(5f);
+        Assert.True(lab.LeftOnCarrier.activeSelf);
+        EngineLoop.Run(2f);
+        Assert.Equal("ReferenceRightCathodeH2Tube", Clip(lab.RightTubeReference));
+        Assert.False(lab.RightOnCarrier.activeSelf);
+        EngineLoop.Run(5f);
+        Assert.True(lab.RightOnCarrier.activeSelf);
+        Assert.Equal(12, lab.Steps.CurrentStep);
+        Assert.False(lab.Steps.IsCurrentStepRunning());
+    }
+
+    [Fact]
+    public void DraggingTurnsTheFocusObjectFromStepNineOn()
+    {
+        var lab = Lab.Build();
+        lab.Steps.CurrentStep = 8;
+        EngineLoop.MouseDown(lab.Focus);
+        Input.SetAxis("Mouse X", 2f);
+        EngineLoop.Step();
+        Assert.Equal(0f, lab.FocusObject.transform.eulerAngles.y, 3);
+        lab.Steps.CurrentStep = 9;
+        EngineLoop.Step(2);
+        Assert.Equal(340f, lab.FocusObject.transform.eulerAngles.y, 1);
+        Input.SetAxis("Mouse X", 0f);
+        EngineLoop.Step();
+        EngineLoop.MouseUp();
+        Assert.Equal(340f, lab.FocusUI.transform.eulerAngles.y, 1);
+    }
+
+    [Fact]
+    public void ToolsAtTheWrongStepWhileAStepRunsOrUndraggedDoNothing()
+    {
+        var lab = Lab.Build();
+        lab.Bring(lab.Cathode, lab.Pool, 4f);
+        Assert.Null(Clip(lab.Cathode));
+        lab.Bring(lab.Anode, lab.Pool, 1f);
+        lab.Bring(lab.Anode, lab.Pool, 3f);
+        Assert.Single(lab.Anode.GetComponent<Animation>().Played);
+        Assert.Equal(1, lab.Steps.CurrentStep);
+
+        lab.Steps.CurrentStep = 2;
+        lab.Bring(lab.Bottle, lab.RightTube, 8.5f);
+        Assert.Null(Clip(lab.Bottle));
+        lab.Steps.CurrentStep = 6;
+        lab.Bring(lab.Dropper, lab.AcidBottle, 4f);
+        Assert.Null(Clip(lab.Dropper));
+        Assert.Equal(6, lab.Steps.CurrentStep);
+    }
+
+    [Fact]
+    public void PowerSupplyControlsWorkOnlyAtTheirStepAndInItsView()
+    {
+        var lab = Lab.Build();
+        lab.Steps.CurrentStep = 7;
+        EngineLoop.Click(lab.PowerSupply);
+        Assert.False(lab.PowerCamera.activeSelf);
+        lab.Steps.CurrentStep = 8;
+        EngineLoop.MouseOver(lab.Switch);
+        EngineLoop.Click(lab.Switch);
+        EngineLoop.Trigger(lab.Knob, lab.Controller);
+        Assert.Equal(8, lab.Steps.CurrentStep);
+        lab.Steps.CurrentStep = 9;
+        lab.PowerSupply.GetComponent<OnClickPowerSupply>().UIExist();
+        Assert.Equal(9, lab.Steps.CurrentStep);
+        Assert.Null(Clip(lab.Return.gameObject));
+        Assert.False(lab.Steps.IsCurrentStepRunning());
+    }
+}
