@@ -5,7 +5,7 @@ using Xunit;
 public class PrecipitationTests : EngineTest
 {
     /// <summary>The precipitation scene's objects, tagged and joined as the scene holds them.</summary>
-    class Lab
+    class Scene
     {
         public ExperimentStepManager Steps;
         public Dropper_PrecipitationReaction Dropper;
@@ -13,14 +13,13 @@ public class PrecipitationTests : EngineTest
         public Material LatheStart;
         public Button Return;
 
-        public static Lab Build()
+        public static Scene Build()
         {
-            var lab = new Lab();
+            var lab = new Scene();
             EngineLoop.Build(() =>
             {
-                lab.Steps = Make<ExperimentStepManager>();
-                var go = new GameObject("Dropper") { tag = "Dropper" };
-                go.AddComponent<BoxCollider>();
+                lab.Steps = Lab.StepManager();
+                var go = Lab.Thing("Dropper", "Dropper");
                 go.AddComponent<Animation>();
                 go.AddComponent<MouseTarget2D>();
                 var d = lab.Dropper = go.AddComponent<Dropper_PrecipitationReaction>();
@@ -36,7 +35,7 @@ public class PrecipitationTests : EngineTest
                 lab.Tube2 = Tube("TestTube2", out d.TestTube2_AgNo3);
                 lab.Tube3 = Tube("TestTube3", out d.TestTube3_FeCl3);
                 lab.Tube4 = Tube("TestTube4", out d.TestTube4_AgNo3);
-                lab.Trash = d.Trash = Thing("Trash", "trash");
+                lab.Trash = d.Trash = Lab.Thing("Trash", "trash");
                 lab.Trash.AddComponent<Animation>();
                 lab.ObservationCamera = d.ObservationCamera = new GameObject("Observation camera");
                 lab.ObservationCamera.SetActive(false);
@@ -49,17 +48,10 @@ public class PrecipitationTests : EngineTest
             return lab;
         }
 
-        static GameObject Thing(string name, string tag)
-        {
-            var go = new GameObject(name) { tag = tag };
-            go.AddComponent<BoxCollider>();
-            return go;
-        }
-
         static GameObject Bottle(string reagent, out GameObject liquid, out TakeOff cap, out ParticleSystem drops)
         {
-            var bottle = Thing(reagent + " bottle", reagent);
-            cap = Thing(reagent + " cap", "Untagged").AddComponent<TakeOff>();
+            var bottle = Lab.Thing(reagent + " bottle", reagent);
+            cap = Lab.Thing(reagent + " cap").AddComponent<TakeOff>();
             cap.newpos = Vector3.up;
             liquid = new GameObject(reagent + " in dropper");
             liquid.AddComponent<Animation>();
@@ -70,7 +62,7 @@ public class PrecipitationTests : EngineTest
 
         static GameObject Tube(string tag, out GameObject liquid)
         {
-            var tube = Thing(tag, tag);
+            var tube = Lab.Thing(tag, tag);
             liquid = new GameObject(tag + " liquid");
             liquid.AddComponent<Animation>();
             liquid.transform.SetParent(tube.transform);
@@ -98,7 +90,7 @@ public class PrecipitationTests : EngineTest
     static string Clip(GameObject go) { return go.GetComponent<Animation>().LastPlayed; }
 
     /// <summary>The second reagent goes in: the view opens after 3 s, the effect 1 s later, and it closes after 10 s more.</summary>
-    static void SecondReagent(Lab lab, GameObject reagent, GameObject tube, string effect)
+    static void SecondReagent(Scene lab, GameObject reagent, GameObject tube, string effect)
     {
         lab.Bring(reagent, 3f);
         lab.Bring(tube, 3f);
@@ -114,7 +106,7 @@ public class PrecipitationTests : EngineTest
     [Fact]
     public void TheDropperFillsTheFourTubesAndShowsEachPrecipitate()
     {
-        var lab = Lab.Build();
+        var lab = Scene.Build();
         lab.OpenCaps();
         lab.Bring(lab.FeCl3, 3f);
         Assert.Equal("Dropper_FeCl3", Clip(lab.Dropper.gameObject));
@@ -151,7 +143,7 @@ public class PrecipitationTests : EngineTest
     [Fact]
     public void TheReturnButtonClosesTheObservationViewEarly()
     {
-        var lab = Lab.Build();
+        var lab = Scene.Build();
         lab.OpenCaps();
         lab.Steps.CurrentStep = 10;
         lab.Bring(lab.Na2CO3, 3f);
@@ -163,7 +155,7 @@ public class PrecipitationTests : EngineTest
     [Fact]
     public void AReagentAtTheWrongStepOrWithTheCapOnDoesNothing()
     {
-        var lab = Lab.Build();
+        var lab = Scene.Build();
         lab.Bring(lab.FeCl3, 3f);
         Assert.Equal(0, lab.Steps.CurrentStep);
         lab.OpenCaps();

@@ -7,7 +7,7 @@ using Xunit;
 public class VoltaicCellTests : EngineTest
 {
     /// <summary>The voltaic cell scene's objects, tagged and joined as the scene holds them.</summary>
-    class Lab
+    class Scene
     {
         public ExperimentStepManager Steps;
         public GameObject CopperRod, ZincRod, CuSO4, ZnSO4, BlackClip, RedClip, UTube, Positioner;
@@ -18,16 +18,16 @@ public class VoltaicCellTests : EngineTest
         public TMP_Text Reading;
         public Button Return;
 
-        public static Lab Build()
+        public static Scene Build()
         {
-            var lab = new Lab();
+            var lab = new Scene();
             EngineLoop.Build(() =>
             {
-                lab.Steps = Make<ExperimentStepManager>();
-                lab.CuSO4 = Thing("CuSO4 beaker", "CuSo4");
-                lab.ZnSO4 = Thing("ZnSO4 beaker", "ZnSo4");
-                lab.Positioner = Thing("UTube positioner", "UTubePositioner");
-                lab.NaCl = Thing("NaCl bottle", "NaCl");
+                lab.Steps = Lab.StepManager();
+                lab.CuSO4 = Lab.Thing("CuSO4 beaker", "CuSo4");
+                lab.ZnSO4 = Lab.Thing("ZnSO4 beaker", "ZnSo4");
+                lab.Positioner = Lab.Thing("UTube positioner", "UTubePositioner");
+                lab.NaCl = Lab.Thing("NaCl bottle", "NaCl");
                 lab.CopperRod = Tool("Copper rod", "CopperRode");
                 lab.CopperRod.AddComponent<RodeScript_VoltaicCells>().RodeType = RodeType.Copper;
                 lab.ZincRod = Tool("Zinc rod", "ZincRode");
@@ -60,7 +60,7 @@ public class VoltaicCellTests : EngineTest
                 lab.RightChildCotton = Child(lab.UTube, "Right cotton in tube");
                 lab.LeftChildCotton = Child(lab.UTube, "Left cotton in tube");
 
-                lab.Cap = Thing("NaCl cap", "Untagged");
+                lab.Cap = Lab.Thing("NaCl cap");
                 lab.Cap.AddComponent<TakeOff>().newpos = new Vector3(0f, 1f, 0f);
                 lab.Dropper = Tool("Dropper", "Dropper");
                 var dropper = lab.Dropper.AddComponent<DropperScript_VoltaicCells>();
@@ -79,16 +79,9 @@ public class VoltaicCellTests : EngineTest
             return lab;
         }
 
-        static GameObject Thing(string name, string tag)
-        {
-            var go = new GameObject(name) { tag = tag };
-            go.AddComponent<BoxCollider>();
-            return go;
-        }
-
         static GameObject Tool(string name, string tag)
         {
-            var go = Thing(name, tag);
+            var go = Lab.Thing(name, tag);
             go.AddComponent<Animation>();
             go.AddComponent<MouseTarget2D>();
             return go;
@@ -102,7 +95,7 @@ public class VoltaicCellTests : EngineTest
             return go;
         }
 
-        static GameObject Cotton(Lab lab, CottonPos pos, MultiMeterUTubeBehaviour_VoltaicCells meter)
+        static GameObject Cotton(Scene lab, CottonPos pos, MultiMeterUTubeBehaviour_VoltaicCells meter)
         {
             var go = Tool(pos + " cotton", "Cotton");
             go.AddComponent<MeshRenderer>();
@@ -140,7 +133,7 @@ public class VoltaicCellTests : EngineTest
     [Fact]
     public void BuildingTheCellPlaysEachToolAndMovesTheStepOn()
     {
-        var lab = Lab.Build();
+        var lab = Scene.Build();
         lab.Bring(lab.CopperRod, lab.CuSO4, 2f);
         Assert.Equal("CopperRodeImmersion Anim", Clip(lab.CopperRod));
         Assert.Equal(1, lab.Steps.CurrentStep);
@@ -183,7 +176,7 @@ public class VoltaicCellTests : EngineTest
     [Fact]
     public void AfterTheSecondCottonTheMultimeterOpensAndReads120_30()
     {
-        var lab = Lab.Build();
+        var lab = Scene.Build();
         lab.Steps.CurrentStep = 10;
         lab.Bring(lab.LeftCotton, lab.UTube, 3.1f);
         Assert.True(lab.PlayerCamera.GetComponent<CameraLerperScript_VoltaicCells>().enabled);
@@ -203,7 +196,7 @@ public class VoltaicCellTests : EngineTest
     [Fact]
     public void LiftingTheSaltBridgeDropsTheReadingAndLoweringItRestoresIt()
     {
-        var lab = Lab.Build();
+        var lab = Scene.Build();
         lab.CompleteTheCell();
         EngineLoop.Click(lab.UTube);
         Assert.Equal("UTubePlaceUp", Clip(lab.UTube));
@@ -221,7 +214,7 @@ public class VoltaicCellTests : EngineTest
     [Fact]
     public void TheReturnButtonLeavesTheMultimeterView()
     {
-        var lab = Lab.Build();
+        var lab = Scene.Build();
         lab.CompleteTheCell();
         lab.Return.Press();
         Assert.False(lab.Return.gameObject.activeSelf);
@@ -235,7 +228,7 @@ public class VoltaicCellTests : EngineTest
     [Fact]
     public void ToolsAtTheWrongStepAndTheDropperWithTheCapOnDoNothing()
     {
-        var lab = Lab.Build();
+        var lab = Scene.Build();
         lab.Bring(lab.ZincRod, lab.ZnSO4, 2f);
         lab.Bring(lab.BlackClip, lab.CopperRod, 2.5f);
         lab.Bring(lab.RedClip, lab.ZincRod, 2.5f);

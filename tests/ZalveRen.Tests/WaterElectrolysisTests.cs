@@ -5,7 +5,7 @@ using Xunit;
 public class WaterElectrolysisTests : EngineTest
 {
     /// <summary>The electrolysis scene's objects, tagged and joined as the scene holds them.</summary>
-    class Lab
+    class Scene
     {
         public ExperimentStepManager Steps;
         public GameObject Pool, Anode, AnodeReference, Cathode, CathodeReference, Bottle, RightTube, LeftTube;
@@ -16,16 +16,14 @@ public class WaterElectrolysisTests : EngineTest
         public ParticleSystem RightStream, Acid, Bubbles;
         public Button Return;
 
-        public static Lab Build()
+        public static Scene Build()
         {
-            var lab = new Lab();
+            var lab = new Scene();
             EngineLoop.Build(() =>
             {
-                lab.Steps = Make<ExperimentStepManager>();
-                var main = Make<Camera>("Main camera");
-                main.tag = "MainCamera";
-                main.transform.position = new Vector3(0f, 0f, -10f);
-                lab.Pool = Thing("Water pool", "WaterPool");
+                lab.Steps = Lab.StepManager();
+                Lab.MainCamera(new Vector3(0f, 0f, -10f));
+                lab.Pool = Lab.Thing("Water pool", "WaterPool");
 
                 lab.Anode = Tool("Anode", "Electrode");
                 var anode = lab.Anode.AddComponent<AnodeScript>();
@@ -53,8 +51,8 @@ public class WaterElectrolysisTests : EngineTest
                 bottle.RightTubeMT = lab.RightTube.GetComponent<MouseTarget2D>();
                 bottle.LeftTubeMT = lab.LeftTube.GetComponent<MouseTarget2D>();
 
-                lab.AcidBottle = Thing("Acid bottle", "Acid1");
-                lab.AcidCap = Thing("Acid cap", "Untagged");
+                lab.AcidBottle = Lab.Thing("Acid bottle", "Acid1");
+                lab.AcidCap = Lab.Thing("Acid cap");
                 lab.AcidCap.AddComponent<TakeOff>().newpos = Vector3.up;
                 lab.Dropper = Tool("Dropper", "Dropper");
                 var dropper = lab.Dropper.AddComponent<Dropper_WaterElectroLysis>();
@@ -81,7 +79,7 @@ public class WaterElectrolysisTests : EngineTest
                 lab.PauseButton = dropper.PauseButton = Hidden("Pause button");
                 lab.PauseButton.AddComponent<Animator>();
 
-                lab.PowerSupply = Thing("Power supply", "PowerSupply");
+                lab.PowerSupply = Lab.Thing("Power supply", "PowerSupply");
                 var power = lab.PowerSupply.AddComponent<OnClickPowerSupply>();
                 power.Cur = lab.PowerSupply.AddComponent<CursorIcon>();
                 lab.Canvas = power.Cv = new GameObject("Experiment canvas");
@@ -95,15 +93,15 @@ public class WaterElectrolysisTests : EngineTest
                 lab.Return.onClick.AddListener(power.UIExist);
                 power.ReturnButton = lab.Return.gameObject;
                 power.DropperScript = dropper;
-                lab.Switch = Thing("Switch", "Untagged");
+                lab.Switch = Lab.Thing("Switch");
                 lab.Switch.AddComponent<SwitchButton>().PowerSupplyCamera = lab.PowerCamera;
-                lab.Controller = Thing("Voltage controller", "Untagged");
+                lab.Controller = Lab.Thing("Voltage controller");
                 var controller = lab.Controller.AddComponent<VoltageController>();
                 controller.PlayerCamera = lab.PlayerCamera;
                 controller.PowerSupplyCamera = lab.PowerCamera;
-                lab.Knob = Thing("Voltage knob", "PowerSupplyOn");
+                lab.Knob = Lab.Thing("Voltage knob", "PowerSupplyOn");
 
-                lab.Focus = Thing("Focus", "Untagged");
+                lab.Focus = Lab.Thing("Focus");
                 lab.Focus.AddComponent<dragRotate>();
                 var focus = lab.Focus.AddComponent<Trun_Focus_WaterElectrolysis>();
                 lab.FocusObject = focus.dragGam = new GameObject("Power supply model");
@@ -113,16 +111,9 @@ public class WaterElectrolysisTests : EngineTest
             return lab;
         }
 
-        static GameObject Thing(string name, string tag)
-        {
-            var go = new GameObject(name) { tag = tag };
-            go.AddComponent<BoxCollider>();
-            return go;
-        }
-
         static GameObject Tool(string name, string tag)
         {
-            var go = Thing(name, tag);
+            var go = Lab.Thing(name, tag);
             go.AddComponent<Animation>();
             go.AddComponent<MouseTarget2D>();
             return go;
@@ -148,7 +139,7 @@ public class WaterElectrolysisTests : EngineTest
     [Fact]
     public void ElectrodesWaterTubesAndAcidGoIntoThePoolStepByStep()
     {
-        var lab = Lab.Build();
+        var lab = Scene.Build();
         lab.Bring(lab.Anode, lab.Pool, 4f);
         Assert.Equal("Anode Anim", Clip(lab.Anode));
         Assert.True(lab.AnodeReference.activeSelf);
@@ -190,7 +181,7 @@ public class WaterElectrolysisTests : EngineTest
     [Fact]
     public void ThePowerSupplyViewSwitchAndVoltageStartTheElectrolysis()
     {
-        var lab = Lab.Build();
+        var lab = Scene.Build();
         lab.Steps.CurrentStep = 8;
         EngineLoop.Click(lab.PowerSupply);
         Assert.True(lab.PowerCamera.activeSelf && lab.PowerCanvas.activeSelf);
@@ -234,7 +225,7 @@ public class WaterElectrolysisTests : EngineTest
     [Fact]
     public void DraggingTurnsTheFocusObjectFromStepNineOn()
     {
-        var lab = Lab.Build();
+        var lab = Scene.Build();
         lab.Steps.CurrentStep = 8;
         EngineLoop.MouseDown(lab.Focus);
         Input.SetAxis("Mouse X", 2f);
@@ -252,7 +243,7 @@ public class WaterElectrolysisTests : EngineTest
     [Fact]
     public void ToolsAtTheWrongStepWhileAStepRunsOrUndraggedDoNothing()
     {
-        var lab = Lab.Build();
+        var lab = Scene.Build();
         lab.Bring(lab.Cathode, lab.Pool, 4f);
         Assert.Null(Clip(lab.Cathode));
         lab.Bring(lab.Anode, lab.Pool, 1f);
@@ -272,7 +263,7 @@ public class WaterElectrolysisTests : EngineTest
     [Fact]
     public void PowerSupplyControlsWorkOnlyAtTheirStepAndInItsView()
     {
-        var lab = Lab.Build();
+        var lab = Scene.Build();
         lab.Steps.CurrentStep = 7;
         EngineLoop.Click(lab.PowerSupply);
         Assert.False(lab.PowerCamera.activeSelf);
