@@ -127,9 +127,8 @@ public class BalanceScript : MonoBehaviour
     {
         if (ResetOnce == false)
             return;
-        // float.ToString drops trailing zeros, so a 12.500 reading must be typed as "12.5", and
-        // float rounding can make the string differ from the display.
-        string weightMessage = (CurrentWeight + (CurrentWeightDiv * 0.001f)).ToString();
+        // The typed reading must be what the balance shows, three decimals included ("12.500").
+        string weightMessage = text;
         if (CursableWeightText.text == weightMessage)
         {
             CursableWeightText.interactable= false;
@@ -145,7 +144,7 @@ public class BalanceScript : MonoBehaviour
         // Accepted only at step 12, so early entries are ignored.
         if (!ExperimentStepManager.Instance.At(12))
             return;
-        string weightMessage = (CurrentWeight + (CurrentWeightDiv * 0.001f)).ToString();
+        string weightMessage = text;
         if (BoraxleWeightText.text == weightMessage)
         {
             BoraxleWeightText.interactable = false;
