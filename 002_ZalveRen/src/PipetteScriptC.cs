@@ -28,6 +28,7 @@ public class PipetteScriptC : MonoBehaviour
     {
         MT = GetComponent<MouseTarget2D>();
         anim = GetComponent<Animation>();
+        InputField.onEndEdit.AddListener(_ => OnTextEnd());
     }
     void OnCollisionEnter(Collision collision)
     {
