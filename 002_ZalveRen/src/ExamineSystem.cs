@@ -338,6 +338,7 @@ public class ExamineSystem : MonoBehaviour
             Dot.color = DotColorHighlite;
 
             ItemName.text = target.DisplaName;
+            BasicInfoPanel.SetActive(true);
             TargetObj = target.gameObject;
 
             InspectableObj = true;

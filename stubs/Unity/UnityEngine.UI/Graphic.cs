@@ -48,6 +48,8 @@ namespace UnityEngine.UI
         public int fontSize = 14;
         public TextAnchor alignment;
         public Font font;
+        /// <summary>The height the text needs: one line of fontSize per line of text.</summary>
+        public float preferredHeight { get { return (text ?? "").Split('\n').Length * fontSize; } }
     }
 }
 

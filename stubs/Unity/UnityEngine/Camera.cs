@@ -77,6 +77,9 @@ namespace UnityEngine
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
         public bool Create() { return true; }
         public void Release() { }
+        public bool enableRandomWrite;
+        public RenderTextureFormat format;
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite readWrite) : this(width, height, depth) { this.format = format; }
     }
 
     public static partial class Screen

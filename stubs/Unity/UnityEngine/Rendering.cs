@@ -96,6 +96,8 @@ namespace UnityEngine
         public int sortingOrder;
         public float scaleFactor = 1f;
         public bool overrideSorting;
+        /// <summary>Lays out every canvas now; the stand-in's layout (preferredHeight) is always current.</summary>
+        public static void ForceUpdateCanvases() { }
     }
     public class CanvasGroup : Behaviour
     {
