@@ -34,6 +34,8 @@ public static class Program
             if (SceneManager.GetActiveScene().buildIndex == 1)
             {
                 Console.WriteLine("Dashboard shown. Profile: " + UnityEngine.Object.FindObjectOfType<CheckAccountScript>().ProfileName.text);
+                var lang = UnityEngine.Object.FindObjectOfType<LanguageManager>();
+                Console.WriteLine("Language: " + lang.CurrentLanguage.Language + ", section: " + lang.CurrentSection);
                 return 0;
             }
             foreach (var error in new[] { login.ER1, login.ER2 })

@@ -25,10 +25,11 @@ public class DownloadDirectoryFileWatcher : MonoBehaviour
         {
             directoryPath = "Obledor Labs_Data/";
         }
+        InitializeWatcher();
     }
 
     /// <summary>
-    /// The watcher is not active until this method runs, and Start does not call it.
+    /// The watcher is not active until this method runs; Start calls it.
     /// </summary>
     private void InitializeWatcher()
     {

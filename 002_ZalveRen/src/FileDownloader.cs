@@ -63,6 +63,7 @@ public class FileDownloader
     {
         // Each file gets its own WebClient, which is disposed after the download.
         using (WebClient client = new WebClient())
+        using (cancellationTokenSource.Token.Register(client.CancelAsync))
         {
             try
             {
