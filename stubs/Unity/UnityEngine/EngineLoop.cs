@@ -436,5 +436,17 @@ namespace UnityEngine
             Send(a, "OnTrigger" + phase, b.GetComponent<Collider>(), true);
             Send(b, "OnTrigger" + phase, a.GetComponent<Collider>(), true);
         }
+
+        /// <summary>A UI drag of the item onto the target (null: onto nothing), as the event system sends it:
+        /// OnBeginDrag and OnDrag to the item with the pointer at the target, OnDrop to the target, OnEndDrag.</summary>
+        public static void DragUI(GameObject item, GameObject target)
+        {
+            var data = new EventSystems.PointerEventData { pointerDrag = item };
+            foreach (var h in item.GetComponents<EventSystems.IBeginDragHandler>()) h.OnBeginDrag(data);
+            if (target != null) Input.mousePosition = target.transform.position;
+            foreach (var h in item.GetComponents<EventSystems.IDragHandler>()) h.OnDrag(data);
+            if (target != null) foreach (var h in target.GetComponents<EventSystems.IDropHandler>()) h.OnDrop(data);
+            foreach (var h in item.GetComponents<EventSystems.IEndDragHandler>()) h.OnEndDrag(data);
+        }
     }
 }
