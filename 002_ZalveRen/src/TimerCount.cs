@@ -17,9 +17,13 @@ public class TimerCount : MonoBehaviour
     public Animation anim;
     public GameSteps GS;
     /// <summary>
-    /// Stays 0 until ResetTimer is called, so Update takes the time-up branch from the first frame.
+    /// Stays 0 until ResetTimer is called, so Update flashes the digits from the first frame.
     /// </summary>
     private float timer;
+    /// <summary>
+    /// Set by ResetTimer; the time-up branch moves the step on once, when a started countdown ends.
+    /// </summary>
+    private bool counting;
     [SerializeField] private TextMeshProUGUI firstMinute;
     [SerializeField] private TextMeshProUGUI secondMinute;
     [SerializeField] private TextMeshProUGUI separator;
@@ -43,15 +47,19 @@ public class TimerCount : MonoBehaviour
             UpdateTimerDisplay(timer);
         } else {
             Flash();
-            anim.Stop("TimerCount");
-            gob.SetActive(true);
-            GS.GameManag++;
-            StartCoroutine(Wait());
+            if (counting) {
+                counting = false;
+                anim.Stop("TimerCount");
+                gob.SetActive(true);
+                GS.GameManag++;
+                StartCoroutine(Wait());
+            }
         }
     }
 
     public void ResetTimer() {
         timer = timeDuration;
+        counting = true;
     }
     
     public void UpdateTimerDisplay(float time) {
