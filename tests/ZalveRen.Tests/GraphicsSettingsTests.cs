@@ -193,6 +193,41 @@ public class GraphicsSettingsTests : EngineTest
         Assert.False(ResetDefaultSettingsUISettings.SettingsChanged);
     }
 
+    [Theory, InlineData(typeof(MainUIManagerAnimator)), InlineData(typeof(MainUIManagerEnglish))]
+    public void CloseAsksToSaveFirstThenReloadsTheSavedSettingsAndClosesTheActiveShellsPanel(Type active)
+    {
+        var d = SettingsDialog.Build();
+        d.SaveButton.Press();
+        var shell = ShellTests.OpenShell(active);
+        var other = ShellTests.BuildShell(active == typeof(MainUIManagerAnimator) ? typeof(MainUIManagerEnglish) : typeof(MainUIManagerAnimator));
+        ((MonoBehaviour)other).gameObject.SetActive(false);
+        shell.Temp = d.Reset;
+        shell.MakeSureToSaveSettingsPanel = d.Reset.MakeSureToSaveSettingsPanel;
+        d.Reset.MainUIManagerAnimatorArabic = active == typeof(MainUIManagerAnimator) ? shell : other;
+        d.Reset.MainUIManagerAnimatorEnglish = active == typeof(MainUIManagerEnglish) ? shell : other;
+        shell.ToggleGraphicsSettingsPanel();
+        EngineLoop.Run(1.8f);
+
+        d.Quality.dropdown.value = 2;
+        d.CloseButton.Press();
+        EngineLoop.Run(0.5f);
+        Assert.Equal(Vector3.one, d.Reset.MakeSureToSaveSettingsPanel.localScale);
+        Assert.DoesNotContain(d.Reset.ButtonsCanvasGroups, g => g.interactable);
+        Assert.True(shell.GraphicsSettingsCanvas.activeSelf);
+
+        d.CloseButton.Press();
+        EngineLoop.Run(1.5f);
+        Assert.Equal("High", d.Quality.dropdown.captionText.text);
+        Assert.Same(d.Assets[0], QualitySettings.renderPipeline);
+        Assert.Equal(Vector3.zero, d.Reset.MakeSureToSaveSettingsPanel.localScale);
+        Assert.False(shell.GraphicsSettingsCanvas.activeSelf || other.GraphicsSettingsCanvas.activeSelf);
+
+        shell.ToggleGraphicsSettingsPanel();
+        Assert.True(shell.GraphicsSettingsCanvas.activeSelf);
+        Assert.All(d.Reset.ButtonsCanvasGroups, g => Assert.True(g.interactable));
+        Assert.False(ResetDefaultSettingsUISettings.SettingsChanged);
+    }
+
     [Fact]
     public void TheOtherQualityPickersSetTheQualityLevel()
     {

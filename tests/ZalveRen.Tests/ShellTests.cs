@@ -21,7 +21,7 @@ public class ShellTests : EngineTest
 
     /// <summary>A shell as the experiment scenes hold it: every panel, canvas and button of the manager
     /// set, two aims, the glow manager off until the intro leaves, and the step manager.</summary>
-    static dynamic BuildShell(Type type)
+    internal static dynamic BuildShell(Type type)
     {
         MonoBehaviour ui = null;
         EngineLoop.Build(() =>
@@ -55,7 +55,7 @@ public class ShellTests : EngineTest
     }
 
     /// <summary>The shell once its intro has played in and out.</summary>
-    static dynamic OpenShell(Type type)
+    internal static dynamic OpenShell(Type type)
     {
         var ui = BuildShell(type);
         EngineLoop.Run(6f);

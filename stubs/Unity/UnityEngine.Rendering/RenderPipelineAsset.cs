@@ -2,5 +2,5 @@
 // renders with; it keeps its settings and draws nothing.
 namespace UnityEngine.Rendering
 {
-    public abstract class RenderPipelineAsset : Object { }
+    public abstract class RenderPipelineAsset : ScriptableObject { }
 }
