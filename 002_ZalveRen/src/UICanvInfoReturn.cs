@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DalriTix;
-using DalriTix.Experiment;
 using TMPro;
 using UnityEngine.SceneManagement;
 

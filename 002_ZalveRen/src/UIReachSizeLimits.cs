@@ -6,11 +6,9 @@ using UnityEngine.Networking;
 using System.Collections;
 using static ExperimentLanguageManager;
 using static UnityEngine.UI.Image;
-using static ExperimentGoalsManager;
 using Obi;
 using UnityEngine.Events;
 using System.Collections.Generic;
-using static JoystickPlayerExample;
 using UnityEngine.UI;
 
 

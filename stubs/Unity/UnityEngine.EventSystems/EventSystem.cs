@@ -21,6 +21,23 @@ namespace UnityEngine.EventSystems
         public bool IsPointerOverGameObject(int pointerId) { return PointerOverUI; }
         void OnEnable() { if (currentSystem == null) currentSystem = this; }
         void OnDisable() { if (currentSystem == this) currentSystem = null; }
+        /// <summary>Every active UI graphic that takes raycasts under the pointer (Overlay canvases: world units are
+        /// pixels), topmost (last in the hierarchy) first; an ICanvasRaycastFilter on the object can refuse the point.</summary>
+        public void RaycastAll(PointerEventData eventData, System.Collections.Generic.List<RaycastResult> raycastResults)
+        {
+            raycastResults.Clear();
+            var graphics = FindObjectsOfType<UnityEngine.UI.Graphic>();
+            for (int i = graphics.Length - 1; i >= 0; i--)
+            {
+                var g = graphics[i];
+                if (!g.isActiveAndEnabled || !g.raycastTarget || g.rectTransform == null) continue;
+                if (!RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, eventData.position)) continue;
+                bool valid = true;
+                foreach (var filter in g.GetComponents<ICanvasRaycastFilter>())
+                    if (!(filter is Behaviour b && !b.isActiveAndEnabled) && !filter.IsRaycastLocationValid(eventData.position, null)) valid = false;
+                if (valid) raycastResults.Add(new RaycastResult { gameObject = g.gameObject, screenPosition = eventData.position });
+            }
+        }
     }
 
     public abstract class BaseInputModule : UIBehaviour { }

@@ -46,6 +46,16 @@ namespace UnityEngine
         public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
         public static bool GetButton(string buttonName) { return GetAxis(buttonName) != 0f; }
         public static bool GetButtonDown(string buttonName) { return GetAxis(buttonName) != 0f; }
+        /// <summary>A key by the engine's name for it ("a", "r", "up", "left shift"...); unknown names throw as in the engine.</summary>
+        public static bool GetKey(string name) { return GetKey(KeyByName(name)); }
+        static KeyCode KeyByName(string name)
+        {
+            string n = name.Replace(" ", "");
+            if (n.Length == 1 && char.IsDigit(n[0])) n = "Alpha" + n;
+            if (n == "up" || n == "down" || n == "left" || n == "right") n += "Arrow";
+            if (System.Enum.TryParse(n, true, out KeyCode key)) return key;
+            throw new System.ArgumentException("Input Key named: " + name + " is unknown");
+        }
     }
 
     public enum KeyCode

@@ -121,5 +121,16 @@ namespace UnityEngine
         public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }
+        public Color32[] GetPixels32() { return System.Array.ConvertAll(pixels, c => (Color32)c); }
+        /// <summary>The colour at normalised coordinates, blended from the four nearest pixels (clamped at the edges).</summary>
+        public Color GetPixelBilinear(float u, float v)
+        {
+            float x = u * width - 0.5f, y = v * height - 0.5f;
+            int x0 = Mathf.FloorToInt(x), y0 = Mathf.FloorToInt(y);
+            float tx = x - x0, ty = y - y0;
+            var bottom = Color.Lerp(GetPixel(x0, y0), GetPixel(x0 + 1, y0), tx);
+            var top = Color.Lerp(GetPixel(x0, y0 + 1), GetPixel(x0 + 1, y0 + 1), tx);
+            return Color.Lerp(bottom, top, ty);
+        }
     }
 }

@@ -1,0 +1,34 @@
+// Stand-in of the Unity engine's RectTransformUtility: screen points against UI rectangles. Without a
+// camera the canvas is a Screen Space - Overlay one, whose world units are screen pixels; with one,
+// the point's ray meets the rectangle's plane.
+namespace UnityEngine
+{
+    public static class RectTransformUtility
+    {
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            localPoint = Vector2.zero;
+            Vector3 world = screenPoint;
+            if (cam != null)
+            {
+                var ray = cam.ScreenPointToRay(screenPoint);
+                var plane = new Plane(rect.rotation * Vector3.back, rect.position);
+                if (!plane.Raycast(ray, out float enter)) return false;
+                world = ray.GetPoint(enter);
+            }
+            var local = rect.InverseTransformPoint(world);
+            localPoint = new Vector2(local.x, local.y);
+            return true;
+        }
+
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
+        {
+            return RectangleContainsScreenPoint(rect, screenPoint, null);
+        }
+
+        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+        {
+            return ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out var local) && rect.rect.Contains(local);
+        }
+    }
+}
