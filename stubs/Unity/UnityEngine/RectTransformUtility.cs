@@ -1,6 +1,6 @@
 // Stand-in of the Unity engine's RectTransformUtility: screen points against UI rectangles. Without a
-// camera the canvas is a Screen Space - Overlay one, whose world units are screen pixels; with one,
-// the point's ray meets the rectangle's plane.
+// camera a screen point is taken into a rectangle's local space as a screen-space overlay canvas does
+// (the canvas's world units are screen pixels); with one, the point's ray meets the rectangle's plane.
 namespace UnityEngine
 {
     public static class RectTransformUtility
@@ -8,7 +8,7 @@ namespace UnityEngine
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
             localPoint = Vector2.zero;
-            Vector3 world = screenPoint;
+            var world = new Vector3(screenPoint.x, screenPoint.y, rect.position.z);
             if (cam != null)
             {
                 var ray = cam.ScreenPointToRay(screenPoint);
