@@ -1,6 +1,6 @@
 // Stand-in of the Unity engine's CharacterController: Move moves the object by the motion and, as the
 // engine does, sends OnControllerColliderHit to the object for each collider it then touches. It does
-// not slide or step: it stops short of nothing.
+// neither slide nor stop: it passes through what it meets.
 namespace UnityEngine
 {
     [System.Flags]
