@@ -1,6 +1,6 @@
 // Stand-in of the Unity engine's CharacterController: Move moves the object by the motion and, as the
-// engine does, sends OnControllerColliderHit to the object for each collider it then touches. It does
-// neither slide nor stop: it passes through what it meets.
+// engine does, sends OnControllerColliderHit to the object for each collider it then touches. It
+// neither slides nor stops: it passes through what it meets.
 namespace UnityEngine
 {
     [System.Flags]
