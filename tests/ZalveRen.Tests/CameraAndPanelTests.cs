@@ -340,11 +340,12 @@ public class CameraAndPanelTests : EngineTest
     }
 
     [Fact]
-    public void HintsSlideInPulseUntilStoppedAndTheArrowBobsAndScalesWithTheZoom()
+    public void HintsSlideInPulseUntilStoppedTheArrowBobsAndScalesWithTheZoomAndTheLabelIsCapitalised()
     {
         RectTransform hint = null;
         TutorialOutliner rings = null;
         GuideArrowAnimatorScript arrow = null;
+        TMPro.TMP_Text goal = null;
         var camera = Lab.MainCamera(Vector3.zero);
         EngineLoop.Build(() =>
         {
@@ -359,6 +360,9 @@ public class CameraAndPanelTests : EngineTest
             rings.OuterOutlineImage = rings.OuterOutline.gameObject.AddComponent<Image>();
             arrow = Make<GuideArrowAnimatorScript>();
             arrow.transform.position = new Vector3(0f, 10f, 0f);
+            goal = Make<TMPro.TextMeshProUGUI>("Goal");
+            goal.text = "zinc in acid";
+            goal.gameObject.AddComponent<UIReachSizeLimits>();
         });
         EngineLoop.Run(0.2f);
         Assert.Equal(1.6f, rings.OuterOutline.localScale.y, 3);
@@ -377,10 +381,11 @@ public class CameraAndPanelTests : EngineTest
         camera.fieldOfView = 65f;
         EngineLoop.Step(2);
         Assert.Equal(1.5f, arrow.transform.localScale.x, 3);
+        Assert.Equal("Zinc in acid", goal.text);
     }
 
     [Fact]
-    public void TheMarkerFollowsTheRopesCentreOfMassAndTheControllerPushesABox()
+    public void TheMarkerFollowsTheRopesCentreOfMassAndTheControllerPushesOnlySidewaysOnItsLayers()
     {
         ActorCOMTransform marker = null;
         CharacterController walker = null;
@@ -407,24 +412,10 @@ public class CameraAndPanelTests : EngineTest
         Assert.Equal(new Vector3(10f, 2.5f, 0f), marker.transform.position);
         walker.Move(new Vector3(0.6f, 0f, 0f));
         Assert.Equal(new Vector3(1.1f, 0f, 0f), box.velocity);
-    }
-
-    [Fact]
-    public void NoPushOnBodiesOfOtherLayersOrWhenSteppingDown()
-    {
-        CharacterController walker = null;
-        Rigidbody box = null;
-        EngineLoop.Build(() =>
-        {
-            walker = Make<CharacterController>("Player");
-            var push = walker.gameObject.AddComponent<BasicRigidBodyPush>();
-            push.canPush = true;
-            push.pushLayers = 1 << 8;
-            box = Lab.Thing("Crate", position: new Vector3(1f, 0f, 0f)).AddComponent<Rigidbody>();
-        });
-        walker.Move(new Vector3(0.6f, 0f, 0f));
-        box.gameObject.layer = 8;
+        box.velocity = Vector3.zero;
         walker.Move(new Vector3(0.1f, -0.5f, 0f));
+        box.gameObject.layer = 0;
+        walker.Move(new Vector3(0.1f, 0f, 0f));
         Assert.Equal(Vector3.zero, box.velocity);
     }
 
