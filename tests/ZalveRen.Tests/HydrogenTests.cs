@@ -1,5 +1,6 @@
-// Zinc and acid: zinc into the test tube and the beaker with the forceps, the reaction in the beaker
-// and the balloon on it, through the step manager's steps.
+// Zinc and acid: zinc into the test tube and the beaker with the forceps, the acid by pipette, the
+// splint's pop test, the reaction in the beaker and the balloon on it, through the step manager's steps.
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +13,10 @@ public class HydrogenTests : EngineTest
         public GameObject ZnPlate, TestTube, Beaker;
         public TakeOffForced BeakerCap;
         public Ballon Balloon;
+        public GameObject Acid, AcidCap;
+        public PipetteScriptC Pipette;
+        public StartFire Burner;
+        public WoodStick Stick;
     }
 
     static GameObject Hidden(string name, params System.Type[] components)
@@ -23,7 +28,8 @@ public class HydrogenTests : EngineTest
 
     // The scene: the step manager, the zinc plate, the test tube, the beaker with its cap (taken off
     // for good), its animator (held off until the balloon) and reaction effects, the forceps and the
-    // balloon with its cursor icon.
+    // balloon with its cursor icon; the acid with its cap, the pipette with its volume field and errors,
+    // the burner and the splint, in a scene whose language is English.
     static Lab BuildLab(int step = 0)
     {
         var lab = new Lab();
@@ -58,6 +64,34 @@ public class HydrogenTests : EngineTest
             b.BeakerHere = new GameObject("BeakerHere");
             b.AirBallon = Hidden("AirBalloon", typeof(Animator));
             b.Self = b.gameObject;
+            b.AirBallon.AddComponent<BoxCollider>();
+            b.AirBallon.tag = "AirBallon";
+
+            var lang = Make<ExperimentLanguageManager>("LanguageManager");
+            lang.CurrentLanguage = LanguageType.English;
+            lab.Acid = new GameObject("HCl", typeof(BoxCollider)) { tag = "HCL" };
+            lab.AcidCap = new GameObject("HClCap", typeof(BoxCollider));
+            lab.AcidCap.AddComponent<TakeOff>().newpos = Vector3.one;
+            var p = lab.Pipette = new GameObject("Pipette", typeof(BoxCollider), typeof(Animation), typeof(MouseTarget2D)).AddComponent<PipetteScriptC>();
+            p.HCL_CAP = lab.AcidCap.GetComponent<TakeOff>();
+            p.UICanvas = Hidden("VolumeCanvas", typeof(Animation));
+            p.InputField = Make<TMP_InputField>("Volume");
+            p.CorrectVolError_Arabic = Hidden("ErrorArabic");
+            p.CorrectVolError_English = Hidden("ErrorEnglish");
+            p.LanguageManager = lang;
+
+            lab.Burner = new GameObject("Burner", typeof(BoxCollider)) { tag = "Fire" }.AddComponent<StartFire>();
+            lab.Burner.FirePS = Hidden("BurnerFlame");
+            var s = lab.Stick = new GameObject("Splint", typeof(BoxCollider), typeof(Animation), typeof(MouseTarget2D)).AddComponent<WoodStick>();
+            s.StartFire = lab.Burner;
+            s.Flame = Hidden("SplintFlame", typeof(ParticleSystem));
+            s.Bomb_PS = Make<ParticleSystem>("Pop");
+            s.AirBallonExplosion_PS = Make<ParticleSystem>("Burst");
+            s.TestTube_VirtualCam = Hidden("TubeCam");
+            s.AirBallon_VirtualCam = Hidden("BalloonCam");
+            s.AirBallon = b.AirBallon;
+            s.NoteAnim = Make<Animation>("Note");
+            s.LanguageManager = lang;
         });
         lab.Steps.CurrentStep = step;
         EngineLoop.Step();
@@ -105,6 +139,63 @@ public class HydrogenTests : EngineTest
     }
 
     [Fact]
+    public void ThePipetteTakesTenOfAcidAndShowsTheErrorInTheLanguageInUseForOtherVolumes()
+    {
+        var lab = BuildLab(4);
+        var p = lab.Pipette;
+        EngineLoop.Collide(p.gameObject, lab.Acid);
+        Assert.False(lab.Steps.IsCurrentStepRunning());
+        EngineLoop.Click(lab.AcidCap);
+        EngineLoop.Collide(p.gameObject, lab.Acid);
+        Assert.Equal("PipetteIn Anim", p.GetComponent<Animation>().LastPlayed);
+        EngineLoop.Run(1f);
+        Assert.True(p.UICanvas.activeSelf);
+        p.InputField.Type("5");
+        Assert.True(p.CorrectVolError_English.activeSelf);
+        Assert.False(p.CorrectVolError_Arabic.activeSelf);
+        Assert.Equal("CorrectValumShake Anim", p.UICanvas.GetComponent<Animation>().LastPlayed);
+        Assert.True(lab.Steps.IsCurrentStepRunning());
+        p.InputField.Type("10");
+        Assert.False(p.UICanvas.activeSelf || p.CorrectVolError_English.activeSelf);
+        Assert.Equal("PipetteAnim", p.GetComponent<Animation>().LastPlayed);
+        EngineLoop.Run(1.5f);
+        Assert.Equal(5, lab.Steps.CurrentStep);
+        EngineLoop.Collide(p.gameObject, lab.TestTube);
+        Assert.Equal("PipetteDrop Anim", p.GetComponent<Animation>().LastPlayed);
+        EngineLoop.Run(3f);
+        Assert.Equal(6, lab.Steps.CurrentStep);
+    }
+
+    [Fact]
+    public void TheSplintLightsAtTheBurningBurnerAndPopsAtTheTube()
+    {
+        var lab = BuildLab(6);
+        var s = lab.Stick;
+        EngineLoop.Collide(s.gameObject, lab.Burner.gameObject);
+        Assert.False(lab.Steps.IsCurrentStepRunning());
+        EngineLoop.Click(lab.Burner.gameObject);
+        EngineLoop.Collide(s.gameObject, lab.Burner.gameObject);
+        Assert.Equal("FireWoodStick", s.GetComponent<Animation>().LastPlayed);
+        EngineLoop.Click(lab.Burner.gameObject);
+        Assert.True(lab.Burner.IsFireActive);
+        EngineLoop.Call(s, "OnFireWoodStick", null);
+        Assert.True(s.Flame.activeSelf);
+        EngineLoop.Run(3f);
+        Assert.Equal(7, lab.Steps.CurrentStep);
+        Assert.False(lab.Burner.stop_action);
+
+        EngineLoop.Collide(s.gameObject, lab.TestTube);
+        EngineLoop.Call(s, "OnTestTubeBomb", null);
+        Assert.True(s.Bomb_PS.isPlaying && s.TestTube_VirtualCam.activeSelf);
+        EngineLoop.Run(2f);
+        Assert.Equal("NoteAnim", s.NoteAnim.LastPlayed);
+        EngineLoop.Run(25f);
+        Assert.Equal(8, lab.Steps.CurrentStep);
+        Assert.Equal("NoteAnimFinish", s.NoteAnim.LastPlayed);
+        Assert.False(s.Flame.activeSelf || s.TestTube_VirtualCam.activeSelf);
+    }
+
+    [Fact]
     public void ZincInTheOpenBeakerBubblesBoilsAndSmokes()
     {
         var lab = BuildLab(8);
@@ -137,9 +228,13 @@ public class HydrogenTests : EngineTest
     }
 
     [Fact]
-    public void TheBalloonOnTheOpenBeakerInflates()
+    public void TheBalloonOnTheOpenBeakerInflatesAndTheLitSplintBurstsIt()
     {
+        var english = ShellTests.BuildShell(typeof(MainUIManagerEnglish));
+        var arabic = ShellTests.BuildShell(typeof(MainUIManagerAnimator));
         var lab = BuildLab(12);
+        lab.Stick.EnglishUI = english;
+        lab.Stick.ArabicUI = arabic;
         EngineLoop.Click(lab.BeakerCap.gameObject);
         EngineLoop.MouseOver(lab.Balloon.gameObject);
         Assert.NotNull(Cursor.Current);
@@ -153,6 +248,22 @@ public class HydrogenTests : EngineTest
         Assert.Equal(13, lab.Steps.CurrentStep);
         Assert.True(lab.Balloon.AirBallon.activeSelf);
         Assert.False(lab.Balloon.BeakerHere.activeSelf);
+
+        EngineLoop.Click(lab.Burner.gameObject);
+        EngineLoop.Collide(lab.Stick.gameObject, lab.Burner.gameObject);
+        EngineLoop.Run(3f);
+        Assert.Equal(14, lab.Steps.CurrentStep);
+        EngineLoop.Collide(lab.Stick.gameObject, lab.Balloon.AirBallon);
+        Assert.True(lab.Stick.AirBallon_VirtualCam.activeSelf);
+        EngineLoop.Run(2f);
+        Assert.True(lab.Balloon.AirBallon.GetComponent<Animator>().GetBool("explode"));
+        Assert.True(lab.Stick.AirBallonExplosion_PS.isPlaying);
+        EngineLoop.Run(4.9f);
+        Assert.False(english.ResetButtonCanvas.activeSelf);
+        EngineLoop.Run(0.1f);
+        Assert.Equal(15, lab.Steps.CurrentStep);
+        Assert.True(english.ResetButtonCanvas.activeSelf);
+        Assert.False(arabic.ResetButtonCanvas.activeSelf);
     }
 
     [Fact]

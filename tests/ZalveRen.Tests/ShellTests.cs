@@ -21,7 +21,7 @@ public class ShellTests : EngineTest
 
     /// <summary>A shell as the experiment scenes hold it: every panel, canvas and button of the manager
     /// set, two aims, the glow manager off until the intro leaves, and the step manager.</summary>
-    static dynamic BuildShell(Type type)
+    internal static dynamic BuildShell(Type type)
     {
         MonoBehaviour ui = null;
         EngineLoop.Build(() =>

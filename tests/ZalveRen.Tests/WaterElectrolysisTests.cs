@@ -12,7 +12,9 @@ public class WaterElectrolysisTests : EngineTest
         public GameObject RightTubeLiquid, LeftTubeLiquid, RightTubeReference, LeftTubeReference, AcidBottle, AcidCap, Dropper;
         public GameObject RightLiquid, LeftLiquidMesh, GasesCamera, RightLabel, LeftLabel, PauseButton, RightOnCarrier, LeftOnCarrier;
         public GameObject PowerSupply, Canvas, PowerCanvas, Tip, PowerCamera, PlayerCamera, Switch, Controller, Knob;
-        public GameObject Focus, FocusObject, FocusUI;
+        public GameObject Focus, FocusObject, FocusUI, RightCap, LeftCap, EffectsCamera, Flame;
+        public StartFire Burner;
+        public WoodStick_WaterElectroLysis Stick;
         public ParticleSystem RightStream, Acid, Bubbles;
         public Button Return;
 
@@ -106,6 +108,20 @@ public class WaterElectrolysisTests : EngineTest
                 var focus = lab.Focus.AddComponent<Trun_Focus_WaterElectrolysis>();
                 lab.FocusObject = focus.dragGam = new GameObject("Power supply model");
                 lab.FocusUI = focus.dragGamUI = new GameObject("Power supply UI copy");
+
+                lab.Burner = Lab.Thing("Burner", "Fire").AddComponent<StartFire>();
+                lab.Burner.FirePS = Hidden("Burner flame");
+                var stick = lab.Stick = Tool("Wood stick", "Untagged").AddComponent<WoodStick_WaterElectroLysis>();
+                stick.StartFire = lab.Burner;
+                stick.Fire = Make<ParticleSystem>("Stick fire");
+                lab.Flame = stick.FireObject = new GameObject("Stick flame", typeof(Animation));
+                lab.RightCap = stick.RightTestTubeCAP = new GameObject("Right tube cap", typeof(Animation));
+                lab.LeftCap = stick.LeftTestTubeCAP = new GameObject("Left tube cap", typeof(Animation));
+                stick.H2Effect = Make<ParticleSystem>("H2 pop");
+                stick.O2Effect = Make<ParticleSystem>("O2 glow");
+                lab.EffectsCamera = stick.EffectsCamera = Hidden("Effects camera");
+                stick.LanguageManager = Make<ExperimentLanguageManager>("Language manager");
+                stick.LanguageManager.CurrentLanguage = LanguageType.English;
             });
             EngineLoop.Step();
             return lab;
@@ -220,6 +236,46 @@ public class WaterElectrolysisTests : EngineTest
         Assert.True(lab.RightOnCarrier.activeSelf);
         Assert.Equal(12, lab.Steps.CurrentStep);
         Assert.False(lab.Steps.IsCurrentStepRunning());
+    }
+
+    [Fact]
+    public void TheLitStickPopsTheHydrogenAndRelightsInTheOxygenThenTheResetButtonShows()
+    {
+        var english = ShellTests.BuildShell(typeof(MainUIManagerEnglish));
+        var arabic = ShellTests.BuildShell(typeof(MainUIManagerAnimator));
+        var lab = Scene.Build();
+        lab.Stick.EnglishUI = english;
+        lab.Stick.ArabicUI = arabic;
+        lab.Steps.CurrentStep = 12;
+        lab.Bring(lab.Stick.gameObject, lab.Burner.gameObject, 0f);
+        Assert.Null(Clip(lab.Stick.gameObject));
+        EngineLoop.Click(lab.Burner.gameObject);
+        lab.Bring(lab.Stick.gameObject, lab.Burner.gameObject, 2f);
+        Assert.Equal("Wood Stick Fire Anim", Clip(lab.Stick.gameObject));
+        Assert.True(lab.Stick.Fire.isPlaying && lab.Burner.stop_action);
+        EngineLoop.Run(1f);
+        Assert.Equal(13, lab.Steps.CurrentStep);
+        Assert.False(lab.Burner.stop_action);
+
+        lab.Bring(lab.Stick.gameObject, lab.RightTube, 0f);
+        Assert.Equal("RightTestTubeReference_CAP", Clip(lab.RightCap));
+        Assert.Equal("Wood Stick RightTestTube H2 Effect", Clip(lab.Stick.gameObject));
+        EngineLoop.Call(lab.Stick, "OnH2Effect", null);
+        Assert.True(lab.Stick.H2Effect.isPlaying && lab.EffectsCamera.activeSelf);
+        EngineLoop.Run(22f);
+        Assert.Equal(14, lab.Steps.CurrentStep);
+        Assert.False(lab.EffectsCamera.activeSelf);
+
+        lab.Bring(lab.Stick.gameObject, lab.LeftTube, 0f);
+        Assert.Equal("LeftTestTubeReference_CAP", Clip(lab.LeftCap));
+        EngineLoop.Call(lab.Stick, "OnO2Effect", null);
+        Assert.Equal("IncreaseFire", Clip(lab.Flame));
+        EngineLoop.Run(21.9f);
+        Assert.False(english.ResetButtonCanvas.activeSelf);
+        EngineLoop.Run(0.1f);
+        Assert.Equal(15, lab.Steps.CurrentStep);
+        Assert.True(english.ResetButtonCanvas.activeSelf);
+        Assert.False(arabic.ResetButtonCanvas.activeSelf);
     }
 
     [Fact]
