@@ -441,7 +441,7 @@ namespace UnityEngine
         /// OnBeginDrag and OnDrag to the item with the pointer at the target, OnDrop to the target, OnEndDrag.</summary>
         public static void DragUI(GameObject item, GameObject target)
         {
-            var data = new EventSystems.PointerEventData { pointerDrag = item };
+            var data = new EventSystems.PointerEventData(EventSystems.EventSystem.current) { pointerDrag = item };
             foreach (var h in item.GetComponents<EventSystems.IBeginDragHandler>()) h.OnBeginDrag(data);
             if (target != null) Input.mousePosition = target.transform.position;
             foreach (var h in item.GetComponents<EventSystems.IDragHandler>()) h.OnDrag(data);
