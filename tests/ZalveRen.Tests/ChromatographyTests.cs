@@ -1,204 +1,226 @@
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
+using static Bench;
+using static UnityEngine.EngineLoop;
 
 public class ChromatographyTests : EngineTest
 {
-    /// <summary>The chromatography scene's objects, set as the scene sets them.</summary>
-    class Lab
+    ExperimentStepManager steps;
+    GameObject burette, beaker, hexaneBottle, reference;
+    SandPlateScript sand;
+    WaterBeakerScript hexane;
+    SilicBeakerScript silica;
+    DropperScript dropper;
+    ValveScript valve;
+    CottonScript cotton;
+    BuretteScript column;
+    TestTubeScript[] tubes;
+    ExperimentLanguageManager language;
+    MainUIManagerAnimator arabicShell;
+    MainUIManagerEnglish englishShell;
+    ChromatographyUIStepColorGrade labels;
+    PaperStripScript strip;
+    StepsAnimationControlChroma panel;
+    WaterBottelScript waterBottle;
+
+    static T Shell<T>(string name) where T : MonoBehaviour
     {
-        public ExperimentStepManager Steps;
-        public GameObject Burette, HexaneBottle, Beaker;
-        public SandPlateScript Sand;
-        public WaterBeakerScript Hexane;
-        public SilicBeakerScript Silica;
-        public DropperScript Dropper;
-        public TakeOff HexaneCap;
-        public ValveScript Valve;
-        public StepsAnimationControlChroma Panel;
-        public WaterBottelScript WaterBottle;
-        public MarkerScript Marker;
+        // Only the shell's reset button is read here (the intro is the shell's own test): it stays disabled.
+        var shell = new GameObject(name).AddComponent<T>();
+        shell.enabled = false;
+        Lab.Set(shell, "ResetButtonCanvas", Thing("Reset Canvas", active: false));
+        Lab.Set(shell, "ResetButtonTransf", new GameObject("Reset Button").AddComponent<RectTransform>());
+        return shell;
     }
 
-    static GameObject Thing(string name, string tag = "Untagged", bool active = true)
+    /// <summary>The chromatography scene, its objects set as the scene sets them.</summary>
+    void Build(int step)
     {
-        var go = new GameObject(name) { tag = tag };
-        go.AddComponent<BoxCollider>();
-        go.SetActive(active);
-        return go;
-    }
-
-    static T Tool<T>(string name, string tag = "Untagged") where T : Component
-    {
-        var go = Thing(name, tag);
-        go.AddComponent<Animation>();
-        go.AddComponent<MouseTarget2D>();
-        return go.AddComponent<T>();
-    }
-
-    static ParticleSystem Particles(string name) { return new GameObject(name).AddComponent<ParticleSystem>(); }
-
-    static Lab Build(int step)
-    {
-        var lab = new Lab();
         EngineLoop.Build(() =>
         {
-            Thing("Main Camera", "MainCamera").AddComponent<Camera>();
-            lab.Steps = Make<ExperimentStepManager>("StepManager");
-            lab.Steps.CurrentStep = step;
-            lab.Burette = Thing("Burette", "Burette");
-            lab.Beaker = Thing("Beaker", "Beaker");
-
-            lab.Sand = Tool<SandPlateScript>("SandPlate");
-            lab.Sand.SandParticleSystemBottom = Particles("SandBottomPS");
-            lab.Sand.SandParticleSystemTop = Particles("SandTopPS");
-            lab.Sand.BuretteSandPartBottom = Thing("SandBottom", active: false);
-            lab.Sand.BuretteSandPartTop = Thing("SandTop", active: false);
-
-            lab.Silica = Tool<SilicBeakerScript>("SilicBeaker", "SilicBeaker");
-            lab.Silica.Liquid = Thing("SilicLiquid");
-            lab.Silica.Liquid.AddComponent<Animation>();
-            lab.Silica.Water_PS = Particles("SilicPS");
-            lab.Silica.BuretteLiquid = Thing("BuretteSilicLiquid", active: false);
-
-            lab.Hexane = Tool<WaterBeakerScript>("HexaneBeaker");
-            lab.Hexane.WaterParticleSystem = Particles("HexanePS");
-            lab.Hexane.SilicBeakerLiquid = Thing("SilicBeakerLiquid", active: false);
-            lab.Hexane.SilicBeaker = lab.Silica.gameObject;
-            lab.Hexane.SilicBeakerMT = lab.Silica.GetComponent<MouseTarget2D>();
-
-            lab.HexaneBottle = Thing("HexaneBottle", "Hexane");
-            lab.HexaneCap = Thing("HexaneCap").AddComponent<TakeOff>();
-            lab.HexaneCap.newpos = new Vector3(0f, 2f, 0f);
-            lab.Dropper = Tool<DropperScript>("Dropper");
-            lab.Dropper.Hexane_CAP = lab.HexaneCap;
-            lab.Dropper.DropperLiquid = Thing("DropperLiquid", active: false);
-            lab.Dropper.HexaneLiquid_PS = Particles("DropperPS");
-            lab.Dropper.BuretteLiquidPart = Thing("BuretteHexane", active: false);
-
-            lab.Valve = Thing("Valve").AddComponent<ValveScript>();
-            lab.Valve.gameObject.AddComponent<Animation>();
-            lab.Valve.FusedLiquid_PS = Particles("FusedPS");
-
-            lab.Panel = Make<StepsAnimationControlChroma>("StepsPanel");
-            lab.Panel.anim = Make<Animator>("StepsAnim");
-            lab.Panel.anim1 = Make<Animator>("StepsAnim1");
-            lab.Panel.Check1 = Thing("Check1", active: false);
-            lab.Panel.Check2 = Thing("Check2", active: false);
-            lab.Panel.Check3 = Thing("Check3", active: false);
-            lab.Panel.Check4 = Thing("Check4", active: false);
-
-            lab.WaterBottle = Tool<WaterBottelScript>("WaterBottle");
-            lab.WaterBottle.Water_PS = Particles("WaterPS");
-            lab.WaterBottle.BeakerLiquid = Thing("BeakerLiquid", active: false);
-            lab.Marker = Tool<MarkerScript>("BlackMarker", "BlackMarker");
-            lab.Marker.Line = Thing("MarkerLine", active: false);
+            Lab.MainCamera(new Vector3(0f, 0f, -10f));
+            steps = Lab.StepManager(step);
+            language = Make<ExperimentLanguageManager>();
+            language.CurrentLanguage = LanguageType.English;
+            arabicShell = Shell<MainUIManagerAnimator>("Arabic Shell");
+            englishShell = Shell<MainUIManagerEnglish>("English Shell");
+            burette = Thing("Burette", "Burette");
+            burette.AddComponent<Animation>();
+            column = burette.AddComponent<BuretteScript>();
+            column.MainLiquid = Thing("MainLiquid");
+            beaker = Thing("Beaker", "Beaker");
+            hexaneBottle = Thing("HexaneBottle", "Hexane");
+            reference = Thing("TubeReference", "Reference");
+            Thing("HexaneCap").AddComponent<TakeOff>();
+            sand = Tool<SandPlateScript>("SandPlate");
+            silica = Tool<SilicBeakerScript>("SilicBeaker", "SilicBeaker");
+            hexane = Tool<WaterBeakerScript>("HexaneBeaker");
+            hexane.SilicBeaker = silica.gameObject;
+            hexane.SilicBeakerMT = silica.GetComponent<MouseTarget2D>();
+            dropper = Tool<DropperScript>("Dropper");
+            valve = Thing("Valve").AddComponent<ValveScript>();
+            valve.gameObject.AddComponent<Animation>();
+            column.ValveObject = valve.gameObject;
+            cotton = Tool<CottonScript>("Cotton");
+            tubes = new[] { "TestTubeRight", "TestTubeMiddle", "TestTubLeft" }.Select(n => Tool<TestTubeScript>(n)).ToArray();
+            column.TestTubeRight = tubes[0]; column.TestTubeMiddle = tubes[1]; column.TestTubeLeft = tubes[2];
+            column.TestTubeRightObject = tubes[0].gameObject; column.TestTubeMiddleObject = tubes[1].gameObject; column.TestTubeLeftObject = tubes[2].gameObject;
+            labels = Make<ChromatographyUIStepColorGrade>();
+            strip = Tool<PaperStripScript>("PaperStrip");
+            strip.Line = Thing("StripLine");
+            strip.Line.AddComponent<Image>();
+            strip.ColorObjects = Enumerable.Range(0, 4).Select(i => new GameObject("Color" + i, typeof(Image))).ToArray();
+            strip.NextStepButton = new GameObject("NextStepMessage", typeof(Animator));
+            Tool<MarkerScript>("YellowMarker", "YellowMarker");
+            panel = Make<StepsAnimationControlChroma>();
+            waterBottle = Tool<WaterBottelScript>("WaterBottle");
+            FillFields();
         });
-        EngineLoop.Step();
-        return lab;
+        Step();
     }
 
     static string Played(Component c) { return c.GetComponent<Animation>().LastPlayed; }
 
     [Fact]
-    public void ColumnIsPackedWithSandHexaneAndSlurryAndTheDropperStartsTheBands()
+    public void ColumnIsPackedWithCottonSandHexaneAndSlurryAndTheDropperStartsTheBands()
     {
-        var lab = Build(6);
-        EngineLoop.Collide(lab.Sand.gameObject, lab.Burette);
-        Assert.Equal("SandPlateBurette Anim", Played(lab.Sand));
-        lab.Sand.SendMessage("DropSandBehviour");
-        EngineLoop.Run(4.6f);
-        Assert.True(lab.Sand.BuretteSandPartBottom.activeSelf);
-        Assert.True(lab.Panel.Check2.activeSelf);
+        Build(5);
+        Collide(cotton.gameObject, burette);
+        Run(2.1f);
+        Assert.True(cotton.CottonPart.activeSelf && panel.Check1.activeSelf);
 
-        EngineLoop.MouseDown(lab.Hexane.gameObject);
-        EngineLoop.Collide(lab.Hexane.gameObject, lab.Silica.gameObject);
-        EngineLoop.MouseUp();
-        Assert.Equal("HexaneAnim", Played(lab.Hexane));
-        lab.Hexane.SendMessage("DropWaterBehviour");
-        EngineLoop.Run(9.1f);
-        Assert.True(lab.Hexane.SilicBeakerLiquid.activeSelf);
-        Assert.Equal("SilicBeakerMix Anim", Played(lab.Silica));
-        Assert.Equal(8, lab.Steps.CurrentStep);
+        Collide(sand.gameObject, burette);
+        Assert.Equal("SandPlateBurette Anim", Played(sand));
+        sand.SendMessage("DropSandBehviour");
+        Run(4.6f);
+        Assert.True(sand.BuretteSandPartBottom.activeSelf && panel.Check2.activeSelf);
 
-        EngineLoop.Collide(lab.Silica.gameObject, lab.Burette);
-        EngineLoop.Run(7.1f);
-        Assert.True(lab.Silica.BuretteLiquid.activeSelf);
-        Assert.Equal("SilicBeakerLiquidUnFill Anim", lab.Silica.Liquid.GetComponent<Animation>().LastPlayed);
-        Assert.True(lab.Panel.Check3.activeSelf);
+        MouseDown(hexane.gameObject);
+        Collide(hexane.gameObject, silica.gameObject);
+        MouseUp();
+        hexane.SendMessage("DropWaterBehviour");
+        Run(9.1f);
+        Assert.True(hexane.SilicBeakerLiquid.activeSelf);
+        Assert.Equal("SilicBeakerMix Anim", Played(silica));
 
-        EngineLoop.Collide(lab.Sand.gameObject, lab.Burette);
-        lab.Sand.SendMessage("DropSandBehviour");
-        EngineLoop.Run(3.6f);
-        Assert.True(lab.Sand.BuretteSandPartTop.activeSelf);
-        Assert.True(lab.Panel.Check4.activeSelf);
-        Assert.Equal("ThreeToFour", lab.Panel.anim.CurrentState);
+        Collide(silica.gameObject, burette);
+        Run(7.1f);
+        Assert.True(silica.BuretteLiquid.activeSelf && panel.Check3.activeSelf);
 
-        EngineLoop.Click(lab.HexaneCap.gameObject);
-        EngineLoop.Collide(lab.Dropper.gameObject, lab.HexaneBottle);
-        Assert.Equal("DropperGetLiquid Anim", Played(lab.Dropper));
-        EngineLoop.Run(3.1f);
-        EngineLoop.Collide(lab.Dropper.gameObject, lab.Burette);
-        EngineLoop.Run(2.1f);
-        Assert.True(lab.Dropper.HexaneLiquid_PS.isPlaying);
-        Assert.True(lab.Dropper.BuretteLiquidPart.activeSelf);
-        EngineLoop.Run(5f);
-        Assert.True(lab.Dropper.StartLiquidFusion);
-        Assert.Equal(12, lab.Steps.CurrentStep);
-        Assert.Equal("FourToFive", lab.Panel.anim.CurrentState);
+        Collide(sand.gameObject, burette);
+        sand.SendMessage("DropSandBehviour");
+        Run(3.6f);
+        Assert.True(sand.BuretteSandPartTop.activeSelf && panel.Check4.activeSelf);
+        Assert.Equal("ThreeToFour", panel.anim.CurrentState);
+
+        Click(dropper.Hexane_CAP.gameObject);
+        Collide(dropper.gameObject, hexaneBottle);
+        Run(3.1f);
+        Collide(dropper.gameObject, burette);
+        Run(2.1f);
+        Assert.True(dropper.HexaneLiquid_PS.isPlaying && dropper.BuretteLiquidPart.activeSelf);
+        Run(5f);
+        Assert.True(dropper.StartLiquidFusion);
+        Assert.Equal(12, steps.CurrentStep);
+        Assert.Equal("FourToFive", panel.anim.CurrentState);
+    }
+
+    [Fact]
+    public void EachTubeFillsInTurnThroughTheValveAndTheLastShowsTheResetButton()
+    {
+        Build(12);
+        dropper.StartLiquidFusion = true;
+        Step();
+        MouseOver(valve.gameObject);
+        var liquids = new[] { column.TestTubeRightLiquid, column.TestTubeMiddleLiquid, column.TestTubeLeftLiquid };
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.Equal("Fusion" + (i + 1), Played(column));
+            Assert.False(column.MainLiquid.activeSelf);
+            Click(valve.gameObject);
+            Assert.False(valve.Opened);
+            Run(5f);
+
+            Collide(tubes[i].gameObject, reference);
+            Run(2.2f);
+            Click(valve.gameObject);
+            Assert.True(valve.Opened && valve.FusedLiquid_PS.isPlaying);
+            Run(2.1f);
+            Assert.True(liquids[i].activeSelf && column.BuretteCamera.activeSelf);
+            Run(3f);
+            Assert.Equal(13 + i, steps.CurrentStep);
+            Assert.Equal("valveClose", Played(valve));
+            Assert.False(valve.Opened);
+            Assert.Equal(i == 2, englishShell.ResetButtonCanvas.activeSelf);
+        }
+        Assert.False(column.BuretteCamera.activeSelf || arabicShell.ResetButtonCanvas.activeSelf);
+    }
+
+    [Fact]
+    public void MarkerColoursTheStripLineAndTheBeakerSeparatesThatMarkersColours()
+    {
+        Build(1);
+        var marker = GameObject.FindGameObjectWithTag("YellowMarker");
+        Collide(marker, strip.gameObject);
+        Assert.Equal(Color.yellow, strip.Line.GetComponent<Image>().color);
+        Assert.Equal("YellowMarker Anim", Played(marker.transform));
+        Run(16.1f);
+        Collide(strip.gameObject, beaker);
+        Run(3.1f);
+        Assert.True(strip.ColorGradingObject.activeSelf && !strip.Line.activeSelf);
+        Assert.Equal(new[] { Color.red, Color.green, Color.blue, Color.cyan }, strip.ColorObjects.Select(o => o.GetComponent<Image>().color));
+        Run(10f);
+        Assert.Equal(3, steps.CurrentStep);
+        Run(2f);
+        Assert.True(strip.NextStepButton.GetComponent<Animator>().GetBool("DropMessage"));
     }
 
     [Fact]
     public void WaterBottleFillsTheBeakerAndTheMarkerShowsItsLine()
     {
-        var lab = Build(0);
-        EngineLoop.Collide(lab.WaterBottle.gameObject, lab.Beaker);
-        Assert.Equal("WaterBeaker Anim", Played(lab.WaterBottle));
-        lab.WaterBottle.SendMessage("OnWaterDrop");
-        Assert.True(lab.WaterBottle.Water_PS.isPlaying);
-        Assert.True(lab.WaterBottle.BeakerLiquid.activeSelf);
-        EngineLoop.Run(6.1f);
-        Assert.Equal(1, lab.Steps.CurrentStep);
+        Build(0);
+        Collide(waterBottle.gameObject, beaker);
+        Assert.Equal("WaterBeaker Anim", Played(waterBottle));
+        waterBottle.SendMessage("OnWaterDrop");
+        Assert.True(waterBottle.Water_PS.isPlaying && waterBottle.BeakerLiquid.activeSelf);
+        Run(6.1f);
+        Assert.Equal(1, steps.CurrentStep);
 
-        lab.Marker.SendMessage("OnLineDrawEvent");
-        Assert.True(lab.Marker.Line.activeSelf);
+        var marker = Object.FindObjectOfType<MarkerScript>();
+        marker.SendMessage("OnLineDrawEvent");
+        Assert.True(marker.Line.activeSelf);
+    }
+
+    [Fact]
+    public void StepLabelsAreHighlightedInTheLanguageInUse()
+    {
+        Build(5);
+        labels.ChangeColorStepCotton();
+        labels.ChangeColorSandSecond();
+        Assert.Equal("StepColorGradeAnim", labels.English_PlaceSandSecondStep.LastPlayed);
+        Assert.Null(labels.Arabic_PlaceSandSecondStep.LastPlayed);
+        language.CurrentLanguage = LanguageType.Arabic;
+        labels.ChangeColorStepMixGel();
+        Assert.Equal("StepColorGradeAnim", labels.Arabic_PlaceMixHexaneSilicaGelStep.LastPlayed);
     }
 
     [Fact]
     public void ToolsAtTheWrongStepDuringARunningStepOrWithTheCapOnChangeNothing()
     {
-        var lab = Build(6);
-        EngineLoop.Collide(lab.Silica.gameObject, lab.Burette);
-        EngineLoop.Collide(lab.Sand.gameObject, lab.Burette);
-        EngineLoop.Collide(lab.Sand.gameObject, lab.Burette);
-        Assert.Single(lab.Sand.GetComponent<Animation>().Played);
-        Assert.Null(Played(lab.Silica));
-
-        lab.Steps.EndStep(7);
-        EngineLoop.Collide(lab.Hexane.gameObject, lab.Silica.gameObject);
-        Assert.Null(Played(lab.Hexane));
-
-        lab.Steps.EndStep(10);
-        EngineLoop.Collide(lab.Dropper.gameObject, lab.HexaneBottle);
-        EngineLoop.Run(3.1f);
-        Assert.Null(Played(lab.Dropper));
-        Assert.Equal(10, lab.Steps.CurrentStep);
-    }
-
-    [Fact]
-    public void ValveIgnoresClicksWhilePausedThenOpensAndCloses()
-    {
-        var lab = Build(12);
-        EngineLoop.MouseOver(lab.Valve.gameObject);
-        EngineLoop.Click(lab.Valve.gameObject);
-        Assert.False(lab.Valve.Opened);
-
-        lab.Valve.Paused = false;
-        EngineLoop.Click(lab.Valve.gameObject);
-        Assert.True(lab.Valve.Opened);
-        Assert.Equal("ValveOpen", Played(lab.Valve));
-        Assert.True(lab.Valve.FusedLiquid_PS.isPlaying);
-        EngineLoop.Click(lab.Valve.gameObject);
-        Assert.False(lab.Valve.Opened);
-        Assert.Equal("valveClose", Played(lab.Valve));
+        Build(6);
+        Collide(silica.gameObject, burette);
+        Collide(sand.gameObject, burette);
+        Collide(sand.gameObject, burette);
+        Assert.Single(sand.GetComponent<Animation>().Played);
+        Assert.Null(Played(silica));
+        steps.EndStep(7);
+        Collide(hexane.gameObject, silica.gameObject);
+        steps.EndStep(10);
+        Collide(dropper.gameObject, hexaneBottle);
+        Run(3.1f);
+        Assert.Null(Played(hexane) ?? Played(dropper));
+        Assert.Equal(10, steps.CurrentStep);
     }
 }

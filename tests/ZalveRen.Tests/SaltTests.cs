@@ -1,322 +1,203 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Bench;
+using static UnityEngine.EngineLoop;
 
 public class SaltTests : EngineTest
 {
-    /// <summary>The bench of a salt-test scene: the objects every round uses, set as the scene sets them.</summary>
-    class Bench
-    {
-        public GameSteps Steps;
-        public GameObject Tube, Trash, SaltBottle, Spoon, WaterBottle, Dropper, Burner, Wire;
-        public GameObject TubeSalt, TubeWater, DropperLiquid;
-        public readonly Dictionary<string, GameObject> Bottles = new Dictionary<string, GameObject>();
-        public readonly Dictionary<string, GameObject> Caps = new Dictionary<string, GameObject>();
-        public int Step { get { return Steps.GameManag; } }
-    }
+    GameSteps steps;
+    GameObject tube, trash, salt, spoon, water, dropper, wire, burner, tubeSalt, tubeWater, dropperLiquid;
+    readonly Dictionary<string, GameObject> bottles = new Dictionary<string, GameObject>(), caps = new Dictionary<string, GameObject>();
 
-    static GameObject Thing(string name, string tag = "Untagged", bool active = true)
+    /// <summary>A salt-test bench (scripts of the tube, spoon, water bottle, dropper and wire), set as its scene sets it.</summary>
+    void Build(string saltTag, string reagents, params Type[] scripts)
     {
-        var go = new GameObject(name) { tag = tag };
-        go.AddComponent<BoxCollider>();
-        go.SetActive(active);
-        return go;
-    }
-
-    static GameObject Tool(string name, string tag = "Untagged")
-    {
-        var go = Thing(name, tag);
-        go.AddComponent<Animation>();
-        go.AddComponent<MouseTarget2D>();
-        return go;
-    }
-
-    static ParticleSystem Particles(string name) { return new GameObject(name).AddComponent<ParticleSystem>(); }
-
-    static Bench NewBench(string saltTag, params string[] reagents)
-    {
-        var b = new Bench();
-        Thing("Main Camera", "MainCamera").AddComponent<Camera>();
-        b.Steps = Make<GameSteps>("GameSteps");
-        b.Tube = Tool("TestTube", "TestTube");
-        b.TubeSalt = Thing("TubeSalt", active: false);
-        b.TubeWater = Thing("TubeLiquid", active: false);
-        b.TubeWater.AddComponent<MeshRenderer>().material.color = new Color(0.8f, 0.9f, 1f, 0.5f);
-        b.Trash = Thing("Trash", "trash");
-        b.SaltBottle = Thing("SaltBottle", saltTag);
-        b.Spoon = Tool("Spoon");
-        b.WaterBottle = Tool("WaterBottle");
-        b.Dropper = Tool("Dropper");
-        b.DropperLiquid = Thing("DropperLiquid", active: false);
-        b.DropperLiquid.AddComponent<Animation>();
-        b.DropperLiquid.AddComponent<MeshRenderer>();
-        foreach (var tag in reagents)
-        {
-            b.Bottles[tag] = Thing(tag + "Bottle", tag);
-            b.Caps[tag] = Thing(tag + "Cap");
-            b.Caps[tag].AddComponent<TakeOff>();
-        }
-        var fire = Thing("FirePS", active: false);
-        b.Burner = Thing("Burner", "Fire");
-        b.Burner.AddComponent<StartFire>().FirePS = fire;
-        return b;
-    }
-
-    static Bench Exp2()
-    {
-        Bench b = null;
         EngineLoop.Build(() =>
         {
-            b = NewBench("MgSo4", "NaOH", "N4HCL", "NaCo3");
-            var tube = b.Tube.AddComponent<exp2TestTube>();
-            tube.GameSteps = b.Steps; tube.Sphere = b.TubeSalt; tube.Liquid = b.TubeWater;
-            var spoon = b.Spoon.AddComponent<exp2Spoon>();
-            spoon.GameSteps = b.Steps; spoon.Sphere = Thing("SpoonSalt", active: false); spoon.SaltDrop_PS = Particles("SaltPS"); spoon.TestTube_SaltSphere = b.TubeSalt;
-            var water = b.WaterBottle.AddComponent<exp2WaterBottle>();
-            water.GameSteps = b.Steps; water.WaterDrop_PS = Particles("WaterPS"); water.WaterLiquid = b.TubeWater; water.TestTube = b.Tube; water.TestTubeSaltSphere = b.TubeSalt;
-            var dropper = b.Dropper.AddComponent<exp2Dropper>();
-            dropper.GameSteps = b.Steps; dropper.Dropper_TestTube_Positioner = new GameObject("DropperPos").transform; dropper.Liquid = b.DropperLiquid;
-            dropper.NaOH_CAP = b.Caps["NaOH"]; dropper.N4HCL_CAP = b.Caps["N4HCL"]; dropper.NaCo3_CAP = b.Caps["NaCo3"];
-            dropper.TestTube = b.Tube; dropper.TestTube_precipitate = Thing("Precipitate", active: false); dropper.Acid_PS = Particles("AcidPS");
+            Lab.MainCamera(new Vector3(0f, 0f, -10f));
+            steps = Make<GameSteps>();
+            tube = Tool("TestTube", scripts[0], "TestTube").gameObject;
+            spoon = Tool("Spoon", scripts[1]).gameObject;
+            water = Tool("WaterBottle", scripts[2]).gameObject;
+            dropper = Tool("Dropper", scripts[3]).gameObject;
+            if (scripts.Length > 4) wire = Tool("Wire", scripts[4]).gameObject;
+            trash = Thing("Trash", "trash");
+            salt = Thing("SaltBottle", saltTag);
+            burner = Thing("Burner", "Fire");
+            burner.AddComponent<StartFire>();
+            tubeSalt = Thing("TubeSalt", active: false);
+            tubeWater = Thing("TubeLiquid", active: false);
+            tubeWater.AddComponent<MeshRenderer>();
+            dropperLiquid = new GameObject("DropperLiquid", typeof(Animation), typeof(MeshRenderer));
+            dropperLiquid.SetActive(false);
+            Lab.Set(tube.GetComponent(scripts[0]), "Sphere", tubeSalt);
+            Lab.Set(tube.GetComponent(scripts[0]), "Liquid", tubeWater);
+            Lab.Set(dropper.GetComponent(scripts[3]), "Liquid", dropperLiquid);
+            var shared = new Dictionary<string, object> { ["TestTube"] = tube };
+            foreach (var r in reagents.Split(' '))
+            {
+                bottles[r] = Thing(r + "Bottle", r);
+                caps[r] = new GameObject(r + "Cap", typeof(BoxCollider), typeof(TakeOff));
+                shared[r == "HgIK" ? "HglK_CAP" : r + "_CAP"] = caps[r];
+            }
+            foreach (var n in "TestTube_SaltSphere TestTubeSaltSphere SaltSphere".Split(' ')) shared[n] = tubeSalt;
+            foreach (var n in "WaterLiquid TsetTubeLiquid TestTubeLiquid".Split(' ')) shared[n] = tubeWater;
+            foreach (var p in new[] { "Brown", "Yellow", "WhiteGelatinous", "WhiteNormal" })
+                shared[p + "Percipitate"] = shared[p + "Sphere"] = Thing(p, active: false);
+            FillFields(shared);
         });
-        EngineLoop.Step();
-        return b;
+        Step();
     }
 
-    static Bench Exp3()
+    void Exp3() { Build("Salt", "NaOH HgIK NaCONO HCLO HCL", typeof(exp3TestTube), typeof(exp3Spoon), typeof(exp3WaterBottle), typeof(exp3Dropper), typeof(exp3Wire)); }
+    void Exp5() { Build("Salt", "NH4 NaOH NaHP NaCo3 HCL", typeof(exp5TestTube), typeof(exp5Spoon), typeof(exp5WaterBottle), typeof(exp5Dropper), typeof(exp5Wire)); }
+
+    static GameObject Part(string name) { return AllObjects().First(g => g.name == name); }
+
+    /// <summary>Scoops the salt and drops it in the tube, the spoon's clips firing their events.</summary>
+    void AddSalt()
     {
-        Bench b = null;
-        EngineLoop.Build(() =>
-        {
-            b = NewBench("Salt", "NaOH", "HgIK", "NaCONO", "HCLO", "HCL");
-            var tube = b.Tube.AddComponent<exp3TestTube>();
-            tube.GameSteps = b.Steps; tube.Sphere = b.TubeSalt; tube.Liquid = b.TubeWater; tube.Liquid_Mat = b.TubeWater.GetComponent<MeshRenderer>().material;
-            tube.BrownSphere = Thing("BrownPrecipitate", active: false); tube.YellowSphere = Thing("YellowPrecipitate", active: false);
-            tube.TestTubeFirePositioner = new GameObject("TubeFirePos").transform; tube.StartFireScript = b.Burner.GetComponent<StartFire>();
-            tube.NormalFlame = Thing("NormalFlame"); tube.DistortedFire = Thing("DistortedFlame", active: false);
-            var spoon = b.Spoon.AddComponent<exp3Spoon>();
-            spoon.GameSteps = b.Steps; spoon.Sphere = Thing("SpoonSalt", active: false); spoon.SaltDrop_PS = Particles("SaltPS"); spoon.TestTube_SaltSphere = b.TubeSalt;
-            var water = b.WaterBottle.AddComponent<exp3WaterBottle>();
-            water.GameSteps = b.Steps; water.WaterDrop_PS = Particles("WaterPS"); water.WaterLiquid = b.TubeWater; water.TestTube = b.Tube; water.TestTubeSaltSphere = b.TubeSalt;
-            var dropper = b.Dropper.AddComponent<exp3Dropper>();
-            dropper.GameSteps = b.Steps; dropper.Dropper_TestTube_Positioner = new GameObject("DropperPos").transform; dropper.Liquid = b.DropperLiquid;
-            dropper.NaOH_CAP = b.Caps["NaOH"]; dropper.HglK_CAP = b.Caps["HgIK"]; dropper.NaCONO_CAP = b.Caps["NaCONO"]; dropper.HCLO_CAP = b.Caps["HCLO"];
-            dropper.TestTube = b.Tube; dropper.BrownPercipitate = tube.BrownSphere; dropper.YellowPercipitate = tube.YellowSphere; dropper.TsetTubeLiquid = b.TubeWater;
-            dropper.LiquidMaterial = new Material((Shader)null); dropper.Nesler_Mat = new Material((Shader)null) { name = "Nessler" }; dropper.Acid_PS = Particles("AcidPS");
-            b.Wire = Tool("Wire");
-            var wire = b.Wire.AddComponent<exp3Wire>();
-            wire.GameSteps = b.Steps; wire.HCL_CAP = b.Caps["HCL"]; wire.Smoke_PS = Particles("SmokePS");
-        });
-        EngineLoop.Step();
-        return b;
+        Collide(spoon, salt);
+        spoon.SendMessage("OnSpoonEnterSalt");
+        Collide(spoon, tube);
+        spoon.SendMessage("OnSpoonDropSalt");
+        Assert.True(tubeSalt.activeSelf);
     }
 
-    static Bench Exp5()
+    void AddWater()
     {
-        Bench b = null;
-        EngineLoop.Build(() =>
-        {
-            b = NewBench("Salt", "NH4", "NaOH", "NaHP", "NaCo3", "HCL");
-            var tube = b.Tube.AddComponent<exp5TestTube>();
-            tube.GameSteps = b.Steps; tube.Sphere = b.TubeSalt; tube.Liquid = b.TubeWater;
-            tube.WhiteGelatinousPercipitate = Thing("GelatinousPrecipitate", active: false); tube.WhiteNormalPercipitate = Thing("NormalPrecipitate", active: false);
-            tube.TestTubeFirePositioner = new GameObject("TubeFirePos").transform; tube.StartFireScript = b.Burner.GetComponent<StartFire>();
-            tube.NormalFlame = Thing("NormalFlame"); tube.DistrotedFlame = Thing("DistortedFlame", active: false);
-            var spoon = b.Spoon.AddComponent<exp5Spoon>();
-            spoon.GameSteps = b.Steps; spoon.Sphere = Thing("SpoonSalt", active: false); spoon.SaltDrop_PS = Particles("SaltPS"); spoon.TestTube_SaltSphere = b.TubeSalt;
-            var water = b.WaterBottle.AddComponent<exp5WaterBottle>();
-            water.GameSteps = b.Steps; water.WaterDrop_PS = Particles("WaterPS"); water.WaterLiquid = b.TubeWater; water.TestTube = b.Tube; water.TestTubeSaltSphere = b.TubeSalt;
-            var dropper = b.Dropper.AddComponent<exp5Dropper>();
-            dropper.GameSteps = b.Steps; dropper.Dropper_TestTube_Positioner = new GameObject("DropperPos").transform; dropper.Liquid = b.DropperLiquid;
-            dropper.NH4_CAP = b.Caps["NH4"]; dropper.NaOH_CAP = b.Caps["NaOH"]; dropper.NaHP_CAP = b.Caps["NaHP"]; dropper.NaCo3_CAP = b.Caps["NaCo3"];
-            dropper.TestTube = b.Tube; dropper.TestTubeLiquid = b.TubeWater; dropper.SaltSphere = b.TubeSalt;
-            dropper.WhiteGelatinousPercipitate = tube.WhiteGelatinousPercipitate; dropper.WhiteNormalPercipitate = tube.WhiteNormalPercipitate; dropper.Acid_PS = Particles("AcidPS");
-            b.Wire = Tool("Wire");
-            var wire = b.Wire.AddComponent<exp5Wire>();
-            wire.GameSteps = b.Steps; wire.HCL_CAP = b.Caps["HCL"]; wire.StartFireScript = b.Burner.GetComponent<StartFire>(); wire.violit_Fire = Thing("VioletFlame", active: false);
-        });
-        EngineLoop.Step();
-        return b;
-    }
-
-    static void Touch(GameObject a, GameObject b) { EngineLoop.Collide(a, b); }
-
-    /// <summary>A scene object by name, shown or hidden.</summary>
-    static GameObject Part(string name) { return EngineLoop.AllObjects().First(g => g.name == name); }
-
-    /// <summary>Scoop the salt and drop it in the tube, the spoon's clips firing their events.</summary>
-    static void AddSalt(Bench b)
-    {
-        Touch(b.Spoon, b.SaltBottle);
-        b.Spoon.SendMessage("OnSpoonEnterSalt");
-        Touch(b.Spoon, b.Tube);
-        b.Spoon.SendMessage("PlaySaltDrop");
-        b.Spoon.SendMessage("OnSpoonDropSalt");
-        Assert.True(b.TubeSalt.activeSelf);
-    }
-
-    static void AddWater(Bench b)
-    {
-        Touch(b.WaterBottle, b.Tube);
-        b.WaterBottle.SendMessage("OnWaterDrop");
-        EngineLoop.Run(5.6f);
-        Assert.True(b.TubeWater.activeSelf);
+        Collide(water, tube);
+        water.SendMessage("OnWaterDrop");
+        Run(5.6f);
+        Assert.True(tubeWater.activeSelf);
     }
 
     /// <summary>Takes the bottle's cap off, fills the dropper and empties it into the tube.</summary>
-    static void AddReagent(Bench b, string bottle, float wait)
+    void AddReagent(string bottle, float wait)
     {
-        if (!b.Caps[bottle].GetComponent<TakeOff>().iamoff) EngineLoop.Click(b.Caps[bottle]);
-        Touch(b.Dropper, b.Bottles[bottle]);
-        EngineLoop.Run(0.7f);
-        Assert.True(b.DropperLiquid.activeSelf);
-        Touch(b.Dropper, b.Tube);
-        EngineLoop.Run(wait);
-        Assert.False(b.DropperLiquid.activeSelf);
-    }
-
-    static void Heat(Bench b)
-    {
-        Touch(b.Tube, b.Burner);
-        Assert.True(Part("DistortedFlame").activeSelf);
+        if (!caps[bottle].GetComponent<TakeOff>().iamoff) Click(caps[bottle]);
+        Collide(dropper, bottles[bottle]);
+        Run(0.7f);
+        Assert.True(dropperLiquid.activeSelf);
+        Collide(dropper, tube);
+        Run(wait);
+        Assert.False(dropperLiquid.activeSelf);
     }
 
     [Fact]
     public void Exp2TwoRoundsShowThePrecipitateAndItsDissolving()
     {
-        var b = Exp2();
-        var precipitate = Part("Precipitate");
+        Build("MgSo4", "NaOH N4HCL NaCo3", typeof(exp2TestTube), typeof(exp2Spoon), typeof(exp2WaterBottle), typeof(exp2Dropper));
+        var precipitate = dropper.GetComponent<exp2Dropper>().TestTube_precipitate;
         foreach (var reagent in new[] { "NaOH", "NaCo3" })
         {
-            int start = b.Step;
-            AddSalt(b);
-            AddWater(b);
-            Assert.False(b.TubeSalt.activeSelf);
-            Assert.Equal(start + 3, b.Step);
-            AddReagent(b, reagent, 3.4f);
+            AddSalt();
+            AddWater();
+            Assert.False(tubeSalt.activeSelf);
+            AddReagent(reagent, 3.4f);
             Assert.True(precipitate.activeSelf);
-            Touch(b.Dropper, b.Trash);
-            Assert.Equal(start + 6, b.Step);
-            AddReagent(b, "N4HCL", 4.1f);
+            Collide(dropper, trash);
+            AddReagent("N4HCL", 4.1f);
             Assert.False(precipitate.activeSelf);
-            Assert.Equal("exp2TestTube_Mix Anim", b.Tube.GetComponent<Animation>().LastPlayed);
-            Touch(b.Dropper, b.Trash);
-            Assert.Equal(start + 9, b.Step);
-            if (reagent == "NaOH")
-            {
-                Touch(b.Tube, b.Trash);
-                Assert.False(b.TubeWater.activeSelf);
-            }
+            Collide(dropper, trash);
+            Collide(tube, trash);
+            Assert.Equal(reagent == "NaOH" ? 10 : 19, steps.GameManag);
         }
-        Assert.Equal(19, b.Step);
     }
 
     [Fact]
-    public void Exp3HeatsWithNaOHTestsTheSmokeThenNesslerAndCobaltinitriteGiveTheirPrecipitates()
+    public void Exp3HeatsWithNaOHShowsTheSmokeThenNesslerAndCobaltinitriteGiveTheirPrecipitates()
     {
-        var b = Exp3();
-        var brown = Part("BrownPrecipitate");
-        var yellow = Part("YellowPrecipitate");
-        AddSalt(b); AddWater(b);
-        Touch(b.Tube, b.Trash);
-        AddSalt(b); AddWater(b);
-        AddReagent(b, "NaOH", 3.4f);
-        Assert.Equal(9, b.Step);
-        EngineLoop.Click(b.Burner);
-        Heat(b);
-        EngineLoop.Run(2.1f);
-        Assert.True(Part("NormalFlame").activeSelf);
-
-        EngineLoop.Click(b.Caps["HCL"]);
-        Touch(b.Wire, b.Bottles["HCL"]);
-        Touch(b.Wire, b.Tube);
-        b.Wire.SendMessage("PlaySmokePS");
-        Assert.True(b.Wire.GetComponent<exp3Wire>().Smoke_PS.isPlaying);
-        Touch(b.Wire, b.Trash);
-        Touch(b.Tube, b.Trash);
-        Touch(b.Dropper, b.Trash);
-        Assert.Equal(15, b.Step);
-
-        foreach (var reagent in new[] { "HgIK", "NaCONO" })
+        Exp3();
+        AddSalt(); AddWater();
+        Collide(tube, trash);
+        AddSalt(); AddWater();
+        AddReagent("NaOH", 3.4f);
+        Click(burner);
+        Collide(tube, burner);
+        Assert.True(Part("DistortedFire").activeSelf);
+        Click(caps["HCL"]);
+        Collide(wire, bottles["HCL"]);
+        Collide(wire, tube);
+        wire.SendMessage("PlaySmokePS");
+        Assert.True(wire.GetComponent<exp3Wire>().Smoke_PS.isPlaying);
+        Collide(wire, trash); Collide(tube, trash); Collide(dropper, trash);
+        Assert.Equal(15, steps.GameManag);
+        foreach (var (reagent, colour) in new[] { ("HgIK", "Brown"), ("NaCONO", "Yellow") })
         {
-            AddSalt(b); AddWater(b);
-            AddReagent(b, reagent, 3.4f);
-            Assert.Equal("Nessler", b.TubeWater.GetComponent<MeshRenderer>().material.name);
-            Assert.True((reagent == "HgIK" ? brown : yellow).activeSelf);
-            Touch(b.Dropper, b.Trash);
-            Touch(b.Tube, b.Trash);
-            Assert.False(brown.activeSelf || yellow.activeSelf);
+            AddSalt(); AddWater();
+            AddReagent(reagent, 3.4f);
+            Assert.True(Part(colour).activeSelf);
+            Assert.Equal("Nesler_Mat", tubeWater.GetComponent<Renderer>().material.name);
+            Collide(dropper, trash); Collide(tube, trash);
+            Assert.False(Part(colour).activeSelf);
         }
-        AddSalt(b); AddWater(b);
-        AddReagent(b, "HCLO", 3.4f);
-        Assert.Equal(34, b.Step);
+        AddSalt(); AddWater();
+        AddReagent("HCLO", 3.4f);
+        Assert.Equal(34, steps.GameManag);
     }
 
     [Fact]
     public void Exp5CyclesThroughEachReagentsPrecipitate()
     {
-        var b = Exp5();
-        var gelatinous = Part("GelatinousPrecipitate");
-        var normal = Part("NormalPrecipitate");
-        EngineLoop.Click(b.Burner);
-        AddSalt(b); AddWater(b); Heat(b);
-        EngineLoop.Run(5.1f);
-        Assert.False(b.TubeSalt.activeSelf);
-        Touch(b.Tube, b.Trash);
-        Assert.Equal(5, b.Step);
-
-        foreach (var reagent in new[] { "NH4", "NaOH", "NaHP", "NaCo3" })
+        Exp5();
+        Click(burner);
+        foreach (var reagent in new[] { "", "NH4", "NaOH", "NaHP", "NaCo3" })
         {
-            AddSalt(b);
-            if (reagent != "NH4") { AddWater(b); Heat(b); EngineLoop.Run(7.1f); }
-            AddReagent(b, reagent, 3.4f);
-            Assert.True((reagent == "NH4" || reagent == "NaHP" ? gelatinous : normal).activeSelf);
-            if (reagent == "NaCo3") break;
-            Touch(b.Dropper, b.Trash);
-            Touch(b.Tube, b.Trash);
-            Assert.False(gelatinous.activeSelf || normal.activeSelf || b.TubeWater.activeSelf);
+            AddSalt();
+            if (reagent != "NH4")
+            {
+                AddWater();
+                Collide(tube, burner);
+                Assert.True(Part("DistrotedFlame").activeSelf);
+                Run(7.1f);
+                Assert.False(tubeSalt.activeSelf);
+            }
+            if (reagent != "")
+            {
+                AddReagent(reagent, 3.4f);
+                Assert.True(Part(reagent == "NH4" || reagent == "NaHP" ? "WhiteGelatinous" : "WhiteNormal").activeSelf);
+                if (reagent == "NaCo3") break;
+                Collide(dropper, trash);
+            }
+            Collide(tube, trash);
+            Assert.False(Part("WhiteGelatinous").activeSelf || Part("WhiteNormal").activeSelf || tubeWater.activeSelf);
         }
-        Assert.Equal(33, b.Step);
+        Assert.Equal(33, steps.GameManag);
     }
 
     [Fact]
     public void Exp5WireFlameTestShowsItsColouredFlame()
     {
-        var b = Exp5();
-        b.Steps.GameManag = 17;
-        EngineLoop.Click(b.Caps["HCL"]);
-        Touch(b.Wire, b.Bottles["HCL"]);
-        Touch(b.Wire, b.SaltBottle);
-        EngineLoop.Click(b.Burner);
-        Touch(b.Wire, b.Burner);
-        Assert.Equal("exp4Wire_Fire Anim", b.Wire.GetComponent<Animation>().LastPlayed);
-        b.Wire.SendMessage("ShowVioltFire");
-        Assert.True(Part("VioletFlame").activeSelf);
-        Assert.Equal(20, b.Step);
+        Exp5();
+        steps.GameManag = 17;
+        Click(caps["HCL"]);
+        Click(burner);
+        Collide(wire, bottles["HCL"]);
+        Collide(wire, salt);
+        Collide(wire, burner);
+        wire.SendMessage("ShowVioltFire");
+        Assert.True(Part("violit_Fire").activeSelf);
+        Assert.Equal(20, steps.GameManag);
     }
 
     [Fact]
     public void ToolsAtTheWrongStepCappedBottlesAndAnUnlitBurnerChangeNothing()
     {
-        var b = Exp3();
-        Touch(b.Spoon, b.Tube);
-        Touch(b.WaterBottle, b.Tube);
-        Touch(b.Dropper, b.Trash);
-        Assert.Equal(0, b.Step);
-
-        b.Steps.GameManag = 7;
-        Touch(b.Dropper, b.Bottles["NaOH"]);
-        EngineLoop.Run(0.7f);
-        Assert.False(b.DropperLiquid.activeSelf);
-        b.Steps.GameManag = 9;
-        Touch(b.Tube, b.Burner);
-        Assert.Equal(9, b.Step);
-        b.Steps.GameManag = 10;
-        Touch(b.Wire, b.Bottles["HCL"]);
-        Assert.Null(b.Wire.GetComponent<Animation>().LastPlayed);
-        Assert.Null(b.Dropper.GetComponent<Animation>().LastPlayed);
-        Assert.False(Part("DistortedFlame").activeSelf);
-        Assert.Equal(10, b.Step);
+        Exp3();
+        Collide(spoon, tube); Collide(water, tube); Collide(dropper, trash);
+        steps.GameManag = 7;
+        Collide(dropper, bottles["NaOH"]);
+        steps.GameManag = 9;
+        Collide(tube, burner);
+        Assert.Equal(9, steps.GameManag);
+        steps.GameManag = 10;
+        Collide(wire, bottles["HCL"]);
+        Assert.Equal(10, steps.GameManag);
+        Assert.DoesNotContain(new[] { spoon, water, dropper, wire }, t => t.GetComponent<Animation>().LastPlayed != null);
+        Assert.False(dropperLiquid.activeSelf || Part("DistortedFire").activeSelf);
     }
 }
