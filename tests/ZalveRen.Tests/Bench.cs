@@ -27,35 +27,22 @@ public static class Bench
         return go.AddComponent(script);
     }
 
-    /// <summary>
-    /// Sets the public object fields the test left unset on every enabled script of the game, as the scene
-    /// sets them: a field named in the shared objects gets that object; a script field the scene's one script
-    /// of that kind; an engine field (object, transform, component, material) a new one named after the
-    /// field, objects hidden with an Animation.
-    /// </summary>
+    /// <summary>Sets the unset public object fields of the game scripts as the scene does: the shared
+    /// object of that field name, else the scene's one script of that kind, else a new engine object (hidden,
+    /// with an Animation), transform, component or material named after the field.</summary>
     public static void FillFields(IDictionary<string, object> shared = null)
     {
         var game = typeof(GameSteps).Assembly;
         var scripts = EngineLoop.AllObjects().SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList();
-        foreach (var script in scripts.Where(s => s.GetType().Assembly == game && s.enabled))
+        foreach (var script in scripts.Where(s => s.GetType().Assembly == game))
             foreach (var f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
                 var t = f.FieldType;
                 if (f.GetValue(script) != null || f.IsInitOnly) continue;
                 object value = null;
                 if (shared != null && shared.TryGetValue(f.Name, out var given)) value = given;
-                else if (t.Assembly == game)
-                {
-                    var found = scripts.Where(t.IsInstanceOfType).ToList();
-                    if (found.Count == 1) value = found[0];
-                }
-                else if (t == typeof(GameObject))
-                {
-                    var go = new GameObject(f.Name);
-                    go.AddComponent<Animation>();
-                    go.SetActive(false);
-                    value = go;
-                }
+                else if (t.Assembly == game) value = scripts.Where(t.IsInstanceOfType).Count() == 1 ? scripts.First(t.IsInstanceOfType) : null;
+                else if (t == typeof(GameObject)) { var go = new GameObject(f.Name, typeof(Animation)); go.SetActive(false); value = go; }
                 else if (t == typeof(Transform)) value = new GameObject(f.Name).transform;
                 else if (t == typeof(Material)) value = new Material((Shader)null) { name = f.Name };
                 else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract) value = new GameObject(f.Name).AddComponent(t);

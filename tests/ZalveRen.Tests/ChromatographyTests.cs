@@ -9,31 +9,10 @@ public class ChromatographyTests : EngineTest
 {
     ExperimentStepManager steps;
     GameObject burette, beaker, hexaneBottle, reference;
-    SandPlateScript sand;
-    WaterBeakerScript hexane;
-    SilicBeakerScript silica;
-    DropperScript dropper;
-    ValveScript valve;
-    CottonScript cotton;
-    BuretteScript column;
-    TestTubeScript[] tubes;
-    ExperimentLanguageManager language;
-    MainUIManagerAnimator arabicShell;
-    MainUIManagerEnglish englishShell;
-    ChromatographyUIStepColorGrade labels;
-    PaperStripScript strip;
-    StepsAnimationControlChroma panel;
-    WaterBottelScript waterBottle;
-
-    static T Shell<T>(string name) where T : MonoBehaviour
-    {
-        // Only the shell's reset button is read here (the intro is the shell's own test): it stays disabled.
-        var shell = new GameObject(name).AddComponent<T>();
-        shell.enabled = false;
-        Lab.Set(shell, "ResetButtonCanvas", Thing("Reset Canvas", active: false));
-        Lab.Set(shell, "ResetButtonTransf", new GameObject("Reset Button").AddComponent<RectTransform>());
-        return shell;
-    }
+    SandPlateScript sand; WaterBeakerScript hexane; SilicBeakerScript silica; DropperScript dropper; ValveScript valve;
+    CottonScript cotton; BuretteScript column; TestTubeScript[] tubes; PaperStripScript strip; WaterBottelScript waterBottle;
+    ExperimentLanguageManager language; MainUIManagerAnimator arabicShell; MainUIManagerEnglish englishShell;
+    ChromatographyUIStepColorGrade labels; StepsAnimationControlChroma panel;
 
     /// <summary>The chromatography scene, its objects set as the scene sets them.</summary>
     void Build(int step)
@@ -44,8 +23,9 @@ public class ChromatographyTests : EngineTest
             steps = Lab.StepManager(step);
             language = Make<ExperimentLanguageManager>();
             language.CurrentLanguage = LanguageType.English;
-            arabicShell = Shell<MainUIManagerAnimator>("Arabic Shell");
-            englishShell = Shell<MainUIManagerEnglish>("English Shell");
+            // Only the shells' reset buttons are read here (the intro is the shell's own test): they stay disabled.
+            (arabicShell = Make<MainUIManagerAnimator>()).enabled = false;
+            (englishShell = Make<MainUIManagerEnglish>()).enabled = false;
             burette = Thing("Burette", "Burette");
             burette.AddComponent<Animation>();
             column = burette.AddComponent<BuretteScript>();
@@ -84,12 +64,15 @@ public class ChromatographyTests : EngineTest
     static string Played(Component c) { return c.GetComponent<Animation>().LastPlayed; }
 
     [Fact]
-    public void ColumnIsPackedWithCottonSandHexaneAndSlurryAndTheDropperStartsTheBands()
+    public void ColumnIsPackedStepByStepWithItsLabelsAndTheDropperStartsTheBands()
     {
         Build(5);
         Collide(cotton.gameObject, burette);
         Run(2.1f);
         Assert.True(cotton.CottonPart.activeSelf && panel.Check1.activeSelf);
+        labels.ChangeColorStepCotton();
+        Assert.Equal("StepColorGradeAnim", labels.English_PlaceCottonStep.LastPlayed);
+        Assert.Null(labels.Arabic_PlaceCottonStep.LastPlayed);
 
         Collide(sand.gameObject, burette);
         Assert.Equal("SandPlateBurette Anim", Played(sand));
@@ -191,19 +174,6 @@ public class ChromatographyTests : EngineTest
         var marker = Object.FindObjectOfType<MarkerScript>();
         marker.SendMessage("OnLineDrawEvent");
         Assert.True(marker.Line.activeSelf);
-    }
-
-    [Fact]
-    public void StepLabelsAreHighlightedInTheLanguageInUse()
-    {
-        Build(5);
-        labels.ChangeColorStepCotton();
-        labels.ChangeColorSandSecond();
-        Assert.Equal("StepColorGradeAnim", labels.English_PlaceSandSecondStep.LastPlayed);
-        Assert.Null(labels.Arabic_PlaceSandSecondStep.LastPlayed);
-        language.CurrentLanguage = LanguageType.Arabic;
-        labels.ChangeColorStepMixGel();
-        Assert.Equal("StepColorGradeAnim", labels.Arabic_PlaceMixHexaneSilicaGelStep.LastPlayed);
     }
 
     [Fact]

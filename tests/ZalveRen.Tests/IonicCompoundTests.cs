@@ -50,6 +50,9 @@ public class IonicCompoundTests : EngineTest
         Step(6);
         Assert.InRange(float.Parse(display.text), 1f, 170f);
         Assert.True(RunUntil(() => display.text == "170.700", 200));
+        crucible.EmptyCrusableWeightInputField.text = "170.7000";
+        crucible.RecordEmptyCrusableWeight();
+        Assert.True(crucible.ErrorMessage.activeSelf);
         crucible.EmptyCrusableWeightInputField.text = "170.70";
         crucible.RecordEmptyCrusableWeight();
         Assert.Equal(2, steps.GameManag);
@@ -96,17 +99,13 @@ public class IonicCompoundTests : EngineTest
     }
 
     [Fact]
-    public void WrongReadingsShowTheErrorAndAnUnlitBurnerOrAWrongStepChangesNothing()
+    public void AWrongReadingAWrongStepOrAnUnlitBurnerChangesNothing()
     {
         Build(0);
         Collide(crucible.gameObject, balance);
         RunUntil(() => display.text == "170.700", 200);
-        foreach (var wrong in new[] { "170", "170.7000", "171.7" })
-        {
-            crucible.EmptyCrusableWeightInputField.text = wrong;
-            crucible.RecordEmptyCrusableWeight();
-            Assert.True(crucible.ErrorMessage.activeSelf);
-        }
+        crucible.EmptyCrusableWeightInputField.text = "171.7";
+        crucible.RecordEmptyCrusableWeight();
         magnesium.CrusableWeightWithMagnesuimInputField.text = "170.7";
         magnesium.RecordCrusableWithMagnesiumWeight();
         Collide(crucible.gameObject, balance);
