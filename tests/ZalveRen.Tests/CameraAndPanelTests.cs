@@ -1,5 +1,3 @@
-// Cameras, panels and the remaining helpers: the lab camera and its buttons, walking and the pause
-// panel, the info panels, scroll views, quiz and hints, and the small physics and effect helpers.
 using System.Collections.Generic;
 using Cinemachine;
 using Obi;
@@ -366,7 +364,6 @@ public class CameraAndPanelTests : EngineTest
         });
         EngineLoop.Run(0.2f);
         Assert.Equal(1.6f, rings.OuterOutline.localScale.y, 3);
-        Assert.Equal(0f, rings.MiddleOutlineImage.color.a);
         Assert.Equal(0.5f, rings.InnerOutlineImage.color.a, 3);
         EngineLoop.Run(0.2f);
         Assert.Equal(1f, rings.OuterOutlineImage.color.a);

@@ -1,5 +1,3 @@
-// Displacement reactions of metals: the four dishes and four sulphate pipettes of the first version,
-// the petri dishes, pipettes and controller of the other one, and dragging a pipette.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -11,10 +9,6 @@ public class DisplacementTests : EngineTest
     static readonly Color CuBlue = new Color(0.1f, 0.3f, 0.9f), FeGreen = new Color(0.4f, 0.8f, 0.3f), Clear = new Color(0.9f, 0.9f, 0.9f);
     static readonly Color Grey = new Color(0.5f, 0.5f, 0.5f), Brown = new Color(0.6f, 0.3f, 0.1f), Black = new Color(0.1f, 0.1f, 0.1f);
 
-    static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-    }
     static GameObject Shown(string name, Color color, bool active = true)
     {
         var go = new GameObject(name);
@@ -24,18 +18,16 @@ public class DisplacementTests : EngineTest
     }
     static Color ColorOf(GameObject go) { return go.GetComponent<MeshRenderer>().material.color; }
 
-    class Lab
+    class Scene
     {
         public DisplacmentReactionExpManager Manager;
         public GameObject IronDish, MgDish, CuDish, ZnDish;
         public GameObject MgS, ZnS, CuS, FeS;
     }
 
-    // The first version's scene: the manager with each dish's four liquids (hidden), the metals, their
-    // effects, the reaction camera, four tagged dishes and four pipettes with their pour particles.
-    static Lab BuildLab()
+    static Scene BuildLab()
     {
-        var lab = new Lab();
+        var lab = new Scene();
         EngineLoop.Build(() =>
         {
             var m = lab.Manager = Make<DisplacmentReactionExpManager>("ExpManager");
@@ -43,11 +35,11 @@ public class DisplacementTests : EngineTest
             foreach (var metal in new[] { "Iorn", "Magnesium", "Copper", "Zinc" })
             {
                 foreach (var sol in colors)
-                    Set(m, metal + "_" + sol.Key + "Sulphate", Shown(metal + "_" + sol.Key + "Sulphate", sol.Value, false));
-                Set(m, metal, Shown(metal, Grey));
+                    Lab.Set(m, metal + "_" + sol.Key + "Sulphate", Shown(metal + "_" + sol.Key + "Sulphate", sol.Value, false));
+                Lab.Set(m, metal, Shown(metal, Grey));
             }
             foreach (var ps in new[] { "Magnesium_Smoke", "Magnesium_Bubbles", "Iorn_Smoke", "Iorn_Bubbles", "Iorn_Rust", "Zinc_Smoke", "Zinc_Bubbles", "Zinc_Rust" })
-                Set(m, ps, Make<ParticleSystem>(ps));
+                Lab.Set(m, ps, Make<ParticleSystem>(ps));
             m.ReactionVirtualCam = new GameObject("ReactionCam", typeof(Cinemachine.CinemachineVirtualCamera));
             m.ReactionVirtualCam.SetActive(false);
             m.IornWithCopperSulphateEndColor = Brown;
@@ -61,12 +53,12 @@ public class DisplacementTests : EngineTest
             {
                 var go = new GameObject(name, typeof(BoxCollider), typeof(Rigidbody), typeof(Animation), typeof(Outline), typeof(OnClickDisplacementExp));
                 var p = go.AddComponent<T>();
-                Set(p, "ExpMang", m);
+                Lab.Set(p, "ExpMang", m);
                 foreach (var ps in new[] { "Iorn_PS", "Magnesium_PS", "Copper_PS", "Zinc_PS" })
                 {
                     var drops = new GameObject(name + ps, typeof(ParticleSystem));
                     drops.SetActive(false);
-                    Set(p, ps, drops);
+                    Lab.Set(p, ps, drops);
                 }
                 return go;
             }
@@ -107,6 +99,8 @@ public class DisplacementTests : EngineTest
         EngineLoop.Collide(lab.CuS, lab.IronDish);
         EngineLoop.Collide(lab.FeS, lab.MgDish);
         EngineLoop.Collide(lab.FeS, lab.ZnDish);
+        EngineLoop.Run(10f);
+        Assert.False(m.ReactionVirtualCam.activeSelf);
         EngineLoop.Collide(lab.CuS, lab.CuDish);
         EngineLoop.Run(4.9f);
         Assert.False(m.ReactionVirtualCam.activeSelf);
@@ -114,7 +108,6 @@ public class DisplacementTests : EngineTest
         Assert.True(m.ReactionVirtualCam.activeSelf);
         Assert.True(m.Magnesium_Smoke.isPlaying && m.Magnesium_Bubbles.isPlaying && m.Zinc_Bubbles.isPlaying);
         Assert.False(m.Iorn_Bubbles.isPlaying || m.Zinc_Smoke.isPlaying);
-        // The blends step every 0.1 s but count one frame's time a step: 5 s of effect take 25 s.
         EngineLoop.Run(25.5f);
         Assert.Equal(Brown, ColorOf(m.Iorn));
         Assert.Equal(Black, ColorOf(m.Magnesium));
@@ -137,17 +130,6 @@ public class DisplacementTests : EngineTest
         Assert.False(m.Magnesium_Smoke.isPlaying);
     }
 
-    [Fact]
-    public void ThreeFilledDishesNeverReact()
-    {
-        var lab = BuildLab();
-        foreach (var dish in new[] { lab.IronDish, lab.MgDish, lab.ZnDish }) EngineLoop.Collide(lab.FeS, dish);
-        EngineLoop.Run(10f);
-        Assert.False(lab.Manager.ReactionVirtualCam.activeSelf);
-        Assert.False(lab.Manager.Zinc_Bubbles.isPlaying);
-        Assert.Equal(Grey, ColorOf(lab.Manager.Zinc));
-    }
-
     class PetriLab
     {
         public Controller Controller;
@@ -157,8 +139,6 @@ public class DisplacementTests : EngineTest
         public readonly List<List<GameObject>> Solutions = new List<List<GameObject>>();
     }
 
-    // The other version: a controller, four petri dishes (1 zinc, 2 copper, 3 magnesium, 4 iron), each
-    // with a solution per pipette and its rows; pipette 2 (copper sulphate) reacts with magnesium.
     static readonly Material Coated = new Material((Shader)null) { name = "Coated" };
     static PetriLab BuildPetriLab()
     {
@@ -178,12 +158,12 @@ public class DisplacementTests : EngineTest
                 var solutions = new List<GameObject> { Shown("ZnSO4", Clear, false), Shown("CuSO4", CuBlue, false), Shown("MgSO4", Clear, false), Shown("FeSO4", FeGreen, false) };
                 var rows = new List<MetalProp>();
                 if (n == 3) rows.Add(new MetalProp { InteractSolutionName = "CopperSulphate", InteractSolutionNumber = 2, HaveBubbels = true, HaveSmoke = true, HaveMaterialChange = true, HaveColorChange = true, NewMetalMaterial = Coated, NewSolutionColor = Clear });
-                Set(dish, "PeterDishNumber", n); Set(dish, "MetalMaterial", metal);
-                Set(dish, "Smoke", Make<ParticleSystem>("Smoke" + n)); Set(dish, "Bubbels", Make<ParticleSystem>("Bubbles" + n));
-                Set(dish, "PipetteSolution", solutions); Set(dish, "MetalProperties", rows);
+                Lab.Set(dish, "PeterDishNumber", n); Lab.Set(dish, "MetalMaterial", metal);
+                Lab.Set(dish, "Smoke", Make<ParticleSystem>("Smoke" + n)); Lab.Set(dish, "Bubbels", Make<ParticleSystem>("Bubbles" + n));
+                Lab.Set(dish, "PipetteSolution", solutions); Lab.Set(dish, "MetalProperties", rows);
                 lab.Dishes.Add(dish); lab.Metals.Add(metal); lab.Solutions.Add(solutions);
                 var pipette = new GameObject("Pipette" + n, typeof(BoxCollider), typeof(Animator)).AddComponent<Pipette>();
-                Set(pipette, "PipetteNumber", n);
+                Lab.Set(pipette, "PipetteNumber", n);
                 lab.Pipettes.Add(pipette);
             }
         });
@@ -191,7 +171,6 @@ public class DisplacementTests : EngineTest
         return lab;
     }
 
-    // The pipette's clip brings it onto the dish (the collision), and its last event frees the pipette.
     static void Drop(Pipette pipette, PetriDish dish)
     {
         EngineLoop.Collide(pipette.gameObject, dish.gameObject);
@@ -209,8 +188,15 @@ public class DisplacementTests : EngineTest
         Assert.Equal("mg", lab.Pipettes[1].GetComponent<Animator>().Triggers[0]);
         Assert.True(lab.Solutions[2][1].activeSelf);
         Assert.Equal(1, added);
+        Drop(lab.Pipettes[0], lab.Dishes[2]);
+        Assert.False(lab.Solutions[2][0].activeSelf);
+        Assert.Empty(lab.Pipettes[0].GetComponent<Animator>().Triggers);
+        EngineLoop.Collide(new GameObject("Hand", typeof(BoxCollider)), lab.Dishes[1].gameObject);
+        Assert.False(lab.Dishes[1].GetStepStarted());
         Drop(lab.Pipettes[0], lab.Dishes[0]);
         Drop(lab.Pipettes[3], lab.Dishes[1]);
+        EngineLoop.Run(6f);
+        Assert.NotSame(Coated, lab.Metals[2].material);
         Drop(lab.Pipettes[2], lab.Dishes[3]);
         EngineLoop.Run(3.5f);
         Assert.NotSame(Coated, lab.Metals[2].material);
@@ -233,29 +219,12 @@ public class DisplacementTests : EngineTest
     }
 
     [Fact]
-    public void APetriDishTakesOneDropAndTheControllerWaitsForFour()
-    {
-        var lab = BuildPetriLab();
-        Drop(lab.Pipettes[1], lab.Dishes[2]);
-        Drop(lab.Pipettes[0], lab.Dishes[2]);
-        Assert.False(lab.Solutions[2][0].activeSelf);
-        Assert.Empty(lab.Pipettes[0].GetComponent<Animator>().Triggers);
-        EngineLoop.Collide(new GameObject("Hand", typeof(BoxCollider)), lab.Dishes[1].gameObject);
-        Assert.False(lab.Dishes[1].GetStepStarted());
-        Drop(lab.Pipettes[2], lab.Dishes[0]);
-        Drop(lab.Pipettes[3], lab.Dishes[1]);
-        EngineLoop.Run(6f);
-        Assert.NotSame(Coated, lab.Metals[2].material);
-    }
-
-    [Fact]
     public void ADraggedPipetteFollowsTheMouseWithinItsLimitsAndReturnsOnRelease()
     {
         OnClickDisplacementExp drag = null;
         EngineLoop.Build(() =>
         {
-            var cam = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
-            cam.transform.position = new Vector3(0f, 0f, -10f);
+            Lab.MainCamera(new Vector3(0f, 0f, -10f));
             drag = new GameObject("Pipette", typeof(BoxCollider), typeof(Outline)).AddComponent<OnClickDisplacementExp>();
             drag.transform.position = new Vector3(0.5f, 1f, 0f);
             drag.transform.rotation = Quaternion.Euler(0f, 0f, 30f);

@@ -1,6 +1,3 @@
-// Young's double slit: the electric hub with its laser switch and close-up, the laser and its fringes,
-// the double slit dragged along the bench under a top-down camera, the record button, the tables and
-// the graph of d against x.
 using System.Collections.Generic;
 using System.Linq;
 using ChartAndGraph;
@@ -98,7 +95,6 @@ public class DoubleSlitTests : EngineTest
         EngineLoop.Step();
     }
 
-    /// <summary>Drags the slit to where the distance reads cm: the mouse over that point of the bench.</summary>
     void DragSlitTo(float cm)
     {
         float x = MaxX - (cm - 10f) / 30f * (MaxX - MinX);
@@ -125,7 +121,7 @@ public class DoubleSlitTests : EngineTest
     static string Width(float cm) { return (cm * 0.917f / 141.8f).ToString("N2"); }
 
     [Fact]
-    public void TheLaserSwitchTurnsTheLaserAndFringesOnAndOffAndTheFringesCloseUpToggles()
+    public void TheLaserSwitchTurnsTheLaserAndFringesOnAndOffTheFringesCloseUpTogglesAndTheHubCloseUpClosesWithItsReturnButton()
     {
         BuildLab();
         EngineLoop.Click(hubSwitch.gameObject);
@@ -147,12 +143,7 @@ public class DoubleSlitTests : EngineTest
         Assert.Equal(0, steps.GameManag);
         Assert.False(hubSwitch.GetComponent<MeshRenderer>().material.IsKeywordEnabled("_EMISSION"));
         Assert.True(hubSwitch.transform.rotation == Quaternion.identity);
-    }
 
-    [Fact]
-    public void TheHubCloseUpOpensAndClosesWithItsReturnButton()
-    {
-        BuildLab();
         EngineLoop.Click(hub.gameObject);
         Assert.True(hubCamera.activeSelf && hubReturn.gameObject.activeSelf);
         hubReturn.Press();
@@ -176,16 +167,7 @@ public class DoubleSlitTests : EngineTest
         Assert.Equal("32.50 cm", slit.Distance_UI_Text.text);
         Assert.Equal(32.5f * 0.917f / 141.8f, slit.HemWidth, 5);
         Assert.Equal(2.5f, hems.transform.localScale.x, 4);
-        EngineLoop.MouseUp();
-        Assert.False(slit.Distance_UI_Lable.activeSelf);
-    }
-
-    [Fact]
-    public void TheSlitStopsAtTheEndsOfItsRailAtFortyAndTenCentimetres()
-    {
-        BuildLab();
         Input.mousePosition = camera.WorldToScreenPoint(new Vector3(-4f, 0f, 0f));
-        EngineLoop.MouseDown(slit.gameObject);
         EngineLoop.Step();
         Assert.Equal("40.00 cm", slit.Distance_UI_Text.text);
         Assert.Equal(MinX, slit.transform.position.x, 4);
@@ -194,6 +176,8 @@ public class DoubleSlitTests : EngineTest
         EngineLoop.Step();
         Assert.Equal("10.00 cm", slit.Distance_UI_Text.text);
         Assert.Equal(1f, hems.transform.localScale.x, 4);
+        EngineLoop.MouseUp();
+        Assert.False(slit.Distance_UI_Lable.activeSelf);
     }
 
     [Fact]
@@ -255,7 +239,6 @@ public class DoubleSlitTests : EngineTest
             graph.ResultUI = Child(null, "Result", false);
             graph.ExpManager = manager;
             chart.PointClicked.AddListener(graph.OnItemClick);
-            // The plotted points, in the sorted table's order (no script of the experiment plots them).
             foreach (var row in manager.SortedTableData)
                 chart.DataSource.AddPointToCategory("Young", double.Parse(row.d.text), double.Parse(row.x.text));
         });

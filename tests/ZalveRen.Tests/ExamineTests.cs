@@ -1,6 +1,3 @@
-// Examining an item: the player's examine system with its canvases and cameras, the main camera at the
-// origin looking along +z, a HUD canvas, and a microscope within reach with two notes (one on the side
-// facing the player, one behind), a related slide and a note list.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -33,8 +30,6 @@ public class ExamineTests : EngineTest
         return Node(parent, name, active).AddComponent<T>();
     }
 
-    /// <summary>A microscope (scale 0.3, a collider 0.6 wide) with a stage child on another layer and a
-    /// note holder carrying the front and back notes.</summary>
     ExamineObject Microscope(string name, Vector3 place)
     {
         var go = Lab.Thing(name, position: place);

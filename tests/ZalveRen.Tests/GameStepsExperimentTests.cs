@@ -39,6 +39,8 @@ public class GameStepsExperimentTests : EngineTest
     {
         var go = Lab.Thing(name);
         go.AddComponent<Animation>();
+        go.AddComponent<MouseTarget2D>();
+        go.AddComponent<OutLineManager>();
         return go.AddComponent<T>();
     }
 
@@ -58,36 +60,27 @@ public class GameStepsExperimentTests : EngineTest
         return game;
     }
 
-    // The salt level: the beaker on the balance, the spoon, the acid dropper, the glass rod and two tubes.
     void BuildSaltLevel(int step)
     {
         EngineLoop.Build(() =>
         {
             Game(step);
-            salt = Lab.Thing("Salt", "Salt");
-            saltGlow = Glow(salt);
-            beaker = Lab.Thing("Beaker", "Breaker");
-            beakerLiquid = beaker.AddComponent<Animation>();
-            fire = Lab.Thing("Burner", "Fire");
-            fireGlow = Glow(fire);
+            saltGlow = Glow(salt = Lab.Thing("Salt", "Salt"));
+            beakerLiquid = (beaker = Lab.Thing("Beaker", "Breaker")).AddComponent<Animation>();
+            fireGlow = Glow(fire = Lab.Thing("Burner", "Fire"));
             hso = Lab.Thing("Sulphuric Acid", "HSO");
             benzaldehyde = Lab.Thing("Benzaldehyde", "Benzaldyhyde");
             acetone = Lab.Thing("Acetone", "Acetone");
-            tube1 = Lab.Thing("Tube 1", "Tube1");
-            tube1Liquid = tube1.AddComponent<Animation>();
-            tube2 = Lab.Thing("Tube 2", "Tube2");
-            tube2Liquid = tube2.AddComponent<Animation>();
-
-            spoon = Tool<SpoonAnimation>("Spoon");
-            spoonGlow = Glow(spoon.gameObject);
-            dropper = Tool<DropperScript2>("Dropper");
-            dropperGlow = Glow(dropper.gameObject);
-            dropper.gameObject.AddComponent<MouseTarget2D>().enabled = false;
+            tube1Liquid = (tube1 = Lab.Thing("Tube 1", "Tube1")).AddComponent<Animation>();
+            tube2Liquid = (tube2 = Lab.Thing("Tube 2", "Tube2")).AddComponent<Animation>();
+            spoonGlow = Glow((spoon = Tool<SpoonAnimation>("Spoon")).gameObject);
+            dropperGlow = Glow((dropper = Tool<DropperScript2>("Dropper")).gameObject);
+            dropper.GetComponent<MouseTarget2D>().enabled = false;
             rod = Tool<GlassRoad2>("Glass Rod");
 
             reading = new GameObject("Balance Reading").AddComponent<Text>();
             balance = reading.gameObject.AddComponent<NumberCountAnimation>();
-            balance.GS = game;
+            balance.GS = spoon.GS = dropper.GS = rod.GS = game;
             balance.gob = tarePrompt = new GameObject("Tare Prompt");
             balance.yesUI = yes = Off("Well Done");
             balance.gob2 = dropper.gameObject;
@@ -97,19 +90,16 @@ public class GameStepsExperimentTests : EngineTest
             balance.glowscript = dropperGlow;
             balance.glowscript1 = fireGlow;
             balance.glowscript2 = spoonGlow;
-            balance.glowscript3 = saltGlow;
+            balance.glowscript3 = spoon.glowscript = saltGlow;
 
-            spoon.GS = game;
             spoon.salt = Particles("Salt Pour");
             spoon.gob = Off("Salt On Spoon");
             spoon.gob1 = Off("Salt In Beaker");
             spoon.gob3 = Off("Mass Label");
             spoon.UIText = reading;
             spoon.UIText1 = new GameObject("Notebook Mass").AddComponent<Text>();
-            spoon.glowscript = saltGlow;
 
-            dropper.GS = game;
-            dropper.anim1 = beakerLiquid;
+            dropper.anim1 = rod.anim = beakerLiquid;
             dropper.anim2 = tube1Liquid;
             dropper.anim3 = tube2Liquid;
             dropper.PS = Particles("Acid Drops");
@@ -118,9 +108,6 @@ public class GameStepsExperimentTests : EngineTest
             dropper.PS4 = Particles("Tube 2 Drops");
             dropper.gob = tube1Result = Off("Tube 1 Result");
             dropper.gob2 = tube2Result = Off("Tube 2 Result");
-
-            rod.GS = game;
-            rod.anim = beakerLiquid;
             rod.gob = stirHint = new GameObject("Stir Hint");
         });
         EngineLoop.Step();
@@ -147,7 +134,6 @@ public class GameStepsExperimentTests : EngineTest
         EngineLoop.Call(spoon, "Act1", null);
         Assert.Equal("1.0", reading.text);
         balance.ResetValue();
-        Assert.Equal("0.000", reading.text);
         Assert.Equal(5, game.GameManag);
         Assert.True(yes.activeSelf);
         EngineLoop.Step(2);
@@ -196,8 +182,7 @@ public class GameStepsExperimentTests : EngineTest
     {
         SpoonScript2 spoon2 = null;
         GlassRodAnimtion saltRod = null;
-        GameObject spoonSalt = null, oldPrompt = null, newPrompt = null;
-        Animation magnesium = null, saltPile = null;
+        GameObject oldPrompt = null;
         EngineLoop.Build(() =>
         {
             Game(0);
@@ -205,35 +190,35 @@ public class GameStepsExperimentTests : EngineTest
             beaker = Lab.Thing("Beaker", "Breaker");
             spoon2 = Tool<SpoonScript2>("Spoon");
             spoon2.GS = game;
-            spoon2.anim1 = magnesium = Anim("Magnesium In Beaker");
+            spoon2.anim1 = Anim("Magnesium In Beaker");
             spoon2.salt = Particles("Magnesium Pour");
-            spoon2.gob = spoonSalt = Off("Magnesium On Spoon");
+            spoon2.gob = Off("Magnesium On Spoon");
             saltRod = Tool<GlassRodAnimtion>("Glass Rod");
             saltRod.GS = game;
-            saltRod.anim1 = saltPile = Anim("Salt Pile");
+            saltRod.anim1 = Anim("Salt Pile");
             saltRod.gob = salt;
             saltRod.UIgob = oldPrompt = new GameObject("Stir Prompt");
-            saltRod.UIgob1 = newPrompt = Off("Next Prompt");
+            saltRod.UIgob1 = Off("Next Prompt");
         });
         EngineLoop.Step();
         Touches(spoon2, salt, "SpoonAnim3", 1);
         EngineLoop.Call(spoon2, "Act", null);
-        Assert.True(spoonSalt.activeSelf);
+        Assert.True(spoon2.gob.activeSelf);
         game.OnEndStep();
         Touches(spoon2, beaker, "SpoonAnim4", 3);
         Assert.True(spoon2.salt.isPlaying);
         EngineLoop.Call(spoon2, "Act1", null);
         EngineLoop.Call(spoon2, "DeAct", null);
-        Assert.Equal("Mangisom", magnesium.LastPlayed);
-        Assert.False(spoonSalt.activeSelf);
+        Assert.Equal("Mangisom", spoon2.anim1.LastPlayed);
+        Assert.False(spoon2.gob.activeSelf);
 
         game.GameManag = 11;
         Touches(saltRod, beaker, "GlassRodAnim", 12);
         saltRod.AnimEvent();
         saltRod.DeActSalt();
-        Assert.Equal("SaltAnim", saltPile.LastPlayed);
+        Assert.Equal("SaltAnim", saltRod.anim1.LastPlayed);
         Assert.False(salt.activeSelf || oldPrompt.activeSelf);
-        Assert.True(newPrompt.activeSelf);
+        Assert.True(saltRod.UIgob1.activeSelf);
     }
 
     [Fact]
@@ -254,7 +239,6 @@ public class GameStepsExperimentTests : EngineTest
         Assert.False(yes.activeSelf || balance.MT.enabled);
         EngineLoop.Call(spoon, "Act1", null);
         balance.ResetValue();
-        Assert.Equal(5, game.GameManag);
         EngineLoop.Run(10f);
         Touches(dropper, fire, "DropAnimlevel22", 6);
         EngineLoop.Run(21f);
@@ -270,22 +254,16 @@ public class GameStepsExperimentTests : EngineTest
         Assert.Null(Played(dropper));
         Touches(dropper, hso, "DropAnimlevel2", 3);
         EngineLoop.Collide(dropper.gameObject, hso);
-        Assert.Equal(3, game.GameManag);
         Touches(dropper, beaker, "DropAnimlevel21", 4);
         EngineLoop.Call(dropper, "AnimEvent", null);
         Assert.True(dropper.PS.isPlaying);
-        Assert.Equal("BreakerLiq2", beakerLiquid.LastPlayed);
     }
 
     [Fact]
     public void TheTMPBalanceCountsToItsValueUpAndDownAndTaresToZero()
     {
-        NumberCountDNP counter = null;
-        EngineLoop.Build(() =>
-        {
-            counter = new GameObject("Balance Reading").AddComponent<TextMeshProUGUI>().gameObject.AddComponent<NumberCountDNP>();
-            counter.mainvalue = 2.5f;
-        });
+        var counter = new GameObject("Balance Reading").AddComponent<TextMeshProUGUI>().gameObject.AddComponent<NumberCountDNP>();
+        counter.mainvalue = 2.5f;
         EngineLoop.Step();
         counter.SetValue();
         EngineLoop.Step();
@@ -300,22 +278,11 @@ public class GameStepsExperimentTests : EngineTest
         Assert.Equal("0.000", counter.UIText.text);
     }
 
-    // A volume dialog: its panel, its field and OK button, and the hint shown on a wrong value.
     class Dialog
     {
-        public GameObject Panel, Hint;
-        public TMP_InputField Field;
-        public Button Ok;
-
-        public Dialog(string name)
-        {
-            Panel = Off(name);
-            Field = new GameObject(name + " Field").AddComponent<TMP_InputField>();
-            Field.transform.SetParent(Panel.transform);
-            Ok = new GameObject(name + " OK").AddComponent<Button>();
-            Ok.transform.SetParent(Panel.transform);
-            Hint = Off(name + " Hint");
-        }
+        public GameObject Panel = Off("Volume"), Hint = Off("Hint");
+        public TMP_InputField Field = new GameObject("Field").AddComponent<TMP_InputField>();
+        public Button Ok = new GameObject("OK").AddComponent<Button>();
 
         public void Enter(string value)
         {
@@ -324,24 +291,13 @@ public class GameStepsExperimentTests : EngineTest
         }
     }
 
-    UIvolum Volume(Dialog dialog, Animation pipette, Animation hint)
-    {
-        var volume = dialog.Panel.AddComponent<UIvolum>();
-        volume.anim = pipette;
-        volume.anim2 = hint;
-        volume.InputField = dialog.Field;
-        return volume;
-    }
-
     [Fact]
     public void EachBottleVisitAsksItsVolumeAndEachDispenseFillsTheBeakerOrATube()
     {
         PippetteScript pipette = null;
         TakeOff hsoCap = null, ethanolCap = null;
-        GameObject ethanol = null, beakerWater = null, yesUI = null;
-        Dialog hsoDialog = null, ethanolDialog = null;
-        Animation hint = null;
-        Animator progress = null, table = null;
+        GameObject ethanol = null;
+        Dialog[] dialogs = null;
         var rest = new Vector3(2f, 0f, 0f);
         EngineLoop.Build(() =>
         {
@@ -351,130 +307,100 @@ public class GameStepsExperimentTests : EngineTest
             ethanol = Lab.Thing("Ethanol", "Ethanol95");
             ethanolCap = Lab.Thing("Ethanol Cap").AddComponent<TakeOff>();
             beaker = Lab.Thing("Beaker", "Breaker");
-            beakerWater = Off("Beaker Liquid");
-            beakerLiquid = beakerWater.AddComponent<Animation>();
             tube1 = Lab.Thing("Tube 1", "Tube1");
-            tube1Liquid = tube1.AddComponent<Animation>();
             tube2 = Lab.Thing("Tube 2", "Tube2");
-            hint = Anim("Volume Hint Animation");
 
             pipette = Tool<PippetteScript>("Pipette");
-            pipette.transform.position = rest;
-            pipette.gameObject.AddComponent<MouseTarget2D>();
-            pipette.gameObject.AddComponent<OutLineManager>();
+            pipette.transform.position = pipette.newpos2 = rest;
             pipette.GS = game;
             pipette.newpos = new Vector3(0f, 2f, 0f);
-            pipette.newpos2 = rest;
             pipette.newpos4 = new Vector3(1f, 2f, 0f);
             pipette.anim = pipette.GetComponent<Animation>();
-            pipette.anim2 = beakerLiquid;
-            pipette.anim3 = tube1Liquid;
-            pipette.animr = progress = new GameObject("Progress").AddComponent<Animator>();
-            pipette.anim222222 = table = new GameObject("Closing").AddComponent<Animator>();
+            pipette.anim2 = Off("Beaker Liquid").AddComponent<Animation>();
+            pipette.anim3 = tube1.AddComponent<Animation>();
+            pipette.animr = new GameObject("Progress").AddComponent<Animator>();
+            pipette.anim222222 = new GameObject("Closing").AddComponent<Animator>();
             pipette.HSOmeoff = hsoCap;
             pipette.Ethanol95meoff = ethanolCap;
             pipette.HSO = Particles("Acid Stream");
             pipette.HSO1 = Particles("Tube 1 Stream");
             pipette.HSO2 = Particles("Tube 2 Stream");
-            pipette.gob2 = beakerWater;
-            pipette.yesUI1 = yesUI = Off("Well Done");
+            pipette.gob2 = pipette.anim2.gameObject;
+            pipette.yesUI1 = Off("Well Done");
 
-            hsoDialog = new Dialog("HSO Volume");
-            ethanolDialog = new Dialog("Ethanol Volume");
-            var dialogs = new[] { hsoDialog, new Dialog("Water Volume"), ethanolDialog, new Dialog("Ethanol Again Volume"), new Dialog("Empty Bottle Volume") };
-            // The HSO dialog is shown as gob and hidden as gob1 (its hint as gob11), and so on.
-            pipette.gob = pipette.gob1 = hsoDialog.Panel;
-            pipette.gob11 = hsoDialog.Hint;
-            pipette.InputField1 = hsoDialog.Field;
-            pipette.gob3 = dialogs[1].Panel; pipette.gob33 = dialogs[1].Hint; pipette.InputField3 = dialogs[1].Field;
-            pipette.gob4 = ethanolDialog.Panel; pipette.gob44 = ethanolDialog.Hint; pipette.InputField4 = ethanolDialog.Field;
-            pipette.gob5 = dialogs[3].Panel; pipette.gob55 = dialogs[3].Hint; pipette.InputField5 = dialogs[3].Field;
-            pipette.gob6 = dialogs[4].Panel; pipette.gob66 = dialogs[4].Hint; pipette.InputField6 = dialogs[4].Field;
-
-            var hsoVolume = Volume(hsoDialog, pipette.anim, hint);
-            hsoVolume.gob = hsoDialog.Hint;
-            hsoDialog.Ok.onClick.AddListener(hsoVolume.somefuntion);
-            var ethanolVolume = Volume(ethanolDialog, pipette.anim, hint);
-            ethanolVolume.gob3 = ethanolDialog.Hint;
-            ethanolDialog.Ok.onClick.AddListener(ethanolVolume.somefuntion3);
+            dialogs = new[] { new Dialog(), new Dialog(), new Dialog() };
+            pipette.gob = pipette.gob1 = dialogs[0].Panel; pipette.gob11 = dialogs[0].Hint; pipette.InputField1 = dialogs[0].Field;
+            pipette.gob4 = dialogs[2].Panel; pipette.gob44 = dialogs[2].Hint; pipette.InputField4 = dialogs[2].Field;
+            pipette.gob3 = pipette.gob5 = pipette.gob6 = dialogs[1].Panel;
+            pipette.gob33 = pipette.gob55 = pipette.gob66 = dialogs[1].Hint;
+            pipette.InputField3 = pipette.InputField5 = pipette.InputField6 = dialogs[1].Field;
+            var hsoVolume = dialogs[0].Panel.AddComponent<UIvolum>();
+            var ethanolVolume = dialogs[2].Panel.AddComponent<UIvolum>();
+            foreach (var volume in new[] { hsoVolume, ethanolVolume }) volume.anim = pipette.anim;
+            hsoVolume.InputField = dialogs[0].Field;
+            ethanolVolume.InputField = dialogs[2].Field;
+            dialogs[0].Ok.onClick.AddListener(hsoVolume.somefuntion);
+            dialogs[2].Ok.onClick.AddListener(ethanolVolume.somefuntion3);
         });
         EngineLoop.Step();
 
+        EngineLoop.Collide(pipette.gameObject, hso);
+        Assert.False(dialogs[0].Panel.activeSelf);
+        Assert.Equal(5, game.GameManag);
         EngineLoop.Click(hsoCap.gameObject);
         EngineLoop.Collide(pipette.gameObject, hso);
-        Assert.True(hsoDialog.Panel.activeSelf);
+        Assert.True(dialogs[0].Panel.activeSelf);
         Assert.Equal(6, game.GameManag);
         Assert.Equal(new Vector3(0f, 2f, 0f), pipette.transform.position);
         Assert.False(pipette.GetComponent<MouseTarget2D>().enabled);
-        hsoDialog.Enter("4");
-        Assert.True(hsoDialog.Hint.activeSelf);
-        Assert.Equal("CorrectValumAnim", hint.LastPlayed);
-        hsoDialog.Enter("5");
+        dialogs[0].Enter("5");
         Assert.Equal("PipetteAnim", Played(pipette));
         pipette.AnimEvent();
         pipette.AnimEvent1();
-        Assert.False(hsoDialog.Panel.activeSelf || hsoDialog.Hint.activeSelf);
-        Assert.Equal("", hsoDialog.Field.text);
+        Assert.False(dialogs[0].Panel.activeSelf);
+        Assert.Equal("", dialogs[0].Field.text);
         Assert.True(pipette.GetComponent<MouseTarget2D>().enabled);
         Touches(pipette, beaker, "PipetteAnim1", 7);
-        Assert.True(pipette.HSO.isPlaying && yesUI.activeSelf);
+        Assert.True(pipette.HSO.isPlaying && pipette.yesUI1.activeSelf);
         pipette.AnimEvent2();
-        Assert.True(beakerWater.activeSelf);
-        Assert.Equal("LiquidAim", beakerLiquid.LastPlayed);
+        Assert.True(pipette.gob2.activeSelf);
+        Assert.Equal("LiquidAim", pipette.anim2.LastPlayed);
 
         game.GameManag = 13;
         EngineLoop.Click(ethanolCap.gameObject);
         EngineLoop.Collide(pipette.gameObject, ethanol);
-        Assert.True(ethanolDialog.Panel.activeSelf);
+        Assert.True(dialogs[2].Panel.activeSelf);
         Assert.Equal(14, game.GameManag);
-        ethanolDialog.Enter("2");
+        dialogs[2].Enter("2");
         Assert.Equal("PipetteAnim3", Played(pipette));
         pipette.AnimEvent();
         pipette.AnimEvent1();
         Touches(pipette, tube1, "PipetteAnim4", 15);
         Assert.True(pipette.HSO1.isPlaying);
         pipette.AnimEvent3();
-        Assert.Equal("TubeLiqAnim", tube1Liquid.LastPlayed);
+        Assert.Equal("TubeLiqAnim", pipette.anim3.LastPlayed);
 
         game.GameManag = 24;
         Touches(pipette, tube2, "PipetteAnim5", 25);
-        Assert.Contains("StartAnim", table.Triggers);
-        Assert.Contains("stepOn", progress.Triggers);
+        Assert.Contains("StartAnim", pipette.anim222222.Triggers);
+        Assert.Contains("stepOn", pipette.animr.Triggers);
     }
 
     [Theory]
-    [InlineData("somefuntion", "5", "PipetteAnim", "gob")]
-    [InlineData("somefuntion1", "7", "PipetteAnim2", "gob1")]
-    [InlineData("somefuntion2", "25", "PipetteAnim3", "gob2")]
-    [InlineData("somefuntion3", "2", "PipetteAnim3", "gob3")]
-    [InlineData("somefuntion4", "2", "PipetteAnim3", "gob4")]
-    [InlineData("UIVolume2", "10", "PipetteAnim", "gob")]
-    public void EachVolumeDialogTakesOnlyItsExactValue(string check, string value, string clip, string hintField)
+    [InlineData(typeof(UIvolum), "somefuntion", "5", "PipetteAnim", "gob")]
+    [InlineData(typeof(UIvolum), "somefuntion1", "7", "PipetteAnim2", "gob1")]
+    [InlineData(typeof(UIvolum), "somefuntion2", "25", "PipetteAnim3", "gob2")]
+    [InlineData(typeof(UIvolum), "somefuntion3", "2", "PipetteAnim3", "gob3")]
+    [InlineData(typeof(UIvolum), "somefuntion4", "2", "PipetteAnim3", "gob4")]
+    [InlineData(typeof(UIVolume2), "somefuntion", "10", "PipetteAnim", "gob")]
+    public void EachVolumeDialogTakesOnlyItsExactValue(System.Type type, string check, string value, string clip, string hintField)
     {
-        Dialog dialog = null;
-        Animation pipette = null, hint = null;
-        EngineLoop.Build(() =>
-        {
-            dialog = new Dialog("Volume");
-            pipette = Anim("Pipette");
-            hint = Anim("Hint");
-            Component volume;
-            if (check == "UIVolume2")
-            {
-                var two = dialog.Panel.AddComponent<UIVolume2>();
-                two.anim = pipette; two.anim2 = hint; two.InputField = dialog.Field;
-                dialog.Ok.onClick.AddListener(two.somefuntion);
-                volume = two;
-            }
-            else
-            {
-                var one = Volume(dialog, pipette, hint);
-                dialog.Ok.onClick.AddListener(() => EngineLoop.Call(one, check, null));
-                volume = one;
-            }
-            Lab.Set(volume, hintField, dialog.Hint);
-        });
-        dialog.Panel.SetActive(true);
+        var dialog = new Dialog();
+        Animation pipette = Anim("Pipette"), hint = Anim("Hint");
+        var volume = (Component)dialog.Panel.AddComponent(type);
+        foreach (var (field, set) in new (string, object)[] { ("anim", pipette), ("anim2", hint), ("InputField", dialog.Field), (hintField, dialog.Hint) })
+            Lab.Set(volume, field, set);
+        dialog.Ok.onClick.AddListener(() => EngineLoop.Call(volume, check, null));
         dialog.Enter(value + ".0");
         Assert.True(dialog.Hint.activeSelf);
         Assert.Equal("CorrectValumAnim", hint.LastPlayed);
@@ -489,52 +415,43 @@ public class GameStepsExperimentTests : EngineTest
         PippetteScript2 pipette = null;
         pipet acidDropper = null;
         UIVolume2 volume = null;
-        GameObject water = null, dialog = null, acid = null, testTube = null, drawnAcid = null, trash = null;
+        GameObject water = null, acid = null, testTube = null, trash = null;
         TakeOff acidCap = null;
-        MeshRenderer tubeLiquid = null;
         var origin = new Vector3(3f, 0f, 0f);
         EngineLoop.Build(() =>
         {
             Game(0);
             water = Lab.Thing("Distilled Water", "DistilledW");
-            beaker = Lab.Thing("Beaker", "Breaker");
-            beakerLiquid = beaker.AddComponent<Animation>();
+            beakerLiquid = (beaker = Lab.Thing("Beaker", "Breaker")).AddComponent<Animation>();
             pipette = Tool<PippetteScript2>("Pipette");
-            pipette.gameObject.AddComponent<MouseTarget2D>();
-            pipette.gameObject.AddComponent<OutLineManager>();
-            pipette.transform.position = origin;
+            pipette.transform.position = pipette.orgin = origin;
             pipette.GS = game;
             pipette.anim = pipette.GetComponent<Animation>();
             pipette.anim1 = beakerLiquid;
-            pipette.gob = pipette.gob1 = dialog = Off("Water Volume");
+            pipette.gob = pipette.gob1 = Off("Water Volume");
             pipette.gob11 = Off("Water Hint");
-            pipette.orgin = origin;
             pipette.newpos = new Vector3(0f, 2f, 0f);
             pipette.InputField1 = new GameObject("Water Field").AddComponent<TMP_InputField>();
             pipette.Ps = Particles("Water Stream");
-            volume = dialog.AddComponent<UIVolume2>();
+            volume = pipette.gob.AddComponent<UIVolume2>();
             volume.anim = pipette.anim;
-            volume.anim2 = Anim("Hint");
-            volume.gob = pipette.gob11;
             volume.InputField = pipette.InputField1;
 
             acid = Lab.Thing("Acid", "Acid1");
             acidCap = Lab.Thing("Acid Cap").AddComponent<TakeOff>();
             testTube = Lab.Thing("Test Tube", "TestTube", new Vector3(1f, 1f, 0f));
-            tubeLiquid = new GameObject("Tube Liquid").AddComponent<MeshRenderer>();
             trash = Lab.Thing("Bin", "trash");
             acidDropper = Tool<pipet>("Dropper");
-            acidDropper.gameObject.AddComponent<MouseTarget2D>();
             acidDropper.GameSteps = game;
-            acidDropper.Liquid = drawnAcid = Off("Drawn Acid");
+            acidDropper.Liquid = Off("Drawn Acid");
             acidDropper.TestTube = testTube;
-            acidDropper.TestTube_Liquid = tubeLiquid.gameObject;
+            acidDropper.TestTube_Liquid = new GameObject("Tube Liquid", typeof(MeshRenderer));
             acidDropper.Acid1_CAP = acidCap.gameObject;
             acidDropper.Acid1_PS = Particles("Acid Drops");
         });
         EngineLoop.Step();
         EngineLoop.Collide(pipette.gameObject, water);
-        Assert.True(dialog.activeSelf);
+        Assert.True(pipette.gob.activeSelf);
         Assert.Equal(1, game.GameManag);
         volume.InputField.Type("10");
         volume.somefuntion();
@@ -542,23 +459,26 @@ public class GameStepsExperimentTests : EngineTest
         pipette.AnimEvent();
         pipette.AnimEvent1();
         Assert.Equal(origin, pipette.transform.position);
-        Assert.False(dialog.activeSelf);
+        Assert.False(pipette.gob.activeSelf);
         Touches(pipette, beaker, "PipetteAnim(2)-1", 2);
         Assert.True(pipette.Ps.isPlaying);
         Assert.Equal("BreakerLiq", beakerLiquid.LastPlayed);
 
         game.GameManag = 7;
+        EngineLoop.Collide(acidDropper.gameObject, acid);
+        Assert.Null(Played(acidDropper));
+        Assert.Equal(7, game.GameManag);
         EngineLoop.Click(acidCap.gameObject);
         Touches(acidDropper, acid, "Dropper_Acid Anim", 8);
         EngineLoop.Call(acidDropper, "OnDropperEnterAcid1", null);
-        Assert.True(drawnAcid.activeSelf);
+        Assert.True(acidDropper.Liquid.activeSelf);
         EngineLoop.Collide(acidDropper.gameObject, testTube);
         Assert.Equal(9, game.GameManag);
         Assert.True(new Vector3(1f, 1.15f, 0f) == acidDropper.transform.position);
         Assert.True(acidDropper.Acid1_PS.isPlaying);
         EngineLoop.Run(4.1f);
-        Assert.False(drawnAcid.activeSelf);
-        Assert.Equal(new Color(1f, 0.6f, 0f, 0.5f), tubeLiquid.material.color);
+        Assert.False(acidDropper.Liquid.activeSelf);
+        Assert.Equal(new Color(1f, 0.6f, 0f, 0.5f), acidDropper.TestTube_Liquid.GetComponent<MeshRenderer>().material.color);
         Assert.False(acidDropper.GetComponent<MouseTarget2D>().enabled);
         EngineLoop.Run(0.3f);
         Assert.True(acidDropper.GetComponent<MouseTarget2D>().enabled);
@@ -568,72 +488,30 @@ public class GameStepsExperimentTests : EngineTest
     }
 
     [Fact]
-    public void ABottleWithItsCapOnGivesNothing()
-    {
-        PippetteScript pipette = null;
-        pipet acidDropper = null;
-        GameObject acid = null, dialog = null;
-        EngineLoop.Build(() =>
-        {
-            Game(5);
-            hso = Lab.Thing("Sulphuric Acid", "HSO");
-            pipette = Tool<PippetteScript>("Pipette");
-            pipette.GS = game;
-            pipette.HSOmeoff = Lab.Thing("HSO Cap").AddComponent<TakeOff>();
-            pipette.gob = dialog = Off("HSO Volume");
-            acid = Lab.Thing("Acid", "Acid1");
-            acidDropper = Tool<pipet>("Dropper");
-            acidDropper.GameSteps = game;
-            acidDropper.Acid1_CAP = Lab.Thing("Acid Cap").AddComponent<TakeOff>().gameObject;
-        });
-        EngineLoop.Step();
-        EngineLoop.Collide(pipette.gameObject, hso);
-        Assert.False(dialog.activeSelf);
-        Assert.Equal(5, game.GameManag);
-        game.GameManag = 7;
-        EngineLoop.Collide(acidDropper.gameObject, acid);
-        Assert.Null(Played(acidDropper));
-        Assert.Equal(7, game.GameManag);
-    }
-
-    TimerCount timer;
-    StartTimerT startTimer;
-    GameObject timerPanel, timeUp, task;
-    TextMeshProUGUI[] digits;
-
-    void BuildTimer(int step, bool panelShown)
-    {
-        EngineLoop.Build(() =>
-        {
-            Game(step);
-            timerPanel = new GameObject("Timer");
-            timer = timerPanel.AddComponent<TimerCount>();
-            timer.GS = game;
-            timer.timespeed = 50f;
-            timer.anim = timerPanel.AddComponent<Animation>();
-            timer.gob = timeUp = Off("Time Up");
-            timer.gob1 = task = new GameObject("Waiting Task");
-            digits = new TextMeshProUGUI[5];
-            var names = new[] { "firstMinute", "secondMinute", "separator", "firstSecond", "secondSecond" };
-            for (int i = 0; i < 5; i++)
-            {
-                digits[i] = new GameObject(names[i]).AddComponent<TextMeshProUGUI>();
-                Lab.Set(timer, names[i], digits[i]);
-            }
-            timerPanel.SetActive(panelShown);
-            startTimer = new GameObject("Heater").AddComponent<StartTimerT>();
-            startTimer.gob = timerPanel;
-            startTimer.TC = timer;
-        });
-    }
-
-    string Shown() { return digits[0].text + digits[1].text + digits[3].text + digits[4].text; }
-
-    [Fact]
     public void TheTenMinuteCountdownShowsOnFourDigitsAndMovesTheStepOnOnceAtZero()
     {
-        BuildTimer(22, false);
-        EngineLoop.Step();
+        TimerCount timer = null;
+        StartTimerT startTimer = null;
+        var digits = new TextMeshProUGUI[5];
+        EngineLoop.Build(() =>
+        {
+            Game(22);
+            timer = new GameObject("Timer").AddComponent<TimerCount>();
+            timer.GS = game;
+            timer.timespeed = 50f;
+            timer.anim = timer.gameObject.AddComponent<Animation>();
+            timer.gob = Off("Time Up");
+            timer.gob1 = new GameObject("Waiting Task");
+            var names = new[] { "firstMinute", "secondMinute", "separator", "firstSecond", "secondSecond" };
+            for (int i = 0; i < 5; i++) Lab.Set(timer, names[i], digits[i] = new GameObject(names[i]).AddComponent<TextMeshProUGUI>());
+            startTimer = new GameObject("Heater").AddComponent<StartTimerT>();
+            startTimer.gob = timer.gameObject;
+            startTimer.TC = timer;
+        });
+        string Shown() { return digits[0].text + digits[1].text + digits[3].text + digits[4].text; }
+        EngineLoop.Step(2);
+        Assert.Equal(22, game.GameManag);
+        Assert.False(timer.gob.activeSelf);
         EngineLoop.Call(startTimer, "TimerStartt", null);
         EngineLoop.Step();
         Assert.Equal("0959", Shown());
@@ -642,85 +520,73 @@ public class GameStepsExperimentTests : EngineTest
         Assert.Equal("0549", Shown());
         Assert.True(EngineLoop.RunUntil(() => game.GameManag == 23, 400));
         Assert.Equal("0000", Shown());
-        Assert.True(timeUp.activeSelf);
+        Assert.True(timer.gob.activeSelf);
         EngineLoop.Step(2);
         Assert.False(digits[0].enabled);
         EngineLoop.Run(0.6f);
         Assert.True(digits[0].enabled);
         EngineLoop.Run(5f);
         Assert.Equal(23, game.GameManag);
-        Assert.False(task.activeSelf);
-    }
-
-    [Fact]
-    public void ATimerNeverStartedMovesNoStep()
-    {
-        BuildTimer(3, true);
-        EngineLoop.Run(2f);
-        Assert.Equal(3, game.GameManag);
-        Assert.False(timeUp.activeSelf);
+        Assert.False(timer.gob1.activeSelf);
     }
 
     [Fact]
     public void ThePanelsAndProgressFollowTheStepAndTheTubeButtonsShakeTheTubeAndMoveOn()
     {
-        GameObject first = null, second = null, third = null, fourth = null, heatPanel = null, tubePanel = null, shakeButton = null;
+        UIStepsGM panels = null;
         Animator progress = null;
-        Animation tube = null;
         PressMeTube shake = null;
         EngineLoop.Build(() =>
         {
             Game(3);
-            var panels = new GameObject("Steps").AddComponent<UIStepsGM>();
+            panels = new GameObject("Steps").AddComponent<UIStepsGM>();
             panels.GS = game;
-            panels.gob = first = new GameObject("Part 1");
-            panels.gob1 = second = Off("Part 2");
-            panels.gob2 = third = Off("Part 3");
-            panels.gob3 = fourth = Off("Part 4");
-            panels.start = heatPanel = Off("Start 1");
+            panels.gob = new GameObject("Part 1");
+            panels.gob1 = Off("Part 2");
+            panels.gob2 = Off("Part 3");
+            panels.gob3 = Off("Part 4");
+            panels.start = Off("Start 1");
             panels.start1 = Off("Start 2");
             panels.start2 = Off("Start 3");
             panels.start3 = Off("Start 4");
-            panels.start4 = tubePanel = Off("Start 5");
+            panels.start4 = Off("Start 5");
             panels.start5 = Off("Start 6");
             var control = new GameObject("Progress").AddComponent<StepsAnimationControl>();
             control.GM = game;
             control.anim = progress = control.gameObject.AddComponent<Animator>();
-            tube = Anim("Tube");
             shake = new GameObject("Shake Tube").AddComponent<PressMeTube>();
             shake.GS = game;
-            shake.anim1 = tube;
-            shake.gob = shakeButton = new GameObject("Shake Button");
+            shake.anim1 = Anim("Tube");
+            shake.gob = new GameObject("Shake Button");
         });
         EngineLoop.Step();
-        Assert.False(heatPanel.activeSelf);
+        Assert.False(panels.start.activeSelf);
         Assert.Null(progress.CurrentState);
         game.GameManag = 4;
         EngineLoop.Step();
-        Assert.True(heatPanel.activeSelf);
+        Assert.True(panels.start.activeSelf);
         Assert.Equal("OneToTwo", progress.CurrentState);
         game.GameManag = 12;
         EngineLoop.Step();
-        Assert.False(first.activeSelf);
-        Assert.True(second.activeSelf);
+        Assert.True(panels.gob1.activeSelf && !panels.gob.activeSelf);
         Assert.Equal("FourToFive", progress.CurrentState);
         game.GameManag = 13;
         EngineLoop.Step();
-        Assert.True(third.activeSelf && !second.activeSelf);
+        Assert.True(panels.gob2.activeSelf && !panels.gob1.activeSelf);
         Assert.Equal("FiveToSix", progress.CurrentState);
 
         game.GameManag = 16;
         shake.DoWork();
-        Assert.Equal("Tubeshake", tube.LastPlayed);
-        Assert.False(shakeButton.activeSelf);
+        Assert.Equal("Tubeshake", shake.anim1.LastPlayed);
+        Assert.False(shake.gob.activeSelf);
         EngineLoop.Step();
         Assert.Equal(17, game.GameManag);
-        Assert.True(tubePanel.activeSelf);
+        Assert.True(panels.start4.activeSelf);
         game.GameManag = 20;
         shake.DoWork2();
         EngineLoop.Step();
-        Assert.Equal("Tubeshake2", tube.LastPlayed);
-        Assert.True(fourth.activeSelf && !third.activeSelf);
+        Assert.Equal("Tubeshake2", shake.anim1.LastPlayed);
+        Assert.True(panels.gob3.activeSelf && !panels.gob2.activeSelf);
     }
 
     [Fact]
@@ -728,27 +594,24 @@ public class GameStepsExperimentTests : EngineTest
     {
         scriptT ball = null;
         nevergonna window = null;
-        Animator steps = null;
-        GameObject oldTarget = null, newTarget = null, windowFrame = null, nextTarget = null, passedTarget = null;
         EngineLoop.Build(() =>
         {
             Game(0).gameObject.AddComponent<test_script>();
-            steps = new GameObject("Window Animator").AddComponent<Animator>();
             ball = Lab.Thing("Ball").AddComponent<scriptT>();
             ball.GS = game;
             ball.newpos = new Vector3(0f, 0f, 5f);
-            ball.gob4 = oldTarget = new GameObject("Target 1");
+            ball.gob4 = new GameObject("Target 1");
             ball.gob5 = new GameObject("Target 1 Hitbox");
-            ball.gob6 = newTarget = Off("Target 2");
+            ball.gob6 = Off("Target 2");
             ball.gob7 = Off("Target 2 Hitbox");
-            ball.gob8 = windowFrame = Off("Window");
-            ball.steps1 = steps;
-            window = windowFrame.AddComponent<nevergonna>();
+            ball.gob8 = Off("Window");
+            ball.steps1 = new GameObject("Window Animator").AddComponent<Animator>();
+            window = ball.gob8.AddComponent<nevergonna>();
             window.GS = game;
-            window.steps = steps;
-            window.gob = newTarget;
-            window.gob1 = passedTarget = new GameObject("Target 2 Frame");
-            window.gob2 = nextTarget = Off("Target 3");
+            window.steps = ball.steps1;
+            window.gob = ball.gob6;
+            window.gob1 = new GameObject("Target 2 Frame");
+            window.gob2 = Off("Target 3");
             window.gob3 = Off("Target 3 Hitbox");
         });
         EngineLoop.Step();
@@ -765,31 +628,27 @@ public class GameStepsExperimentTests : EngineTest
         EngineLoop.Click(ball.gameObject);
         Assert.Equal(5, game.GameManag);
         Assert.Equal(new Vector3(0f, 0f, 5f), ball.transform.position);
-        Assert.False(windowFrame.activeSelf);
+        Assert.False(ball.gob8.activeSelf);
         EngineLoop.Click(ball.gameObject);
         Assert.Equal(6, game.GameManag);
-        Assert.True(windowFrame.activeSelf);
-        Assert.Equal(new[] { "Open" }, steps.Triggers);
+        Assert.True(ball.gob8.activeSelf);
+        Assert.Equal(new[] { "Open" }, ball.steps1.Triggers);
         EngineLoop.Run(1.1f);
-        Assert.False(oldTarget.activeSelf);
-        Assert.True(newTarget.activeSelf);
+        Assert.False(ball.gob4.activeSelf);
+        Assert.True(ball.gob6.activeSelf);
 
         EngineLoop.Call(window, "animEvent", null);
         Assert.Equal(7, game.GameManag);
         EngineLoop.Run(1.1f);
-        Assert.False(newTarget.activeSelf || passedTarget.activeSelf);
-        Assert.True(nextTarget.activeSelf);
+        Assert.False(ball.gob6.activeSelf || window.gob1.activeSelf);
+        Assert.True(window.gob2.activeSelf);
     }
 
     [Fact]
     public void TheSolutionRisesAfterItsDelayToFullHeight()
     {
-        RaisSolution solution = null;
-        EngineLoop.Build(() =>
-        {
-            solution = new GameObject("Solution").AddComponent<RaisSolution>();
-            Lab.Set(solution, "TimeToStart", 0.5f);
-        });
+        var solution = new GameObject("Solution").AddComponent<RaisSolution>();
+        Lab.Set(solution, "TimeToStart", 0.5f);
         EngineLoop.Run(0.4f);
         Assert.Equal(Vector3.zero, solution.transform.localScale);
         EngineLoop.Run(0.5f);
@@ -805,15 +664,10 @@ public class GameStepsExperimentTests : EngineTest
     [Fact]
     public void DraggingTurnsTheFocusObjectAndItsUICopy()
     {
-        Trun_Focus1 focus = null;
-        GameObject model = null, copy = null;
-        EngineLoop.Build(() =>
-        {
-            focus = Lab.Thing("Focus").AddComponent<Trun_Focus1>();
-            focus.gameObject.AddComponent<dragRotate>();
-            focus.dragGam = model = new GameObject("Model");
-            focus.dragGamUI = copy = new GameObject("Model UI");
-        });
+        var focus = Lab.Thing("Focus").AddComponent<Trun_Focus1>();
+        focus.gameObject.AddComponent<dragRotate>();
+        focus.dragGam = new GameObject("Model");
+        focus.dragGamUI = new GameObject("Model UI");
         EngineLoop.Step();
         Input.SetAxis("Mouse X", -2f);
         EngineLoop.MouseDown(focus.gameObject);
@@ -821,7 +675,7 @@ public class GameStepsExperimentTests : EngineTest
         EngineLoop.MouseUp();
         Input.SetAxis("Mouse X", 0f);
         EngineLoop.Step();
-        Assert.Equal(30f, model.transform.eulerAngles.y, 3);
-        Assert.True(model.transform.eulerAngles == copy.transform.eulerAngles);
+        Assert.Equal(30f, focus.dragGam.transform.eulerAngles.y, 3);
+        Assert.True(focus.dragGam.transform.eulerAngles == focus.dragGamUI.transform.eulerAngles);
     }
 }

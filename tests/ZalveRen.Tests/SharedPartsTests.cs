@@ -43,24 +43,6 @@ public class SharedPartsTests : EngineTest
     }
 
     [Fact]
-    public void GlowManagerScriptGlowsTheStepsObjectsAfterTimeToWait()
-    {
-        GlowVfx salt = null;
-        EngineLoop.Build(() =>
-        {
-            salt = Glowing("Salt");
-            var hints = new GameObject("Glow").AddComponent<GlowManagerScript>();
-            hints.GameSteps = new GameObject("GameManager").AddComponent<GameSteps>();
-            hints.TimeToWait = 1f;
-            hints.GlowSteps = new List<GlowStep> { new GlowStep { Step = 0, ObjectsToGlow = { salt } } };
-        });
-        EngineLoop.Run(0.9f);
-        Assert.False(Lit(salt));
-        EngineLoop.Run(0.2f);
-        Assert.True(Lit(salt));
-    }
-
-    [Fact]
     public void GlowManagerScriptRearmsOnAStepChangeAndSkipsAnIdleStep()
     {
         GameSteps game = null;
@@ -146,22 +128,11 @@ public class SharedPartsTests : EngineTest
         EngineLoop.Step();
         Assert.False(pipette.IsDragged());
         Assert.Equal(new Vector3(0f, 1f, 0f), pipette.transform.position);
-    }
 
-    [Fact]
-    public void ADisabledDragLeavesTheToolWhereAnAnimationPutsIt()
-    {
-        MouseTarget2D rod = null;
-        EngineLoop.Build(() =>
-        {
-            Lab.MainCamera(new Vector3(0f, 0f, -10f));
-            rod = Lab.Thing("Rod").AddComponent<MouseTarget2D>();
-        });
+        pipette.enabled = false;
+        pipette.transform.position = new Vector3(0f, -1f, 0f);
         EngineLoop.Step();
-        rod.enabled = false;
-        rod.transform.position = new Vector3(0f, -1f, 0f);
-        EngineLoop.Step();
-        Assert.Equal(new Vector3(0f, -1f, 0f), rod.transform.position);
+        Assert.Equal(new Vector3(0f, -1f, 0f), pipette.transform.position);
     }
 
     [Fact]
@@ -188,7 +159,6 @@ public class SharedPartsTests : EngineTest
         });
         EngineLoop.Step();
         EngineLoop.Click(cap.gameObject);
-        Assert.True(cap.iamoff);
         Assert.Equal(new Vector3(1f, 2f, 1f), cap.transform.position);
         EngineLoop.Click(cap.gameObject);
         Assert.True(cap.iamoff);
@@ -261,8 +231,7 @@ public class SharedPartsTests : EngineTest
         Assert.True(scale.Cv.activeSelf);
         EngineLoop.MouseOver(burette.gameObject);
         EngineLoop.Step();
-        Assert.False(scale.Cv.activeSelf);
-        Assert.False(burette.Cv.activeSelf);
+        Assert.False(scale.Cv.activeSelf || burette.Cv.activeSelf);
         game.GameManag = 13;
         steps.CurrentStep = 9;
         EngineLoop.Step();

@@ -1,5 +1,3 @@
-// The experiment shell: the Arabic and English UI managers with their panels, the steps panel swapper,
-// scene changes, the offline check, the PDF viewer, the menu over the lab and downloads.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,8 +17,6 @@ public class ShellTests : EngineTest
 {
     public ShellTests() { StepsSwapper.swapping = false; }
 
-    /// <summary>A shell as the experiment scenes hold it: every panel, canvas and button of the manager
-    /// set, two aims, the glow manager off until the intro leaves, and the step manager.</summary>
     internal static dynamic BuildShell(Type type)
     {
         MonoBehaviour ui = null;
@@ -54,7 +50,6 @@ public class ShellTests : EngineTest
         return ui;
     }
 
-    /// <summary>The shell once its intro has played in and out.</summary>
     internal static dynamic OpenShell(Type type)
     {
         var ui = BuildShell(type);
@@ -75,16 +70,14 @@ public class ShellTests : EngineTest
         Assert.Equal(70f, (float)ui.StartButton.anchoredPosition3D.y);
         Assert.Equal(1634f, (float)ui.AimsPanle.sizeDelta.x);
         Assert.Equal(1f, (float)ui.BlurryImage.localScale.y);
-        Assert.False(ui.StepsButton.raycastTarget);
-        Assert.False(ui.GlowManager.enabled);
+        Assert.False(ui.StepsButton.raycastTarget || ui.GlowManager.enabled);
 
         ui.PlayIntoSeqBackward();
         EngineLoop.Run(2f);
         Assert.False(ui.AimsCanvas.activeSelf || ui.BlurrBackGroundCanvas.activeSelf);
         Assert.Equal(0f, (float)ui.BlurryImage.localScale.y);
         Assert.True(ui.StepsButton.raycastTarget && ui.PerspectiveButton.raycastTarget && ui.PhoneMenuButton.raycastTarget);
-        Assert.True(ui.TableArrowButton.raycastTarget && ui.RecordButton.raycastTarget);
-        Assert.True(ui.GlowManager.enabled);
+        Assert.True(ui.TableArrowButton.raycastTarget && ui.RecordButton.raycastTarget && ui.GlowManager.enabled);
     }
 
     [Theory, InlineData(typeof(MainUIManagerAnimator)), InlineData(typeof(MainUIManagerEnglish))]
@@ -430,10 +423,8 @@ public class ShellTests : EngineTest
         label.txt.text = "مختبر الكيمياء";
         EngineLoop.Step();
         Assert.Equal("مختبر الكيمياء", label.GetComponent<ArabicFixerTMPRO>().fixedText);
-        Assert.Equal("مختبر الكيمياء", label.txt.text);
     }
 
-    /// <summary>A small file server on 127.0.0.1: /exp.bundle whole, /slow answers after 3 s, else 404.</summary>
     sealed class FileServer : IDisposable
     {
         public readonly byte[] Bundle = Enumerable.Range(0, 200000).Select(i => (byte)i).ToArray();

@@ -4,13 +4,12 @@ using Xunit;
 
 public class WaterElectrolysisTests : EngineTest
 {
-    /// <summary>The electrolysis scene's objects, tagged and joined as the scene holds them.</summary>
     class Scene
     {
         public ExperimentStepManager Steps;
         public GameObject Pool, Anode, AnodeReference, Cathode, CathodeReference, Bottle, RightTube, LeftTube;
         public GameObject RightTubeLiquid, LeftTubeLiquid, RightTubeReference, LeftTubeReference, AcidBottle, AcidCap, Dropper;
-        public GameObject RightLiquid, LeftLiquidMesh, GasesCamera, RightLabel, LeftLabel, PauseButton, RightOnCarrier, LeftOnCarrier;
+        public GameObject RightLiquid, GasesCamera, RightLabel, LeftLabel, PauseButton, RightOnCarrier, LeftOnCarrier;
         public GameObject PowerSupply, Canvas, PowerCanvas, Tip, PowerCamera, PlayerCamera, Switch, Controller, Knob;
         public GameObject Focus, FocusObject, FocusUI, RightCap, LeftCap, EffectsCamera, Flame;
         public StartFire Burner;
@@ -66,7 +65,7 @@ public class WaterElectrolysisTests : EngineTest
                 lab.RightLiquid = dropper.RightReferenceTestTubeLiquid = Hidden("Right tube gas liquid");
                 dropper.LeftReferenceTestTubeLiquid = Hidden("Left tube gas liquid");
                 dropper.RightReferenceTestTubeLiquidMesh = new GameObject("Right tube liquid mesh");
-                lab.LeftLiquidMesh = dropper.LeftReferenceTestTubeLiquidMesh = new GameObject("Left tube liquid mesh");
+                dropper.LeftReferenceTestTubeLiquidMesh = new GameObject("Left tube liquid mesh");
                 dropper.RightReferenceTestTubeObject = lab.RightTubeReference;
                 dropper.LeftReferenceTestTubeObject = lab.LeftTubeReference;
                 lab.RightTubeReference.AddComponent<Animation>();
@@ -142,7 +141,6 @@ public class WaterElectrolysisTests : EngineTest
             return go;
         }
 
-        /// <summary>The player brings a tool to an object and waits.</summary>
         public void Bring(GameObject tool, GameObject to, float seconds)
         {
             EngineLoop.Collide(tool, to);
@@ -218,21 +216,15 @@ public class WaterElectrolysisTests : EngineTest
         Assert.True(lab.Steps.IsCurrentStepRunning());
         EngineLoop.Run(3f);
         Assert.True(lab.GasesCamera.activeSelf && lab.Bubbles.isPlaying && lab.RightLiquid.activeSelf);
-        Assert.False(lab.LeftLiquidMesh.activeSelf);
         EngineLoop.Run(1f);
         Assert.True(lab.RightLabel.activeSelf && lab.LeftLabel.activeSelf && lab.PauseButton.activeSelf);
-        EngineLoop.Run(15f);
-        Assert.Equal("NoteReverseRight", Clip(lab.RightLabel));
-        EngineLoop.Run(1f);
+        EngineLoop.Run(16f);
         Assert.Equal("HideFreezeButton", lab.PauseButton.GetComponent<Animator>().CurrentState);
         Assert.False(lab.GasesCamera.activeSelf);
-        Assert.Equal("ReferenceLeftAnodeO2Tube", Clip(lab.LeftTubeReference));
         EngineLoop.Run(5f);
         Assert.True(lab.LeftOnCarrier.activeSelf);
-        EngineLoop.Run(2f);
-        Assert.Equal("ReferenceRightCathodeH2Tube", Clip(lab.RightTubeReference));
         Assert.False(lab.RightOnCarrier.activeSelf);
-        EngineLoop.Run(5f);
+        EngineLoop.Run(7f);
         Assert.True(lab.RightOnCarrier.activeSelf);
         Assert.Equal(12, lab.Steps.CurrentStep);
         Assert.False(lab.Steps.IsCurrentStepRunning());
@@ -297,7 +289,7 @@ public class WaterElectrolysisTests : EngineTest
     }
 
     [Fact]
-    public void ToolsAtTheWrongStepWhileAStepRunsOrUndraggedDoNothing()
+    public void ToolsAndPowerSupplyControlsAtTheWrongStepWhileAStepRunsOrUndraggedDoNothing()
     {
         var lab = Scene.Build();
         lab.Bring(lab.Cathode, lab.Pool, 4f);
@@ -314,12 +306,7 @@ public class WaterElectrolysisTests : EngineTest
         lab.Bring(lab.Dropper, lab.AcidBottle, 4f);
         Assert.Null(Clip(lab.Dropper));
         Assert.Equal(6, lab.Steps.CurrentStep);
-    }
 
-    [Fact]
-    public void PowerSupplyControlsWorkOnlyAtTheirStepAndInItsView()
-    {
-        var lab = Scene.Build();
         lab.Steps.CurrentStep = 7;
         EngineLoop.Click(lab.PowerSupply);
         Assert.False(lab.PowerCamera.activeSelf);

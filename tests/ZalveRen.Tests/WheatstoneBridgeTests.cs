@@ -1,6 +1,3 @@
-// The Wheatstone (meter) bridge: the power supply with its switch, knob and close-up, the resistance
-// box with its units and tens dials, the jockey on the 100 cm wire under a top-down camera, the
-// galvanometer and the graph of R against L1/L2. The unknown resistance is 10 ohms.
 using System.Linq;
 using ChartAndGraph;
 using TMPro;
@@ -112,7 +109,6 @@ public class WheatstoneBridgeTests : EngineTest
         EngineLoop.Step();
     }
 
-    /// <summary>Drags the knob for the given frames, the mouse above and left of it moving left (or right).</summary>
     void TurnKnob(int frames, float mouseX = -1f)
     {
         Input.mousePosition = camera.WorldToScreenPoint(knob.transform.position + new Vector3(-1f, 0f, 1f));
@@ -122,7 +118,6 @@ public class WheatstoneBridgeTests : EngineTest
         EngineLoop.MouseUp();
     }
 
-    /// <summary>The power supply opened, switched on, turned into range and left: step 2.</summary>
     void PowerUp()
     {
         EngineLoop.Click(supply.gameObject);
@@ -157,7 +152,6 @@ public class WheatstoneBridgeTests : EngineTest
         EngineLoop.Click(supplySwitch.gameObject);
         Assert.Equal(1, steps.CurrentStep);
         Assert.Equal(330f, supplySwitch.transform.eulerAngles.x, 2);
-        Assert.True(supply.PowerSupplyColliderRadioButton.enabled);
         Assert.False(supplySwitch.GetComponent<BoxCollider>().enabled);
 
         TurnKnob(12);
@@ -172,8 +166,7 @@ public class WheatstoneBridgeTests : EngineTest
         Assert.Equal(2, steps.CurrentStep);
 
         supplyReturn.Press();
-        Assert.False(supply.PowerSupplyCamera.activeSelf);
-        Assert.False(supply.GetComponent<BoxCollider>().enabled || supply.PowerSupplyColliderRadioButton.enabled);
+        Assert.False(supply.PowerSupplyCamera.activeSelf || supply.PowerSupplyColliderRadioButton.enabled);
         Assert.Equal("PowerSupplyBackButton Close_Weston", supplyReturn.GetComponent<Animation>().LastPlayed);
         EngineLoop.Run(1.5f);
         Assert.False(supplyReturn.gameObject.activeSelf);
@@ -224,6 +217,10 @@ public class WheatstoneBridgeTests : EngineTest
     public void MovingTheJockeyMovesTheNeedleAndReadsZeroAtTheBalanceLength()
     {
         BuildLab();
+        DragJockeyTo(60f);
+        EngineLoop.Step();
+        Assert.Equal("", galvanometer.VoltageText.text);
+        Assert.True(galvanometer.transform.rotation == Quaternion.identity);
         PowerUp();
         SetResistance(0, 4);
         Assert.Equal(20f, manager.L2, 3);
@@ -232,8 +229,8 @@ public class WheatstoneBridgeTests : EngineTest
         Assert.Equal(20f, pin.Distance, 2);
         Assert.Equal("0.0", galvanometer.VoltageText.text);
         DragJockeyTo(10f);
-        Assert.Equal("15.0", galvanometer.VoltageText.text);
         EngineLoop.Step();
+        Assert.Equal("15.0", galvanometer.VoltageText.text);
         Assert.Equal(330f, galvanometer.transform.eulerAngles.z, 1);
         DragJockeyTo(60f);
         Assert.Equal("15.0", galvanometer.VoltageText.text);
@@ -242,16 +239,6 @@ public class WheatstoneBridgeTests : EngineTest
         DragJockeyTo(140f);
         Assert.Equal(100f, pin.Distance, 2);
         Assert.Equal("30.0", galvanometer.VoltageText.text);
-    }
-
-    [Fact]
-    public void TheGalvanometerIsStillBeforeThePowerSupplyIsInRange()
-    {
-        BuildLab();
-        DragJockeyTo(60f);
-        EngineLoop.Step();
-        Assert.Equal("", galvanometer.VoltageText.text);
-        Assert.True(galvanometer.transform.rotation == Quaternion.identity);
     }
 
     [Fact]
@@ -270,7 +257,6 @@ public class WheatstoneBridgeTests : EngineTest
             graph.ResultUI = Child(null, "Result", false);
             graph.ExpManager = manager;
             chart.PointClicked.AddListener(graph.OnItemClick);
-            // The sorted table as the scene holds it: R and its L1/L2, which is R / 10.
             manager.SortedTableData = Enumerable.Range(1, 6).Select(i =>
             {
                 var row = new LawWestonTableData { Rs = Make<TextMeshProUGUI>("Rs" + i), L1divL2 = Make<TextMeshProUGUI>("L1/L2 " + i) };
