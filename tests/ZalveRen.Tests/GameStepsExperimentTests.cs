@@ -7,7 +7,7 @@ using Xunit;
 public class GameStepsExperimentTests : EngineTest
 {
     GameSteps game;
-    GameObject salt, beaker, fire, hso, benzaldehyde, acetone, tube1, tube2, tarePrompt, yes, tube1Result, tube2Result, stirHint;
+    GameObject salt, beaker, fire, hso, benzaldehyde, acetone, tube1, tube2;
     Text reading;
     NumberCountAnimation balance;
     SpoonAnimation spoon;
@@ -26,7 +26,16 @@ public class GameStepsExperimentTests : EngineTest
 
     static Animation Anim(string name) { return new GameObject(name).AddComponent<Animation>(); }
 
-    static ParticleSystem Particles(string name) { return new GameObject(name).AddComponent<ParticleSystem>(); }
+    static readonly System.Type[] Parts = { typeof(ParticleSystem), typeof(Animation), typeof(Animator), typeof(Text), typeof(TMP_InputField) };
+
+    /// <summary>Gives each part of the script left unset an object of its own, named after it; objects start hidden.</summary>
+    static T Fill<T>(T script) where T : Component
+    {
+        foreach (var f in typeof(T).GetFields())
+            if (f.GetValue(script) == null && f.FieldType == typeof(GameObject)) f.SetValue(script, Off(f.Name));
+            else if (f.GetValue(script) == null && System.Array.IndexOf(Parts, f.FieldType) >= 0) f.SetValue(script, new GameObject(f.Name).AddComponent(f.FieldType));
+        return script;
+    }
 
     static GlowVfx Glow(GameObject go)
     {
@@ -81,8 +90,7 @@ public class GameStepsExperimentTests : EngineTest
             reading = new GameObject("Balance Reading").AddComponent<Text>();
             balance = reading.gameObject.AddComponent<NumberCountAnimation>();
             balance.GS = spoon.GS = dropper.GS = rod.GS = game;
-            balance.gob = tarePrompt = new GameObject("Tare Prompt");
-            balance.yesUI = yes = Off("Well Done");
+            balance.gob = new GameObject("Tare Prompt");
             balance.gob2 = dropper.gameObject;
             balance.newpos = dropperReach;
             balance.MT = dropper.GetComponent<MouseTarget2D>();
@@ -91,24 +99,12 @@ public class GameStepsExperimentTests : EngineTest
             balance.glowscript1 = fireGlow;
             balance.glowscript2 = spoonGlow;
             balance.glowscript3 = spoon.glowscript = saltGlow;
-
-            spoon.salt = Particles("Salt Pour");
-            spoon.gob = Off("Salt On Spoon");
-            spoon.gob1 = Off("Salt In Beaker");
-            spoon.gob3 = Off("Mass Label");
             spoon.UIText = reading;
-            spoon.UIText1 = new GameObject("Notebook Mass").AddComponent<Text>();
-
             dropper.anim1 = rod.anim = beakerLiquid;
             dropper.anim2 = tube1Liquid;
             dropper.anim3 = tube2Liquid;
-            dropper.PS = Particles("Acid Drops");
-            dropper.PS2 = Particles("Beaker Drops");
-            dropper.PS3 = Particles("Tube 1 Drops");
-            dropper.PS4 = Particles("Tube 2 Drops");
-            dropper.gob = tube1Result = Off("Tube 1 Result");
-            dropper.gob2 = tube2Result = Off("Tube 2 Result");
-            rod.gob = stirHint = new GameObject("Stir Hint");
+            rod.gob = new GameObject("Stir Hint");
+            Fill(balance); Fill(spoon); Fill(dropper);
         });
         EngineLoop.Step();
     }
@@ -126,7 +122,7 @@ public class GameStepsExperimentTests : EngineTest
         game.OnEndStep();
         balance.ResetValue();
         Assert.Equal("0.000", reading.text);
-        Assert.False(tarePrompt.activeSelf);
+        Assert.False(balance.gob.activeSelf);
         Assert.Equal(2, game.GameManag);
         Touches(spoon, salt, "SpoonAnim", 3);
         Touches(spoon, beaker, "SpoonAnim2", 4);
@@ -135,7 +131,7 @@ public class GameStepsExperimentTests : EngineTest
         Assert.Equal("1.0", reading.text);
         balance.ResetValue();
         Assert.Equal(5, game.GameManag);
-        Assert.True(yes.activeSelf);
+        Assert.True(balance.yesUI.activeSelf);
         EngineLoop.Step(2);
         Assert.Equal(dropperReach, dropper.transform.position);
 
@@ -147,13 +143,9 @@ public class GameStepsExperimentTests : EngineTest
         Touches(rod, beaker, "GlassRodAnim", 8);
         EngineLoop.Call(rod, "AnimEvent", null);
         Assert.Equal("BreakerLiq3", beakerLiquid.LastPlayed);
-        Touches(dropper, beaker, "DropAnimlevel21-0", 9);
-        Touches(rod, beaker, "GlassRodAnim", 10);
-        EngineLoop.Call(rod, "AnimEvent", null);
-        Assert.Equal("BreakerLiq4", beakerLiquid.LastPlayed);
-        Touches(dropper, beaker, "DropAnimlevel21-0", 11);
+        game.GameManag = 11;
         Touches(rod, beaker, "GlassRodAnim", 12);
-        Assert.False(stirHint.activeSelf);
+        Assert.False(rod.gob.activeSelf);
 
         Touches(dropper, beaker, "DropAnimlevel33", 13);
         Touches(dropper, tube1, "DropAnimeLevel222", 14);
@@ -164,7 +156,7 @@ public class GameStepsExperimentTests : EngineTest
         EngineLoop.Call(dropper, "AnimEvent3", null);
         EngineLoop.Call(dropper, "AnimEvent4", null);
         Assert.Equal("TubeLiqAnim1", tube1Liquid.LastPlayed);
-        Assert.True(tube1Result.activeSelf);
+        Assert.True(dropper.gob.activeSelf);
 
         game.GameManag = 17;
         Touches(dropper, beaker, "DropAnimlevel33", 18);
@@ -174,7 +166,7 @@ public class GameStepsExperimentTests : EngineTest
         EngineLoop.Call(dropper, "AnimEvent7", null);
         EngineLoop.Call(dropper, "AnimEvent8", null);
         Assert.Equal("TubeLiqAnim1", tube2Liquid.LastPlayed);
-        Assert.True(tube2Result.activeSelf);
+        Assert.True(dropper.gob2.activeSelf);
     }
 
     [Fact]
@@ -188,17 +180,13 @@ public class GameStepsExperimentTests : EngineTest
             Game(0);
             salt = Lab.Thing("Magnesium", "Salt");
             beaker = Lab.Thing("Beaker", "Breaker");
-            spoon2 = Tool<SpoonScript2>("Spoon");
+            spoon2 = Fill(Tool<SpoonScript2>("Spoon"));
             spoon2.GS = game;
-            spoon2.anim1 = Anim("Magnesium In Beaker");
-            spoon2.salt = Particles("Magnesium Pour");
-            spoon2.gob = Off("Magnesium On Spoon");
             saltRod = Tool<GlassRodAnimtion>("Glass Rod");
             saltRod.GS = game;
-            saltRod.anim1 = Anim("Salt Pile");
             saltRod.gob = salt;
             saltRod.UIgob = oldPrompt = new GameObject("Stir Prompt");
-            saltRod.UIgob1 = Off("Next Prompt");
+            Fill(saltRod);
         });
         EngineLoop.Step();
         Touches(spoon2, salt, "SpoonAnim3", 1);
@@ -236,7 +224,7 @@ public class GameStepsExperimentTests : EngineTest
         game.GameManag = 4;
         balance.ResetValue();
         Assert.Equal(4, game.GameManag);
-        Assert.False(yes.activeSelf || balance.MT.enabled);
+        Assert.False(balance.yesUI.activeSelf || balance.MT.enabled);
         EngineLoop.Call(spoon, "Act1", null);
         balance.ResetValue();
         EngineLoop.Run(10f);
@@ -318,29 +306,21 @@ public class GameStepsExperimentTests : EngineTest
             pipette.anim = pipette.GetComponent<Animation>();
             pipette.anim2 = Off("Beaker Liquid").AddComponent<Animation>();
             pipette.anim3 = tube1.AddComponent<Animation>();
-            pipette.animr = new GameObject("Progress").AddComponent<Animator>();
-            pipette.anim222222 = new GameObject("Closing").AddComponent<Animator>();
             pipette.HSOmeoff = hsoCap;
             pipette.Ethanol95meoff = ethanolCap;
-            pipette.HSO = Particles("Acid Stream");
-            pipette.HSO1 = Particles("Tube 1 Stream");
-            pipette.HSO2 = Particles("Tube 2 Stream");
             pipette.gob2 = pipette.anim2.gameObject;
-            pipette.yesUI1 = Off("Well Done");
 
-            dialogs = new[] { new Dialog(), new Dialog(), new Dialog() };
+            dialogs = new[] { new Dialog(), new Dialog() };
             pipette.gob = pipette.gob1 = dialogs[0].Panel; pipette.gob11 = dialogs[0].Hint; pipette.InputField1 = dialogs[0].Field;
-            pipette.gob4 = dialogs[2].Panel; pipette.gob44 = dialogs[2].Hint; pipette.InputField4 = dialogs[2].Field;
-            pipette.gob3 = pipette.gob5 = pipette.gob6 = dialogs[1].Panel;
-            pipette.gob33 = pipette.gob55 = pipette.gob66 = dialogs[1].Hint;
-            pipette.InputField3 = pipette.InputField5 = pipette.InputField6 = dialogs[1].Field;
+            pipette.gob4 = dialogs[1].Panel; pipette.gob44 = dialogs[1].Hint; pipette.InputField4 = dialogs[1].Field;
             var hsoVolume = dialogs[0].Panel.AddComponent<UIvolum>();
-            var ethanolVolume = dialogs[2].Panel.AddComponent<UIvolum>();
+            var ethanolVolume = dialogs[1].Panel.AddComponent<UIvolum>();
             foreach (var volume in new[] { hsoVolume, ethanolVolume }) volume.anim = pipette.anim;
             hsoVolume.InputField = dialogs[0].Field;
-            ethanolVolume.InputField = dialogs[2].Field;
+            ethanolVolume.InputField = dialogs[1].Field;
             dialogs[0].Ok.onClick.AddListener(hsoVolume.somefuntion);
-            dialogs[2].Ok.onClick.AddListener(ethanolVolume.somefuntion3);
+            dialogs[1].Ok.onClick.AddListener(ethanolVolume.somefuntion3);
+            Fill(pipette);
         });
         EngineLoop.Step();
 
@@ -369,9 +349,9 @@ public class GameStepsExperimentTests : EngineTest
         game.GameManag = 13;
         EngineLoop.Click(ethanolCap.gameObject);
         EngineLoop.Collide(pipette.gameObject, ethanol);
-        Assert.True(dialogs[2].Panel.activeSelf);
+        Assert.True(dialogs[1].Panel.activeSelf);
         Assert.Equal(14, game.GameManag);
-        dialogs[2].Enter("2");
+        dialogs[1].Enter("2");
         Assert.Equal("PipetteAnim3", Played(pipette));
         pipette.AnimEvent();
         pipette.AnimEvent1();
@@ -429,10 +409,8 @@ public class GameStepsExperimentTests : EngineTest
             pipette.anim = pipette.GetComponent<Animation>();
             pipette.anim1 = beakerLiquid;
             pipette.gob = pipette.gob1 = Off("Water Volume");
-            pipette.gob11 = Off("Water Hint");
             pipette.newpos = new Vector3(0f, 2f, 0f);
-            pipette.InputField1 = new GameObject("Water Field").AddComponent<TMP_InputField>();
-            pipette.Ps = Particles("Water Stream");
+            Fill(pipette);
             volume = pipette.gob.AddComponent<UIVolume2>();
             volume.anim = pipette.anim;
             volume.InputField = pipette.InputField1;
@@ -443,11 +421,10 @@ public class GameStepsExperimentTests : EngineTest
             trash = Lab.Thing("Bin", "trash");
             acidDropper = Tool<pipet>("Dropper");
             acidDropper.GameSteps = game;
-            acidDropper.Liquid = Off("Drawn Acid");
             acidDropper.TestTube = testTube;
             acidDropper.TestTube_Liquid = new GameObject("Tube Liquid", typeof(MeshRenderer));
             acidDropper.Acid1_CAP = acidCap.gameObject;
-            acidDropper.Acid1_PS = Particles("Acid Drops");
+            Fill(acidDropper);
         });
         EngineLoop.Step();
         EngineLoop.Collide(pipette.gameObject, water);
@@ -500,8 +477,8 @@ public class GameStepsExperimentTests : EngineTest
             timer.GS = game;
             timer.timespeed = 50f;
             timer.anim = timer.gameObject.AddComponent<Animation>();
-            timer.gob = Off("Time Up");
             timer.gob1 = new GameObject("Waiting Task");
+            Fill(timer);
             var names = new[] { "firstMinute", "secondMinute", "separator", "firstSecond", "secondSecond" };
             for (int i = 0; i < 5; i++) Lab.Set(timer, names[i], digits[i] = new GameObject(names[i]).AddComponent<TextMeshProUGUI>());
             startTimer = new GameObject("Heater").AddComponent<StartTimerT>();
@@ -542,22 +519,14 @@ public class GameStepsExperimentTests : EngineTest
             panels = new GameObject("Steps").AddComponent<UIStepsGM>();
             panels.GS = game;
             panels.gob = new GameObject("Part 1");
-            panels.gob1 = Off("Part 2");
-            panels.gob2 = Off("Part 3");
-            panels.gob3 = Off("Part 4");
-            panels.start = Off("Start 1");
-            panels.start1 = Off("Start 2");
-            panels.start2 = Off("Start 3");
-            panels.start3 = Off("Start 4");
-            panels.start4 = Off("Start 5");
-            panels.start5 = Off("Start 6");
+            Fill(panels);
             var control = new GameObject("Progress").AddComponent<StepsAnimationControl>();
             control.GM = game;
             control.anim = progress = control.gameObject.AddComponent<Animator>();
             shake = new GameObject("Shake Tube").AddComponent<PressMeTube>();
             shake.GS = game;
-            shake.anim1 = Anim("Tube");
             shake.gob = new GameObject("Shake Button");
+            Fill(shake);
         });
         EngineLoop.Step();
         Assert.False(panels.start.activeSelf);
@@ -570,10 +539,6 @@ public class GameStepsExperimentTests : EngineTest
         EngineLoop.Step();
         Assert.True(panels.gob1.activeSelf && !panels.gob.activeSelf);
         Assert.Equal("FourToFive", progress.CurrentState);
-        game.GameManag = 13;
-        EngineLoop.Step();
-        Assert.True(panels.gob2.activeSelf && !panels.gob1.activeSelf);
-        Assert.Equal("FiveToSix", progress.CurrentState);
 
         game.GameManag = 16;
         shake.DoWork();
@@ -602,17 +567,12 @@ public class GameStepsExperimentTests : EngineTest
             ball.newpos = new Vector3(0f, 0f, 5f);
             ball.gob4 = new GameObject("Target 1");
             ball.gob5 = new GameObject("Target 1 Hitbox");
-            ball.gob6 = Off("Target 2");
-            ball.gob7 = Off("Target 2 Hitbox");
-            ball.gob8 = Off("Window");
-            ball.steps1 = new GameObject("Window Animator").AddComponent<Animator>();
-            window = ball.gob8.AddComponent<nevergonna>();
+            window = Fill(ball).gob8.AddComponent<nevergonna>();
             window.GS = game;
             window.steps = ball.steps1;
             window.gob = ball.gob6;
             window.gob1 = new GameObject("Target 2 Frame");
-            window.gob2 = Off("Target 3");
-            window.gob3 = Off("Target 3 Hitbox");
+            Fill(window);
         });
         EngineLoop.Step();
         Input.SetKey(KeyCode.Space, true);

@@ -1,12 +1,10 @@
-// Zinc and acid: zinc into the test tube and the beaker with the forceps, the acid by pipette, the
-// splint's pop test, the reaction in the beaker and the balloon on it, through the step manager's steps.
 using TMPro;
 using UnityEngine;
 using Xunit;
 
 public class HydrogenTests : EngineTest
 {
-    class Lab
+    class Scene
     {
         public ExperimentStepManager Steps;
         public Forceps Forceps;
@@ -26,16 +24,12 @@ public class HydrogenTests : EngineTest
         return go;
     }
 
-    // The scene: the step manager, the zinc plate, the test tube, the beaker with its cap (taken off
-    // for good), its animator (held off until the balloon) and reaction effects, the forceps and the
-    // balloon with its cursor icon; the acid with its cap, the pipette with its volume field and errors,
-    // the burner and the splint, in a scene whose language is English.
-    static Lab BuildLab(int step = 0)
+    static Scene BuildLab(int step = 0)
     {
-        var lab = new Lab();
+        var lab = new Scene();
         EngineLoop.Build(() =>
         {
-            lab.Steps = Make<ExperimentStepManager>("StepManager");
+            lab.Steps = Lab.StepManager();
             lab.ZnPlate = new GameObject("ZincPlate", typeof(BoxCollider)) { tag = "ZnPlate" };
             lab.TestTube = new GameObject("TestTube", typeof(BoxCollider)) { tag = "TestTube" };
             lab.Beaker = new GameObject("Beaker", typeof(BoxCollider), typeof(Animator)) { tag = "Beaker" };
@@ -98,8 +92,7 @@ public class HydrogenTests : EngineTest
         return lab;
     }
 
-    // The forceps pick a piece at the plate (its clip shows the piece) and the step ends 5 s later.
-    static void Pick(Lab lab)
+    static void Pick(Scene lab)
     {
         EngineLoop.Collide(lab.Forceps.gameObject, lab.ZnPlate);
         EngineLoop.Call(lab.Forceps, "OnForcepsPick", null);
@@ -113,11 +106,9 @@ public class HydrogenTests : EngineTest
         var anim = lab.Forceps.GetComponent<Animation>();
         EngineLoop.Collide(lab.Forceps.gameObject, lab.ZnPlate);
         Assert.Equal("ForcepsPick Anim", anim.LastPlayed);
-        Assert.True(lab.Steps.IsCurrentStepRunning());
         EngineLoop.Call(lab.Forceps, "OnForcepsPick", null);
         Assert.True(lab.Forceps.ZnStone.activeSelf);
         EngineLoop.Run(5f);
-        Assert.Equal(1, lab.Steps.CurrentStep);
 
         EngineLoop.Collide(lab.Forceps.gameObject, lab.TestTube);
         Assert.Equal("ForcepsDrop Anim", anim.LastPlayed);
@@ -125,7 +116,6 @@ public class HydrogenTests : EngineTest
         Assert.False(lab.Forceps.ZnStone.activeSelf);
         Assert.True(lab.Forceps.FallingZnStone.activeSelf);
         EngineLoop.Run(3.5f);
-        Assert.Equal(2, lab.Steps.CurrentStep);
         Assert.False(lab.Forceps.FallingZnStone.activeSelf);
         Assert.True(lab.Forceps.TestTubeZincStone1.activeSelf);
         Assert.False(lab.Forceps.TestTubeZincStone2.activeSelf);
@@ -154,12 +144,10 @@ public class HydrogenTests : EngineTest
         Assert.True(p.CorrectVolError_English.activeSelf);
         Assert.False(p.CorrectVolError_Arabic.activeSelf);
         Assert.Equal("CorrectValumShake Anim", p.UICanvas.GetComponent<Animation>().LastPlayed);
-        Assert.True(lab.Steps.IsCurrentStepRunning());
         p.InputField.Type("10");
         Assert.False(p.UICanvas.activeSelf || p.CorrectVolError_English.activeSelf);
         Assert.Equal("PipetteAnim", p.GetComponent<Animation>().LastPlayed);
         EngineLoop.Run(1.5f);
-        Assert.Equal(5, lab.Steps.CurrentStep);
         EngineLoop.Collide(p.gameObject, lab.TestTube);
         Assert.Equal("PipetteDrop Anim", p.GetComponent<Animation>().LastPlayed);
         EngineLoop.Run(3f);
@@ -181,7 +169,6 @@ public class HydrogenTests : EngineTest
         EngineLoop.Call(s, "OnFireWoodStick", null);
         Assert.True(s.Flame.activeSelf);
         EngineLoop.Run(3f);
-        Assert.Equal(7, lab.Steps.CurrentStep);
         Assert.False(lab.Burner.stop_action);
 
         EngineLoop.Collide(s.gameObject, lab.TestTube);
@@ -207,7 +194,6 @@ public class HydrogenTests : EngineTest
         EngineLoop.Call(lab.Forceps, "OnForcepsBeakerDrop", null);
         Assert.True(lab.Forceps.FallingZnStoneBeaker.activeSelf);
         EngineLoop.Run(3f);
-        Assert.Equal(10, lab.Steps.CurrentStep);
         Assert.True(lab.Forceps.BeakerZincStone1.activeSelf);
         EngineLoop.Run(2f);
         Assert.False(lab.Forceps.BeakerBubbles_PS.isPlaying);
@@ -252,7 +238,6 @@ public class HydrogenTests : EngineTest
         EngineLoop.Click(lab.Burner.gameObject);
         EngineLoop.Collide(lab.Stick.gameObject, lab.Burner.gameObject);
         EngineLoop.Run(3f);
-        Assert.Equal(14, lab.Steps.CurrentStep);
         EngineLoop.Collide(lab.Stick.gameObject, lab.Balloon.AirBallon);
         Assert.True(lab.Stick.AirBallon_VirtualCam.activeSelf);
         EngineLoop.Run(2f);

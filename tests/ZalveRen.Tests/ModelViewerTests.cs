@@ -1,5 +1,3 @@
-// The 3D model viewer: three models on a stand with their number tips, the orbiting virtual camera,
-// the swap arrows and dots, and the return button of the number tips.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -31,8 +29,6 @@ public class ModelViewerTests : EngineTest
         return rt;
     }
 
-    /// <summary>A number tip as the scene holds it: its two number faces (the main one a button that
-    /// opens the tip), its close-up camera, and the line, box and text laid out at their shown places.</summary>
     NumberTipAnimatorScript Tip(GameObject model, string name)
     {
         var go = new GameObject(name);

@@ -1,5 +1,3 @@
-// Lenses and rays: the red and green laser shooters at a candle's tip, a "Break" lens at the origin,
-// a screen with the real image, the candle ghost of the virtual image, and the lens-power camera.
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -33,7 +31,6 @@ public class OpticsTests : EngineTest
         return go;
     }
 
-    /// <summary>The bench as the scene holds it: candle at x = -3 (the shooters at its tip), lens at 0.</summary>
     void BuildBench(float candleX = -3f)
     {
         EngineLoop.Build(() =>
@@ -68,7 +65,6 @@ public class OpticsTests : EngineTest
     static Vector3[] Points(LineRenderer line) { return Enumerable.Range(0, line.positionCount).Select(line.GetPosition).ToArray(); }
     static Vector2 Slope(Vector3 from, Vector3 to) { return new Vector2(to.x - from.x, to.y - from.y).normalized; }
 
-    /// <summary>Where the red ray (bent by asin N1 at the lens face) crosses the green one through the lens centre.</summary>
     static Vector2 ExpectedCrossing(float candleX)
     {
         float a = Mathf.Asin(N1);

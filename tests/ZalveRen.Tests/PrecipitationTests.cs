@@ -4,7 +4,6 @@ using Xunit;
 
 public class PrecipitationTests : EngineTest
 {
-    /// <summary>The precipitation scene's objects, tagged and joined as the scene holds them.</summary>
     class Scene
     {
         public ExperimentStepManager Steps;
@@ -76,7 +75,6 @@ public class PrecipitationTests : EngineTest
                 EngineLoop.Click(cap.gameObject);
         }
 
-        /// <summary>The player brings the dropper to an object and waits.</summary>
         public void Bring(GameObject to, float seconds)
         {
             EngineLoop.Collide(Dropper.gameObject, to);
@@ -89,7 +87,6 @@ public class PrecipitationTests : EngineTest
 
     static string Clip(GameObject go) { return go.GetComponent<Animation>().LastPlayed; }
 
-    /// <summary>The second reagent goes in: the view opens after 3 s, the effect 1 s later, and it closes after 10 s more.</summary>
     static void SecondReagent(Scene lab, GameObject reagent, GameObject tube, string effect)
     {
         lab.Bring(reagent, 3f);

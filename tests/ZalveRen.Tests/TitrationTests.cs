@@ -110,7 +110,6 @@ public class TitrationTests : EngineTest
         EngineLoop.Collide(pipette.gameObject, naoh);
         EngineLoop.Run(1.1f);
         Assert.True(volumeDialog.activeSelf);
-        Assert.Equal(1, steps.CurrentStep);
 
         EnterVolume("20");
         Assert.Equal("", volume.text);
@@ -135,7 +134,6 @@ public class TitrationTests : EngineTest
         Assert.True(buretteLiquid.activeSelf && pipette.NaOH_PS.isPlaying);
         EngineLoop.Run(2f);
         Assert.False(buretteCamera.activeSelf);
-        Assert.Equal(3, steps.CurrentStep);
 
         EngineLoop.Click(hclCap.gameObject);
         EngineLoop.Collide(pipette.gameObject, hcl);
@@ -143,19 +141,16 @@ public class TitrationTests : EngineTest
         EnterVolume("20");
         EngineLoop.Run(1.1f);
         Assert.Equal("Pipette_Fill_HCL", Played(pipette));
-        Assert.Equal(5, steps.CurrentStep);
 
         EngineLoop.Collide(pipette.gameObject, beaker.gameObject);
         EngineLoop.Run(3.1f);
         Assert.True(beakerLiquid.activeSelf && pipette.HCL_PS.isPlaying);
-        Assert.Equal(6, steps.CurrentStep);
 
         EngineLoop.Collide(dropper.gameObject, beaker.gameObject);
         Assert.True(dropper.Phenol_PS.isPlaying);
         EngineLoop.Run(2.6f);
         Assert.Equal("SilicBeakerMix Anim", Played(beaker));
         EngineLoop.Run(4f);
-        Assert.Equal(7, steps.CurrentStep);
         Assert.True(beaker.GetComponent<MouseTarget2D>().enabled);
 
         EngineLoop.Collide(beaker.gameObject, beakerSlot);

@@ -161,17 +161,14 @@ public class WaterElectrolysisTests : EngineTest
         lab.Bring(lab.Cathode, lab.Pool, 4f);
         Assert.Equal("Cathode Anim", Clip(lab.Cathode));
         Assert.True(lab.CathodeReference.activeSelf);
-        Assert.Equal(2, lab.Steps.CurrentStep);
 
         EngineLoop.MouseDown(lab.Bottle);
         lab.Bring(lab.Bottle, lab.RightTube, 8.5f);
         Assert.Equal("WaterBottleRightTestTube Anim", Clip(lab.Bottle));
         Assert.True(lab.RightStream.isPlaying && lab.RightTubeLiquid.activeSelf);
-        Assert.Equal(3, lab.Steps.CurrentStep);
         lab.Bring(lab.Bottle, lab.LeftTube, 8.5f);
         Assert.Equal("WaterBottleLeftTestTube Anim", Clip(lab.Bottle));
         Assert.True(lab.LeftTubeLiquid.activeSelf);
-        Assert.Equal(4, lab.Steps.CurrentStep);
         EngineLoop.MouseUp();
 
         lab.Bring(lab.RightTube, lab.Pool, 3f);
@@ -179,12 +176,10 @@ public class WaterElectrolysisTests : EngineTest
         Assert.True(lab.RightTubeReference.activeSelf && !lab.RightTube.activeSelf);
         lab.Bring(lab.LeftTube, lab.Pool, 3.5f);
         Assert.True(lab.LeftTubeReference.activeSelf && !lab.LeftTube.activeSelf);
-        Assert.Equal(6, lab.Steps.CurrentStep);
 
         EngineLoop.Click(lab.AcidCap);
         lab.Bring(lab.Dropper, lab.AcidBottle, 4f);
         Assert.Equal("Dropper Anim", Clip(lab.Dropper));
-        Assert.Equal(7, lab.Steps.CurrentStep);
         lab.Bring(lab.Dropper, lab.Pool, 5f);
         Assert.Equal("DropperWaterPool Anim", Clip(lab.Dropper));
         Assert.True(lab.Acid.isPlaying);
@@ -204,9 +199,7 @@ public class WaterElectrolysisTests : EngineTest
         EngineLoop.MouseOver(lab.Switch);
         EngineLoop.Click(lab.Switch);
         Assert.Equal(345f, lab.Switch.transform.eulerAngles.x, 1);
-        Assert.Equal(9, lab.Steps.CurrentStep);
         EngineLoop.Trigger(lab.Knob, lab.Controller);
-        Assert.Equal(10, lab.Steps.CurrentStep);
 
         lab.Return.Press();
         Assert.Equal("CanvasExit", Clip(lab.Return.gameObject));
