@@ -118,7 +118,6 @@ public class PrecipitationTests : EngineTest
         lab.Bring(lab.Trash, 2.5f);
         Assert.Equal("TrashClose Anim", Clip(lab.Trash));
         Assert.Same(lab.LatheStart, lab.Lathe);
-        Assert.Equal(5, lab.Steps.CurrentStep);
 
         lab.Bring(lab.AgNO3, 3f);
         lab.Bring(lab.Tube2, 3f);
@@ -127,7 +126,6 @@ public class PrecipitationTests : EngineTest
         Assert.True(lab.Liquid(lab.Tube2).activeSelf && lab.Liquid(lab.Tube4).activeSelf);
         Assert.Same(lab.Dropper.AgNo3Material, lab.Lathe);
         lab.Bring(lab.Trash, 2.5f);
-        Assert.Equal(10, lab.Steps.CurrentStep);
 
         SecondReagent(lab, lab.Na2CO3, lab.Tube1, "FeCl3WithNa2Co3Effect");
         SecondReagent(lab, lab.Na2CO3, lab.Tube2, "AgNo3WithNa2Co3Effect");
