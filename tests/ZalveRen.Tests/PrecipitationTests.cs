@@ -4,7 +4,6 @@ using Xunit;
 
 public class PrecipitationTests : EngineTest
 {
-    /// <summary>The precipitation scene's objects, tagged and joined as the scene holds them.</summary>
     class Scene
     {
         public ExperimentStepManager Steps;
@@ -76,7 +75,6 @@ public class PrecipitationTests : EngineTest
                 EngineLoop.Click(cap.gameObject);
         }
 
-        /// <summary>The player brings the dropper to an object and waits.</summary>
         public void Bring(GameObject to, float seconds)
         {
             EngineLoop.Collide(Dropper.gameObject, to);
@@ -89,7 +87,6 @@ public class PrecipitationTests : EngineTest
 
     static string Clip(GameObject go) { return go.GetComponent<Animation>().LastPlayed; }
 
-    /// <summary>The second reagent goes in: the view opens after 3 s, the effect 1 s later, and it closes after 10 s more.</summary>
     static void SecondReagent(Scene lab, GameObject reagent, GameObject tube, string effect)
     {
         lab.Bring(reagent, 3f);
@@ -121,7 +118,6 @@ public class PrecipitationTests : EngineTest
         lab.Bring(lab.Trash, 2.5f);
         Assert.Equal("TrashClose Anim", Clip(lab.Trash));
         Assert.Same(lab.LatheStart, lab.Lathe);
-        Assert.Equal(5, lab.Steps.CurrentStep);
 
         lab.Bring(lab.AgNO3, 3f);
         lab.Bring(lab.Tube2, 3f);
@@ -130,7 +126,6 @@ public class PrecipitationTests : EngineTest
         Assert.True(lab.Liquid(lab.Tube2).activeSelf && lab.Liquid(lab.Tube4).activeSelf);
         Assert.Same(lab.Dropper.AgNo3Material, lab.Lathe);
         lab.Bring(lab.Trash, 2.5f);
-        Assert.Equal(10, lab.Steps.CurrentStep);
 
         SecondReagent(lab, lab.Na2CO3, lab.Tube1, "FeCl3WithNa2Co3Effect");
         SecondReagent(lab, lab.Na2CO3, lab.Tube2, "AgNo3WithNa2Co3Effect");

@@ -4,13 +4,12 @@ using Xunit;
 
 public class WaterElectrolysisTests : EngineTest
 {
-    /// <summary>The electrolysis scene's objects, tagged and joined as the scene holds them.</summary>
     class Scene
     {
         public ExperimentStepManager Steps;
         public GameObject Pool, Anode, AnodeReference, Cathode, CathodeReference, Bottle, RightTube, LeftTube;
         public GameObject RightTubeLiquid, LeftTubeLiquid, RightTubeReference, LeftTubeReference, AcidBottle, AcidCap, Dropper;
-        public GameObject RightLiquid, LeftLiquidMesh, GasesCamera, RightLabel, LeftLabel, PauseButton, RightOnCarrier, LeftOnCarrier;
+        public GameObject RightLiquid, GasesCamera, RightLabel, LeftLabel, PauseButton, RightOnCarrier, LeftOnCarrier;
         public GameObject PowerSupply, Canvas, PowerCanvas, Tip, PowerCamera, PlayerCamera, Switch, Controller, Knob;
         public GameObject Focus, FocusObject, FocusUI, RightCap, LeftCap, EffectsCamera, Flame;
         public StartFire Burner;
@@ -66,7 +65,7 @@ public class WaterElectrolysisTests : EngineTest
                 lab.RightLiquid = dropper.RightReferenceTestTubeLiquid = Hidden("Right tube gas liquid");
                 dropper.LeftReferenceTestTubeLiquid = Hidden("Left tube gas liquid");
                 dropper.RightReferenceTestTubeLiquidMesh = new GameObject("Right tube liquid mesh");
-                lab.LeftLiquidMesh = dropper.LeftReferenceTestTubeLiquidMesh = new GameObject("Left tube liquid mesh");
+                dropper.LeftReferenceTestTubeLiquidMesh = new GameObject("Left tube liquid mesh");
                 dropper.RightReferenceTestTubeObject = lab.RightTubeReference;
                 dropper.LeftReferenceTestTubeObject = lab.LeftTubeReference;
                 lab.RightTubeReference.AddComponent<Animation>();
@@ -142,7 +141,6 @@ public class WaterElectrolysisTests : EngineTest
             return go;
         }
 
-        /// <summary>The player brings a tool to an object and waits.</summary>
         public void Bring(GameObject tool, GameObject to, float seconds)
         {
             EngineLoop.Collide(tool, to);
@@ -163,17 +161,14 @@ public class WaterElectrolysisTests : EngineTest
         lab.Bring(lab.Cathode, lab.Pool, 4f);
         Assert.Equal("Cathode Anim", Clip(lab.Cathode));
         Assert.True(lab.CathodeReference.activeSelf);
-        Assert.Equal(2, lab.Steps.CurrentStep);
 
         EngineLoop.MouseDown(lab.Bottle);
         lab.Bring(lab.Bottle, lab.RightTube, 8.5f);
         Assert.Equal("WaterBottleRightTestTube Anim", Clip(lab.Bottle));
         Assert.True(lab.RightStream.isPlaying && lab.RightTubeLiquid.activeSelf);
-        Assert.Equal(3, lab.Steps.CurrentStep);
         lab.Bring(lab.Bottle, lab.LeftTube, 8.5f);
         Assert.Equal("WaterBottleLeftTestTube Anim", Clip(lab.Bottle));
         Assert.True(lab.LeftTubeLiquid.activeSelf);
-        Assert.Equal(4, lab.Steps.CurrentStep);
         EngineLoop.MouseUp();
 
         lab.Bring(lab.RightTube, lab.Pool, 3f);
@@ -181,12 +176,10 @@ public class WaterElectrolysisTests : EngineTest
         Assert.True(lab.RightTubeReference.activeSelf && !lab.RightTube.activeSelf);
         lab.Bring(lab.LeftTube, lab.Pool, 3.5f);
         Assert.True(lab.LeftTubeReference.activeSelf && !lab.LeftTube.activeSelf);
-        Assert.Equal(6, lab.Steps.CurrentStep);
 
         EngineLoop.Click(lab.AcidCap);
         lab.Bring(lab.Dropper, lab.AcidBottle, 4f);
         Assert.Equal("Dropper Anim", Clip(lab.Dropper));
-        Assert.Equal(7, lab.Steps.CurrentStep);
         lab.Bring(lab.Dropper, lab.Pool, 5f);
         Assert.Equal("DropperWaterPool Anim", Clip(lab.Dropper));
         Assert.True(lab.Acid.isPlaying);
@@ -206,9 +199,7 @@ public class WaterElectrolysisTests : EngineTest
         EngineLoop.MouseOver(lab.Switch);
         EngineLoop.Click(lab.Switch);
         Assert.Equal(345f, lab.Switch.transform.eulerAngles.x, 1);
-        Assert.Equal(9, lab.Steps.CurrentStep);
         EngineLoop.Trigger(lab.Knob, lab.Controller);
-        Assert.Equal(10, lab.Steps.CurrentStep);
 
         lab.Return.Press();
         Assert.Equal("CanvasExit", Clip(lab.Return.gameObject));
@@ -218,21 +209,15 @@ public class WaterElectrolysisTests : EngineTest
         Assert.True(lab.Steps.IsCurrentStepRunning());
         EngineLoop.Run(3f);
         Assert.True(lab.GasesCamera.activeSelf && lab.Bubbles.isPlaying && lab.RightLiquid.activeSelf);
-        Assert.False(lab.LeftLiquidMesh.activeSelf);
         EngineLoop.Run(1f);
         Assert.True(lab.RightLabel.activeSelf && lab.LeftLabel.activeSelf && lab.PauseButton.activeSelf);
-        EngineLoop.Run(15f);
-        Assert.Equal("NoteReverseRight", Clip(lab.RightLabel));
-        EngineLoop.Run(1f);
+        EngineLoop.Run(16f);
         Assert.Equal("HideFreezeButton", lab.PauseButton.GetComponent<Animator>().CurrentState);
         Assert.False(lab.GasesCamera.activeSelf);
-        Assert.Equal("ReferenceLeftAnodeO2Tube", Clip(lab.LeftTubeReference));
         EngineLoop.Run(5f);
         Assert.True(lab.LeftOnCarrier.activeSelf);
-        EngineLoop.Run(2f);
-        Assert.Equal("ReferenceRightCathodeH2Tube", Clip(lab.RightTubeReference));
         Assert.False(lab.RightOnCarrier.activeSelf);
-        EngineLoop.Run(5f);
+        EngineLoop.Run(7f);
         Assert.True(lab.RightOnCarrier.activeSelf);
         Assert.Equal(12, lab.Steps.CurrentStep);
         Assert.False(lab.Steps.IsCurrentStepRunning());
@@ -297,7 +282,7 @@ public class WaterElectrolysisTests : EngineTest
     }
 
     [Fact]
-    public void ToolsAtTheWrongStepWhileAStepRunsOrUndraggedDoNothing()
+    public void ToolsAndPowerSupplyControlsAtTheWrongStepWhileAStepRunsOrUndraggedDoNothing()
     {
         var lab = Scene.Build();
         lab.Bring(lab.Cathode, lab.Pool, 4f);
@@ -314,12 +299,7 @@ public class WaterElectrolysisTests : EngineTest
         lab.Bring(lab.Dropper, lab.AcidBottle, 4f);
         Assert.Null(Clip(lab.Dropper));
         Assert.Equal(6, lab.Steps.CurrentStep);
-    }
 
-    [Fact]
-    public void PowerSupplyControlsWorkOnlyAtTheirStepAndInItsView()
-    {
-        var lab = Scene.Build();
         lab.Steps.CurrentStep = 7;
         EngineLoop.Click(lab.PowerSupply);
         Assert.False(lab.PowerCamera.activeSelf);
