@@ -29,14 +29,7 @@ public class BloodTypingTests : EngineTest
         DropperScript_BloodTest.UsedTypes.Clear();
     }
 
-    static GameObject Off(string name, params System.Type[] components)
-    {
-        var go = new GameObject(name, components);
-        go.SetActive(false);
-        return go;
-    }
-
-    GameObject Blood(string name) { return Off(name, typeof(MakeBloodDryNew)); }
+    GameObject Blood(string name) { return Lab.Off(name, typeof(MakeBloodDryNew)); }
 
     DropperScript_BloodTest Dropper(BloodAntiChemical type)
     {
@@ -91,27 +84,27 @@ public class BloodTypingTests : EngineTest
             exp.MiddlePlateSample = middleBlood = Blood("Middle Blood");
             exp.LeftPlateSample = leftBlood = Blood("Left Blood");
             exp.Yellow_LC = exp.Blue_LC = exp.White_LC = new GameObject("Columns", typeof(Animation));
-            exp.EffectsCamera = Off("Effects Camera");
-            exp.ResetButton = Off("Reset");
-            exp.PauseButton = Off("Pause", typeof(Animator));
+            exp.EffectsCamera = Lab.Off("Effects Camera");
+            exp.ResetButton = Lab.Off("Reset");
+            exp.PauseButton = Lab.Off("Pause", typeof(Animator));
             exp.SampleManager = tubes;
             foreach (var side in new[] { "Left", "Middle", "Right" })
             {
-                Lab.Set(exp, side + "DishUILable", Off(side + " Label"));
+                Lab.Set(exp, side + "DishUILable", Lab.Off(side + " Label"));
                 Lab.Set(exp, side + "DishUILableText", new GameObject(side + " Text").AddComponent<TextMeshProUGUI>());
             }
             foreach (var t in new[] { "APlus", "AMinus", "BPlus", "BMinus", "ABPlus", "ABMinus", "OPlus", "OMinus" })
             {
                 var type = (BloodSampleType)System.Enum.Parse(typeof(BloodSampleType), t.Replace("Plus", "_Plus").Replace("Minus", "_Minus"));
-                Lab.Set(exp, t, rows[type] = Off("Row " + t));
+                Lab.Set(exp, t, rows[type] = Lab.Off("Row " + t));
                 Lab.Set(exp, "tip_" + t, tips[type] = Tip("Tip " + t));
             }
 
             pipette = Lab.Thing("Pipette").AddComponent<PipetteScript_BloodTest>();
             pipette.gameObject.AddComponent<Animation>();
-            pipette.BloodColumn = Off("Blood Column", typeof(Animation), typeof(MeshRenderer));
+            pipette.BloodColumn = Lab.Off("Blood Column", typeof(Animation), typeof(MeshRenderer));
             pipette.BloodSamplesManager = tubes;
-            pipette.Blood_PS = Off("Blood Drops");
+            pipette.Blood_PS = Lab.Off("Blood Drops");
             pipette.RightPlateSample = rightBlood;
             pipette.MiddlePlateSample = middleBlood;
             pipette.LeftPlateSample = leftBlood;
@@ -127,15 +120,15 @@ public class BloodTypingTests : EngineTest
             white = Dropper(BloodAntiChemical.White);
 
             microscope = Lab.Thing("Microscope").AddComponent<MicroScopeScript_BloodTest>();
-            microscope.UILable = Off("Microscope Label");
+            microscope.UILable = Lab.Off("Microscope Label");
             microscope.MicroScopeSceneIndex = 7;
             exp.MicroScopeScript = microscope;
 
             pen = Lab.Thing("Lancet").AddComponent<PenScript_BloodTest>();
             pen.ExpManager = exp;
             pen.Pen = new GameObject("Pen Model", typeof(Outline1));
-            pen.VirtualCamAnimation = Off("Finger Camera");
-            pen.Animation = Off("Finger Animation");
+            pen.VirtualCamAnimation = Lab.Off("Finger Camera");
+            pen.Animation = Lab.Off("Finger Animation");
             pen.BloodSamples = tubes.BloodSamples.Select(t => t.GetComponent<ChooseBloodSampleScript>()).ToList();
         });
         EngineLoop.Step();
@@ -295,7 +288,7 @@ public class BloodTypingTests : EngineTest
         table.TableArrow = new GameObject("Arrow").AddComponent<RectTransform>();
         table.TableArrowButton = new GameObject("Arrow Button").AddComponent<Image>();
         table.TableArrowImageOpen = new GameObject("Open Icon");
-        table.TableArrowImageClose = Off("Close Icon");
+        table.TableArrowImageClose = Lab.Off("Close Icon");
         table.ToggleTablePanel();
         EngineLoop.Run(0.8f);
         Assert.Equal(-121.5f, table.TablePanel.anchoredPosition.x, 3);

@@ -19,14 +19,6 @@ public class DoubleSlitTests : EngineTest
     ExpManager_Young manager;
     Camera camera;
 
-    static GameObject Child(GameObject parent, string name, bool active)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        go.SetActive(active);
-        return go;
-    }
-
     static List<YoungTableData> Table(string name)
     {
         return Enumerable.Range(0, 6).Select(i => new YoungTableData
@@ -50,23 +42,23 @@ public class DoubleSlitTests : EngineTest
             new GameObject("Bench").AddComponent<BoxCollider>().size = new Vector3(10f, 0.1f, 2f);
 
             hub = Make<ElectricHub_Young>("Electric hub");
-            hubCamera = Child(null, "Hub camera", false);
-            hubReturn = Child(null, "Hub return", false).AddComponent<Button>();
+            hubCamera = Lab.Child(null, "Hub camera", false);
+            hubReturn = Lab.Child(null, "Hub return", false).AddComponent<Button>();
             hubReturn.gameObject.AddComponent<Animation>();
             hubReturn.onClick.AddListener(hub.OnElectricHubReturnButton);
             hub.ElectricHubCamera = hubCamera;
             hub.ElectricHubReturnButton = hubReturn.gameObject;
 
-            hems = Child(null, "Hems", false);
+            hems = Lab.Child(null, "Hems", false);
             hems.transform.position = new Vector3(0f, 0.5f, -1f);
-            hemsCamera = Child(null, "Hems camera", false);
+            hemsCamera = Lab.Child(null, "Hems camera", false);
             hems.AddComponent<Hems_Young>().HemsCamera = hemsCamera;
-            laser = Child(null, "Laser", false);
+            laser = Lab.Child(null, "Laser", false);
             laser.transform.position = new Vector3(0f, 0.5f, 1f);
             laser.AddComponent<LineRenderer>();
             laser.AddComponent<Laser_Young>().EndPoint = hems.transform;
 
-            hubSwitch = Child(hub.gameObject, "Laser switch", true).AddComponent<ElectricHubSwitch_Young>();
+            hubSwitch = Lab.Child(hub.gameObject, "Laser switch", true).AddComponent<ElectricHubSwitch_Young>();
             hubSwitch.gameObject.AddComponent<MeshRenderer>();
             hubSwitch.GameSteps = steps;
             hubSwitch.Laser = laser;
@@ -79,7 +71,7 @@ public class DoubleSlitTests : EngineTest
             slit.HemMinScaleX = 1f; slit.HemMaxScaleX = 3f;
             slit.Hems = hems;
             slit.GameSteps = steps;
-            slit.Distance_UI_Lable = Child(null, "Distance label", false);
+            slit.Distance_UI_Lable = Lab.Child(null, "Distance label", false);
             slit.Distance_UI_Text = Make<TextMeshProUGUI>("Distance text");
 
             manager = Make<ExpManager_Young>();
@@ -87,7 +79,7 @@ public class DoubleSlitTests : EngineTest
             manager.DoubleSlitScript = slit;
             manager.TableData = Table("Table");
             manager.SortedTableData = Table("Sorted");
-            manager.ShowResultButton = Child(null, "Show results", true);
+            manager.ShowResultButton = Lab.Child(null, "Show results", true);
             manager.ShowResultButton.AddComponent<Animator>();
             record = Make<Button>("Record");
             record.onClick.AddListener(manager.OnRecordButton);
@@ -236,7 +228,7 @@ public class DoubleSlitTests : EngineTest
             graph.UpD1 = Make<TextMeshProUGUI>("d1"); graph.UpD2 = Make<TextMeshProUGUI>("d2");
             graph.DownX1 = Make<TextMeshProUGUI>("x1"); graph.DownX2 = Make<TextMeshProUGUI>("x2");
             graph.SlopeValue = Make<TextMeshProUGUI>("Slope");
-            graph.ResultUI = Child(null, "Result", false);
+            graph.ResultUI = Lab.Child(null, "Result", false);
             graph.ExpManager = manager;
             chart.PointClicked.AddListener(graph.OnItemClick);
             foreach (var row in manager.SortedTableData)

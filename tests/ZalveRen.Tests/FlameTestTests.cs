@@ -19,20 +19,13 @@ public class FlameTestTests : EngineTest
 
     public FlameTestTests() { ForcepsScript_AtomicEmission.SlotFilled = false; }
 
-    static GameObject Off(string name, params System.Type[] components)
-    {
-        var go = new GameObject(name, components);
-        go.SetActive(false);
-        return go;
-    }
-
     static T Shell<T>(GameObject canvas) where T : MonoBehaviour
     {
         // Only the shell's reset button is read here (the shell's intro is the shell's test), so the
         // manager stays disabled.
         var shell = canvas.AddComponent<T>();
         shell.enabled = false;
-        Lab.Set(shell, "ResetButtonCanvas", Off("Reset Canvas"));
+        Lab.Set(shell, "ResetButtonCanvas", Lab.Off("Reset Canvas"));
         Lab.Set(shell, "ResetButtonTransf", new GameObject("Reset Button").AddComponent<RectTransform>());
         return shell;
     }
@@ -66,18 +59,18 @@ public class FlameTestTests : EngineTest
                 tubes[i] = Lab.Thing(salt + " Tube", salt);
                 tubes[i].AddComponent<Animation>();
                 tubes[i].AddComponent<MouseTarget2D>();
-                liquids[i] = Off(salt + " Liquid", typeof(LiquidVolume));
+                liquids[i] = Lab.Off(salt + " Liquid", typeof(LiquidVolume));
                 Lab.Set(bottle, salt + "_Ps", new GameObject(salt + " Pour").AddComponent<ParticleSystem>());
                 Lab.Set(bottle, salt + "TestTube", tubes[i]);
                 Lab.Set(bottle, salt + "Liquid", liquids[i]);
                 Lab.Set(bottle, salt + "Spherer", new GameObject(salt + " Grains"));
                 Lab.Set(bottle, salt + "Material", new Material((Shader)null) { color = new Color(0.1f * i, 0.5f, 1f, 1f) });
                 Lab.Set(forceps, salt + "TestTube", tubes[i]);
-                Lab.Set(forceps, salt + "Fire", fires[i] = Off(salt + " Flame"));
+                Lab.Set(forceps, salt + "Fire", fires[i] = Lab.Off(salt + " Flame"));
 
                 slots[i] = new GameObject(salt);
                 slots[i].transform.SetParent(table.transform);
-                slots[i].AddComponent<InventorySlot>().wrong = Off("Wrong " + salt);
+                slots[i].AddComponent<InventorySlot>().wrong = Lab.Off("Wrong " + salt);
                 var card = new GameObject(salt + " Card").AddComponent<DraggableItem>();
                 card.image = card.gameObject.AddComponent<Image>();
                 card.ItemNname = new GameObject(salt);
@@ -88,19 +81,19 @@ public class FlameTestTests : EngineTest
             forceps.Cottons = Enumerable.Range(0, 5).Select(i => new GameObject("Cotton " + i)).ToList();
             forceps.ChildCotton = new GameObject("Held Cotton", typeof(MeshRenderer));
             forceps.FireScript = (burner = Lab.Thing("Burner")).AddComponent<StartFire>();
-            forceps.FireScript.FirePS = Off("Burner Flame");
+            forceps.FireScript.FirePS = Lab.Off("Burner Flame");
             forceps.ForcepsFireTransfom = new GameObject("In The Flame").transform;
             forceps.ForcepsFireTransfom.position = new Vector3(3f, 1f, 0f);
-            forceps.FireVirtualCam = Off("Flame Camera");
-            forceps.BackButton = Off("Back", typeof(Button));
+            forceps.FireVirtualCam = Lab.Off("Flame Camera");
+            forceps.BackButton = Lab.Off("Back", typeof(Button));
             back = forceps.BackButton.GetComponent<Button>();
             back.onClick.AddListener(forceps.ReturnFireCamera);
             forceps.Trash = new GameObject("Bin Lid", typeof(Animation));
             forceps.ArabicUI = arabicShell;
             forceps.EnglishUI = englishShell;
             forceps.LanguageManager = language;
-            forceps.EnglishTableChoiceSlots = Enumerable.Range(0, 5).Select(i => Off("English Choices " + i)).ToArray();
-            forceps.ArabicTableChoiceSlots = Enumerable.Range(0, 5).Select(i => Off("Arabic Choices " + i)).ToArray();
+            forceps.EnglishTableChoiceSlots = Enumerable.Range(0, 5).Select(i => Lab.Off("English Choices " + i)).ToArray();
+            forceps.ArabicTableChoiceSlots = Enumerable.Range(0, 5).Select(i => Lab.Off("Arabic Choices " + i)).ToArray();
             cottonPlate = Lab.Thing("Cotton Plate", "CottonPlate");
             flame = Lab.Thing("Flame", "Fire");
             bin = Lab.Thing("Bin", "trash");
@@ -193,7 +186,7 @@ public class FlameTestTests : EngineTest
         table.TableArrow = new GameObject("Arrow").AddComponent<RectTransform>();
         table.TableArrowButton = new GameObject("Arrow Button").AddComponent<Image>();
         table.TableArrowImageOpen = new GameObject("Open Icon");
-        table.TableArrowImageClose = Off("Close Icon");
+        table.TableArrowImageClose = Lab.Off("Close Icon");
         table.ToggleTablePanel();
         EngineLoop.Run(0.8f);
         Assert.Equal(-121.5f, table.TablePanel.anchoredPosition.x, 3);
@@ -204,7 +197,7 @@ public class FlameTestTests : EngineTest
         Assert.True(table.closed && table.TableArrowImageOpen.activeSelf);
 
         var grid = new GameObject("Grid").AddComponent<GridManagerScript_AtomicEmmision>();
-        grid.ColorsSlots = new List<GameObject> { new GameObject("Slot 0"), Off("Slot 1"), Off("Slot 2") };
+        grid.ColorsSlots = new List<GameObject> { new GameObject("Slot 0"), Lab.Off("Slot 1"), Lab.Off("Slot 2") };
         grid.OnReturn();
         Assert.Equal(new[] { true, true, false }, grid.ColorsSlots.Select(s => s.activeSelf));
         grid.OnReturn();

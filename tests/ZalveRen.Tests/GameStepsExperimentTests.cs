@@ -17,13 +17,6 @@ public class GameStepsExperimentTests : EngineTest
     GlowVfx saltGlow, spoonGlow, dropperGlow, fireGlow;
     readonly Vector3 dropperReach = new Vector3(0f, 1f, 0f);
 
-    static GameObject Off(string name)
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        return go;
-    }
-
     static Animation Anim(string name) { return new GameObject(name).AddComponent<Animation>(); }
 
     static readonly System.Type[] Parts = { typeof(ParticleSystem), typeof(Animation), typeof(Animator), typeof(Text), typeof(TMP_InputField) };
@@ -32,7 +25,7 @@ public class GameStepsExperimentTests : EngineTest
     static T Fill<T>(T script) where T : Component
     {
         foreach (var f in typeof(T).GetFields())
-            if (f.GetValue(script) == null && f.FieldType == typeof(GameObject)) f.SetValue(script, Off(f.Name));
+            if (f.GetValue(script) == null && f.FieldType == typeof(GameObject)) f.SetValue(script, Lab.Off(f.Name));
             else if (f.GetValue(script) == null && System.Array.IndexOf(Parts, f.FieldType) >= 0) f.SetValue(script, new GameObject(f.Name).AddComponent(f.FieldType));
         return script;
     }
@@ -268,7 +261,7 @@ public class GameStepsExperimentTests : EngineTest
 
     class Dialog
     {
-        public GameObject Panel = Off("Volume"), Hint = Off("Hint");
+        public GameObject Panel = Lab.Off("Volume"), Hint = Lab.Off("Hint");
         public TMP_InputField Field = new GameObject("Field").AddComponent<TMP_InputField>();
         public Button Ok = new GameObject("OK").AddComponent<Button>();
 
@@ -304,7 +297,7 @@ public class GameStepsExperimentTests : EngineTest
             pipette.newpos = new Vector3(0f, 2f, 0f);
             pipette.newpos4 = new Vector3(1f, 2f, 0f);
             pipette.anim = pipette.GetComponent<Animation>();
-            pipette.anim2 = Off("Beaker Liquid").AddComponent<Animation>();
+            pipette.anim2 = Lab.Off("Beaker Liquid").AddComponent<Animation>();
             pipette.anim3 = tube1.AddComponent<Animation>();
             pipette.HSOmeoff = hsoCap;
             pipette.Ethanol95meoff = ethanolCap;
@@ -408,7 +401,7 @@ public class GameStepsExperimentTests : EngineTest
             pipette.GS = game;
             pipette.anim = pipette.GetComponent<Animation>();
             pipette.anim1 = beakerLiquid;
-            pipette.gob = pipette.gob1 = Off("Water Volume");
+            pipette.gob = pipette.gob1 = Lab.Off("Water Volume");
             pipette.newpos = new Vector3(0f, 2f, 0f);
             Fill(pipette);
             volume = pipette.gob.AddComponent<UIVolume2>();

@@ -1,5 +1,5 @@
 // Test helpers that build the shared parts of an experiment scene: the step manager, the main camera
-// and a lab object with a collider and a tag; and the Inspector's setting of a serialized field.
+// a lab object with a collider and a tag, a child object, a hidden object and a dragged tool; and the Inspector's setting of a serialized field.
 using System.Reflection;
 using UnityEngine;
 
@@ -29,6 +29,32 @@ public static class Lab
         go.AddComponent<BoxCollider>();
         if (parent != null) go.transform.SetParent(parent, false);
         go.transform.position = position;
+        return go;
+    }
+
+    /// <summary>An object under the parent (none: at the root), active or not.</summary>
+    public static GameObject Child(GameObject parent, string name, bool active)
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent.transform, false);
+        go.SetActive(active);
+        return go;
+    }
+
+    /// <summary>An inactive object with the components given, as a scene holds what is hidden at start.</summary>
+    public static GameObject Off(string name, params System.Type[] components)
+    {
+        var go = new GameObject(name, components);
+        go.SetActive(false);
+        return go;
+    }
+
+    /// <summary>A tool the player drags: a lab object with its clips and the drag component.</summary>
+    public static GameObject Tool(string name, string tag)
+    {
+        var go = Thing(name, tag);
+        go.AddComponent<Animation>();
+        go.AddComponent<MouseTarget2D>();
         return go;
     }
 

@@ -23,14 +23,6 @@ public class OpticsTests : EngineTest
         return go;
     }
 
-    static GameObject Child(GameObject parent, string name, bool active)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        go.SetActive(active);
-        return go;
-    }
-
     void BuildBench(float candleX = -3f)
     {
         EngineLoop.Build(() =>
@@ -38,26 +30,26 @@ public class OpticsTests : EngineTest
             lens = Box("Lens", "Break", Vector3.zero, new Vector3(2 * LensHalfWidth, 2f, 1f));
             candle = new GameObject("Candle");
             candle.transform.position = new Vector3(candleX, 0f, 0f);
-            var red = Child(candle, "Red laser", true).AddComponent<ShootLaser>();
+            var red = Lab.Child(candle, "Red laser", true).AddComponent<ShootLaser>();
             red.transform.localPosition = new Vector3(0f, Tip, 0f);
             red.material = new Material((Shader)null);
             red.N1 = N1;
-            var green = Child(candle, "Green laser", true).AddComponent<ShootLaser2>();
+            var green = Lab.Child(candle, "Green laser", true).AddComponent<ShootLaser2>();
             green.transform.localPosition = new Vector3(0f, Tip, 0f);
             green.lensCenter = lens.transform;
             green.materialCenter = new Material((Shader)null);
 
             screen = new GameObject("Screen");
             screen.transform.position = new Vector3(10f, 0f, 0f);
-            photo = Child(screen, "Image", true).AddComponent<ShowingPhoto>();
-            picture = Child(photo.gameObject, "Picture", false);
+            photo = Lab.Child(screen, "Image", true).AddComponent<ShowingPhoto>();
+            picture = Lab.Child(photo.gameObject, "Picture", false);
             SetField(photo, "RangePoint", 0.1f);
             SetField(photo, "material1", new Material((Shader)null));
             SetField(photo, "material2", new Material((Shader)null));
             SetField(photo, "Object1", candle);
             ghost = new GameObject("Ghost") { tag = "CandleGhost" };
-            Child(ghost, "Candle ghost", false);
-            Child(ghost, "Arrow ghost", false);
+            Lab.Child(ghost, "Candle ghost", false);
+            Lab.Child(ghost, "Arrow ghost", false);
         });
     }
 

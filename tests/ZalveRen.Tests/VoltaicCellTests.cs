@@ -27,13 +27,13 @@ public class VoltaicCellTests : EngineTest
                 lab.ZnSO4 = Lab.Thing("ZnSO4 beaker", "ZnSo4");
                 lab.Positioner = Lab.Thing("UTube positioner", "UTubePositioner");
                 lab.NaCl = Lab.Thing("NaCl bottle", "NaCl");
-                lab.CopperRod = Tool("Copper rod", "CopperRode");
+                lab.CopperRod = Lab.Tool("Copper rod", "CopperRode");
                 lab.CopperRod.AddComponent<RodeScript_VoltaicCells>().RodeType = RodeType.Copper;
-                lab.ZincRod = Tool("Zinc rod", "ZincRode");
+                lab.ZincRod = Lab.Tool("Zinc rod", "ZincRode");
                 lab.ZincRod.AddComponent<RodeScript_VoltaicCells>().RodeType = RodeType.Zinc;
-                lab.BlackClip = Tool("Black clip", "Clip");
+                lab.BlackClip = Lab.Tool("Black clip", "Clip");
                 lab.BlackClip.AddComponent<AlligatorClip_VolaticCells>().AlligatorClipType = AlligatorClipType.BlackClip;
-                lab.RedClip = Tool("Red clip", "Clip");
+                lab.RedClip = Lab.Tool("Red clip", "Clip");
                 lab.RedClip.AddComponent<AlligatorClip_VolaticCells>().AlligatorClipType = AlligatorClipType.RedClip;
 
                 var meter = Make<MultiMeterUTubeBehaviour_VoltaicCells>("Multimeter");
@@ -54,21 +54,21 @@ public class VoltaicCellTests : EngineTest
                 meter.ReturnButton = lab.Return.gameObject;
                 meter.ReturnButton.SetActive(false);
 
-                lab.UTube = Tool("U-tube", "UTube");
+                lab.UTube = Lab.Tool("U-tube", "UTube");
                 lab.UTube.AddComponent<UTubeScript_VolataicCells>().VoltageScript = meter.RaiseVoltageScript;
-                lab.RightChildCotton = Child(lab.UTube, "Right cotton in tube");
-                lab.LeftChildCotton = Child(lab.UTube, "Left cotton in tube");
+                lab.RightChildCotton = Lab.Child(lab.UTube, "Right cotton in tube", false);
+                lab.LeftChildCotton = Lab.Child(lab.UTube, "Left cotton in tube", false);
 
                 lab.Cap = Lab.Thing("NaCl cap");
                 lab.Cap.AddComponent<TakeOff>().newpos = new Vector3(0f, 1f, 0f);
-                lab.Dropper = Tool("Dropper", "Dropper");
+                lab.Dropper = Lab.Tool("Dropper", "Dropper");
                 var dropper = lab.Dropper.AddComponent<DropperScript_VoltaicCells>();
                 dropper.UTube = lab.UTube;
                 dropper.NaCl_CAP = lab.Cap.GetComponent<TakeOff>();
                 dropper.NaCl_CAP_Collider = lab.Cap.GetComponent<BoxCollider>();
                 dropper.NaCl_PS = Make<ParticleSystem>("NaCl spill");
                 lab.Spill = dropper.NaCl_PS;
-                dropper.NaCl_Liquid = Child(lab.Dropper, "NaCl liquid");
+                dropper.NaCl_Liquid = Lab.Child(lab.Dropper, "NaCl liquid", false);
                 dropper.NaCl_Liquid.SetActive(true);
 
                 lab.RightCotton = Cotton(lab, CottonPos.Right, meter);
@@ -78,25 +78,9 @@ public class VoltaicCellTests : EngineTest
             return lab;
         }
 
-        static GameObject Tool(string name, string tag)
-        {
-            var go = Lab.Thing(name, tag);
-            go.AddComponent<Animation>();
-            go.AddComponent<MouseTarget2D>();
-            return go;
-        }
-
-        static GameObject Child(GameObject parent, string name)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            go.SetActive(false);
-            return go;
-        }
-
         static GameObject Cotton(Scene lab, CottonPos pos, MultiMeterUTubeBehaviour_VoltaicCells meter)
         {
-            var go = Tool(pos + " cotton", "Cotton");
+            var go = Lab.Tool(pos + " cotton", "Cotton");
             go.AddComponent<MeshRenderer>();
             go.AddComponent<OutLineManagerS>();
             go.AddComponent<Outline1>().enabled = false;

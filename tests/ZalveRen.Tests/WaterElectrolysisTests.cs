@@ -26,24 +26,24 @@ public class WaterElectrolysisTests : EngineTest
                 Lab.MainCamera(new Vector3(0f, 0f, -10f));
                 lab.Pool = Lab.Thing("Water pool", "WaterPool");
 
-                lab.Anode = Tool("Anode", "Electrode");
+                lab.Anode = Lab.Tool("Anode", "Electrode");
                 var anode = lab.Anode.AddComponent<AnodeScript>();
                 anode.AnodeWire = new GameObject("Anode wire");
                 lab.AnodeReference = anode.AnodeReferenceObject = Hidden("Anode in pool");
                 anode.AnodeReferenceWire = Hidden("Anode wire in pool");
-                lab.Cathode = Tool("Cathode", "Electrode");
+                lab.Cathode = Lab.Tool("Cathode", "Electrode");
                 var cathode = lab.Cathode.AddComponent<CathodeScript>();
                 cathode.CathodeWire = new GameObject("Cathode wire");
                 lab.CathodeReference = cathode.CathodeReferenceObject = Hidden("Cathode in pool");
                 cathode.CathodeReferenceWire = Hidden("Cathode wire in pool");
 
-                lab.RightTube = Tool("Right tube", "TestTubeRight");
+                lab.RightTube = Lab.Tool("Right tube", "TestTubeRight");
                 lab.RightTube.AddComponent<CursorIcon>();
                 lab.RightTubeReference = lab.RightTube.AddComponent<RightTestTube_WaterElectroLysisi>().RightTestTubeReferenceObject = Hidden("Right tube in pool");
-                lab.LeftTube = Tool("Left tube", "TestTubeLeft");
+                lab.LeftTube = Lab.Tool("Left tube", "TestTubeLeft");
                 lab.LeftTube.AddComponent<CursorIcon>();
                 lab.LeftTubeReference = lab.LeftTube.AddComponent<LeftTestTube_WaterElectroLysisi>().LeftTestTubeReferenceObject = Hidden("Left tube in pool");
-                lab.Bottle = Tool("Water bottle", "WaterBottle");
+                lab.Bottle = Lab.Tool("Water bottle", "WaterBottle");
                 var bottle = lab.Bottle.AddComponent<WaterBottleScript_WaterElectrolysyis>();
                 bottle.RightTestTubeWater_PS = lab.RightStream = Make<ParticleSystem>("Right stream");
                 bottle.LeftTestTubeWater_PS = Make<ParticleSystem>("Left stream");
@@ -55,7 +55,7 @@ public class WaterElectrolysisTests : EngineTest
                 lab.AcidBottle = Lab.Thing("Acid bottle", "Acid1");
                 lab.AcidCap = Lab.Thing("Acid cap");
                 lab.AcidCap.AddComponent<TakeOff>().newpos = Vector3.up;
-                lab.Dropper = Tool("Dropper", "Dropper");
+                lab.Dropper = Lab.Tool("Dropper", "Dropper");
                 var dropper = lab.Dropper.AddComponent<Dropper_WaterElectroLysis>();
                 dropper.Acid_CAP = lab.AcidCap.GetComponent<TakeOff>();
                 dropper.DropperLiquid = Hidden("Dropper liquid");
@@ -110,7 +110,7 @@ public class WaterElectrolysisTests : EngineTest
 
                 lab.Burner = Lab.Thing("Burner", "Fire").AddComponent<StartFire>();
                 lab.Burner.FirePS = Hidden("Burner flame");
-                var stick = lab.Stick = Tool("Wood stick", "Untagged").AddComponent<WoodStick_WaterElectroLysis>();
+                var stick = lab.Stick = Lab.Tool("Wood stick", "Untagged").AddComponent<WoodStick_WaterElectroLysis>();
                 stick.StartFire = lab.Burner;
                 stick.Fire = Make<ParticleSystem>("Stick fire");
                 lab.Flame = stick.FireObject = new GameObject("Stick flame", typeof(Animation));
@@ -124,14 +124,6 @@ public class WaterElectrolysisTests : EngineTest
             });
             EngineLoop.Step();
             return lab;
-        }
-
-        static GameObject Tool(string name, string tag)
-        {
-            var go = Lab.Thing(name, tag);
-            go.AddComponent<Animation>();
-            go.AddComponent<MouseTarget2D>();
-            return go;
         }
 
         static GameObject Hidden(string name)

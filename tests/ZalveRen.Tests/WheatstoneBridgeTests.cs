@@ -21,17 +21,9 @@ public class WheatstoneBridgeTests : EngineTest
     PinScript_LawWeston pin;
     VoltameterArrow_LawWeston galvanometer;
 
-    static GameObject Child(GameObject parent, string name, bool active)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        go.SetActive(active);
-        return go;
-    }
-
     static Button ReturnButton(string name, UnityEngine.Events.UnityAction onClick)
     {
-        var button = Child(null, name, false).AddComponent<Button>();
+        var button = Lab.Child(null, name, false).AddComponent<Button>();
         button.gameObject.AddComponent<Animation>();
         button.onClick.AddListener(onClick);
         return button;
@@ -56,23 +48,23 @@ public class WheatstoneBridgeTests : EngineTest
             camera.orthographic = true;
             camera.transform.position = new Vector3(0f, 5f, 0f);
             camera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-            var supplyCamera = Child(null, "Power supply camera", false);
-            var boxCamera = Child(null, "Resistance box camera", false);
+            var supplyCamera = Lab.Child(null, "Power supply camera", false);
+            var boxCamera = Lab.Child(null, "Resistance box camera", false);
 
             supply = Make<PowerSupplyScript_LawWeston>("Power supply");
             supply.gameObject.AddComponent<BoxCollider>();
             supply.transform.position = new Vector3(3f, 0.5f, -3f);
             supplyReturn = ReturnButton("Power supply return", supply.PowerSupplyReturn);
             supplyReturn.interactable = false;
-            knob = Child(supply.gameObject, "Knob", true).AddComponent<PowerSupplyRadioButton_LawWeston>();
+            knob = Lab.Child(supply.gameObject, "Knob", true).AddComponent<PowerSupplyRadioButton_LawWeston>();
             var knobCollider = knob.gameObject.AddComponent<BoxCollider>();
             knobCollider.enabled = false;
             knob.PowerSupplyCamera = supplyCamera;
             knob.VoltageMinAngle = 250f; knob.VoltageMaxAngle = 290f;
-            knob.RotatorAnimSprite = Child(null, "Knob arrows", false);
+            knob.RotatorAnimSprite = Lab.Child(null, "Knob arrows", false);
             knob.RotatorAnimSprite.AddComponent<Animator>();
             knob.ReturnButton = supplyReturn;
-            supplySwitch = Child(supply.gameObject, "Switch", true).AddComponent<PowerSupplySwitchButton_LawWeston>();
+            supplySwitch = Lab.Child(supply.gameObject, "Switch", true).AddComponent<PowerSupplySwitchButton_LawWeston>();
             supplySwitch.gameObject.AddComponent<BoxCollider>();
             supplySwitch.transform.rotation = Quaternion.Euler(30f, 0f, 0f);
             supplySwitch.PowerSupplyCamera = supplyCamera;
@@ -94,7 +86,7 @@ public class WheatstoneBridgeTests : EngineTest
             box.ExpManager = manager;
             boxReturn = ReturnButton("Resistance box return", box.ResistanceBoxReturnBehaviour);
             box.ResistanceBoxReturnButton = boxReturn.gameObject;
-            box.ResistanceValueUI = Child(null, "Resistance value", true);
+            box.ResistanceValueUI = Lab.Child(null, "Resistance value", true);
 
             new GameObject("Wire").AddComponent<BoxCollider>().size = new Vector3(10f, 0.1f, 1f);
             pin = Make<PinScript_LawWeston>("Jockey");
@@ -254,7 +246,7 @@ public class WheatstoneBridgeTests : EngineTest
             graph.chart = chart;
             graph.UpR1 = Make<TextMeshProUGUI>("R1"); graph.UpR2 = Make<TextMeshProUGUI>("R2");
             graph.DownDeltaL1 = Make<TextMeshProUGUI>("L1"); graph.DownDeltaL2 = Make<TextMeshProUGUI>("L2");
-            graph.ResultUI = Child(null, "Result", false);
+            graph.ResultUI = Lab.Child(null, "Result", false);
             graph.ExpManager = manager;
             chart.PointClicked.AddListener(graph.OnItemClick);
             manager.SortedTableData = Enumerable.Range(1, 6).Select(i =>
