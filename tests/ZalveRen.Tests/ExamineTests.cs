@@ -15,6 +15,7 @@ public class ExamineTests : EngineTest
     RectTransform notesSection;
     ExamineObject item;
     Transform icons;
+    ExaminInputManager.InputType inputType;
 
     static GameObject Node(GameObject parent, string name, bool active = true)
     {
@@ -62,6 +63,7 @@ public class ExamineTests : EngineTest
 
             var player = new GameObject("Player");
             system = player.AddComponent<ExamineSystem>();
+            system.GetComponent<ExaminInputManager>().Type = inputType;
             system.compShader = new ComputeShader();
             system._BlurType = blurType;
             system.DisablingList = new[] { crosshair };
@@ -109,8 +111,16 @@ public class ExamineTests : EngineTest
         EngineLoop.Step();
     }
 
-    static void Press(KeyCode key)
+    void Press(KeyCode key)
     {
+        if (inputType == ExaminInputManager.InputType.Controller)
+        {
+            string button = key == KeyCode.E ? "Submit" : "Jump";
+            Input.SetAxis(button, 1f);
+            EngineLoop.Step(4);
+            Input.SetAxis(button, 0f);
+            return;
+        }
         Input.SetKey(key, true);
         EngineLoop.Step();
         Input.SetKey(key, false);
@@ -183,11 +193,16 @@ public class ExamineTests : EngineTest
         Input.mouseScrollDelta = Vector2.zero;
     }
 
-    [Fact]
-    public void InspectAgainPutsTheItemBackAndRestoresEveryCameraCanvasLayerAndComponent()
+    [Theory]
+    [InlineData(ExaminInputManager.InputType.KeyboardAndMouse)]
+    [InlineData(ExaminInputManager.InputType.Controller)]
+    public void InspectAgainPutsTheItemBackAndRestoresEveryCameraCanvasLayerAndComponent(ExaminInputManager.InputType type)
     {
+        inputType = type;
         BuildRoom();
         OpenMicroscope();
+        Press(KeyCode.F);
+        Assert.True(examinePanel.activeSelf && notePanel.activeSelf);
         Input.SetMouseButton(0, true);
         Input.SetAxis("Mouse X", 20f);
         Input.mouseScrollDelta = new Vector2(0f, 2f);

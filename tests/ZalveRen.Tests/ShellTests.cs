@@ -259,8 +259,10 @@ public class ShellTests : EngineTest
 
         Input.SetAxis("ResetObject", 1f);
         EngineLoop.Step(2);
+        var reloaded = Object.FindObjectOfType<RestLevel>();
+        EngineLoop.Step(3);
         Input.SetAxis("ResetObject", 0f);
-        Assert.True(after == null);
+        Assert.True(after == null && reloaded != null);
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
     }
 

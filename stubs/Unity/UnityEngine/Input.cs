@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine's Input: keys, mouse buttons, mouse position, scroll and axes are set by
-// the driver (the example or a test); "Down" and "Up" hold for the one frame after the change.
+// the driver (the example or a test); "Down" and "Up" hold for the one frame after the change, and a
+// named button's "Down" for the one frame after its axis goes from 0 to non-zero.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,6 +10,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), pressed = new HashSet<KeyCode>(), released = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        static readonly HashSet<string> buttonsPressed = new HashSet<string>(), buttonsDown = new HashSet<string>();
         public static Vector3 mousePosition;
         public static Vector2 mouseScrollDelta;
         public static bool anyKey { get { return held.Count > 0; } }
@@ -18,6 +20,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             held.Clear(); pressed.Clear(); released.Clear(); down.Clear(); up.Clear(); axes.Clear();
+            buttonsPressed.Clear(); buttonsDown.Clear();
             mousePosition = Vector3.zero; mouseScrollDelta = Vector2.zero;
         }
         internal static void BeginFrame()
@@ -25,6 +28,7 @@ namespace UnityEngine
             down.Clear(); up.Clear();
             down.UnionWith(pressed); up.UnionWith(released);
             pressed.Clear(); released.Clear();
+            buttonsDown.Clear(); buttonsDown.UnionWith(buttonsPressed); buttonsPressed.Clear();
         }
 
         /// <summary>The driver presses or releases a key; GetKeyDown/Up see it in the next frame.</summary>
@@ -34,7 +38,12 @@ namespace UnityEngine
             if (!isDown && held.Remove(key)) released.Add(key);
         }
         public static void SetMouseButton(int button, bool isDown) { SetKey(KeyCode.Mouse0 + button, isDown); }
-        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
+        /// <summary>The driver moves an axis, or holds (non-zero) and releases (0) a named button.</summary>
+        public static void SetAxis(string axisName, float value)
+        {
+            if (GetAxis(axisName) == 0f && value != 0f) buttonsPressed.Add(axisName);
+            axes[axisName] = value;
+        }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
@@ -45,7 +54,7 @@ namespace UnityEngine
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out var v) ? v : 0f; }
         public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
         public static bool GetButton(string buttonName) { return GetAxis(buttonName) != 0f; }
-        public static bool GetButtonDown(string buttonName) { return GetAxis(buttonName) != 0f; }
+        public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
         /// <summary>A key by the engine's name for it ("a", "r", "up", "left shift"...); unknown names throw as in the engine.</summary>
         public static bool GetKey(string name) { return GetKey(KeyByName(name)); }
         static KeyCode KeyByName(string name)
