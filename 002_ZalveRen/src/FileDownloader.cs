@@ -70,6 +70,9 @@ public class FileDownloader
                 // Subscribe to the DownloadProgressChanged event
                 client.DownloadProgressChanged += (sender, e) =>
                 {
+                    // A size the server does not give is reported as -1; no progress can be told then.
+                    if (e.TotalBytesToReceive <= 0) return;
+
                     // Calculate progress as a percentage
                     float progress = (float)e.BytesReceived / e.TotalBytesToReceive;
 

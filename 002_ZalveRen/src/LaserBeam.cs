@@ -78,9 +78,12 @@ public class LaserBeam
         }
     }
 
+    // Mirrors facing each other would reflect the beam for ever; the path ends after this many points.
+    const int MaxPoints = 100;
+
     void CheckHit(RaycastHit hitInfo, Vector3 direction, LineRenderer laser)
     {
-        if (hitInfo.collider.gameObject.tag == "Mirror")
+        if (hitInfo.collider.gameObject.tag == "Mirror" && laserIndices.Count < MaxPoints)
         {
             Vector3 pos = hitInfo.point;
             Vector3 dir = Vector3.Reflect(direction, hitInfo.normal);
@@ -117,7 +120,7 @@ public class LaserBeam
         }
         else
         {
-            // Any other collider ends the path at the hit point.
+            // Any other collider, or a mirror hit past MaxPoints, ends the path at the hit point.
             laserIndices.Add(hitInfo.point);
             UpdateLaser();
         }

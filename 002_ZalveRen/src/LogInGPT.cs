@@ -27,10 +27,11 @@ public class LogInGPT : MonoBehaviour
 
         string hashedPassword = MD5Hash(password);
 
-        string post_url = addScoreURL + "username=" + WWW.EscapeURL(username)
-            + "&password=" + WWW.EscapeURL(hashedPassword);
+        WWWForm form = new WWWForm();
+        form.AddField("username", username);
+        form.AddField("password", hashedPassword);
 
-        WWW www = new WWW(post_url);
+        WWW www = new WWW(addScoreURL, form);
         yield return www;
 
         if (www.error != null)
@@ -52,6 +53,7 @@ public class LogInGPT : MonoBehaviour
                 Debug.Log("User does not exist!");
             }
         }
+        www.Dispose();
     }
 
     string MD5Hash(string input)

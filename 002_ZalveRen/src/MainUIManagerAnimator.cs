@@ -309,7 +309,11 @@ public class MainUIManagerAnimator : MonoBehaviour
         StepsPanelSeq.Append(RightStepsArrow.DOAnchorPos3DY(-30, 0.3f).SetEase(Ease.Linear));
         StepsPanelSeq.Join(LeftStepsArrow.DOAnchorPos3DX(20, 0.3f).SetEase(Ease.Linear)).AppendCallback(() =>
         {
-            StepsCanvas.SetActive(false);
+            // A panel opened again before this close ended stays shown.
+            if (StepsPanelClosed)
+            {
+                StepsCanvas.SetActive(false);
+            }
         });
     }
     void PlayOpenControlPanelMenu()
@@ -337,7 +341,11 @@ public class MainUIManagerAnimator : MonoBehaviour
 
         ControlsPanelSeq.Append(ControlMenu.DOSizeDelta(new Vector2(0, ControlMenu.sizeDelta.y), 0.2f).SetEase(Ease.Linear)).AppendCallback(() =>
         {
-            PerspectiveButtonsCanvas.SetActive(false);
+            // A panel opened again before this close ended stays shown.
+            if (ControlPanelClosed)
+            {
+                PerspectiveButtonsCanvas.SetActive(false);
+            }
         });
 
     }
@@ -365,7 +373,11 @@ public class MainUIManagerAnimator : MonoBehaviour
         s = DOTween.Sequence();
         s.Append(PhoneMenu.DOSizeDelta(new Vector2(193, 0), 0.3f).SetEase(Ease.OutSine)).AppendCallback(() => 
         {
-            PhoneMenuCanvas.SetActive(false);
+            // A panel opened again before this close ended stays shown.
+            if (PhoneMenuPanelClosed)
+            {
+                PhoneMenuCanvas.SetActive(false);
+            }
         });
         
     }

@@ -265,7 +265,11 @@ public class MainUIManagerEnglish : MonoBehaviour
         StepsPanelSeq.Append(RightStepsArrow.DOAnchorPos3DY(-30, 0.3f).SetEase(Ease.Linear));
         StepsPanelSeq.Join(LeftStepsArrow.DOAnchorPos3DX(20, 0.3f).SetEase(Ease.Linear)).AppendCallback(() =>
         {
-            StepsCanvas.SetActive(false);
+            // A panel opened again before this close ended stays shown.
+            if (StepsPanelClosed)
+            {
+                StepsCanvas.SetActive(false);
+            }
         });
     }
 
@@ -294,7 +298,11 @@ public class MainUIManagerEnglish : MonoBehaviour
         ControlsPanelSeq.Append(ControlMenu.DOSizeDelta(new Vector2(0, ControlMenu.sizeDelta.y), 0.2f).SetEase(Ease.Linear))
                         .AppendCallback(()=>
                         {
-                            PerspectiveButtonsCanvas.SetActive(false);
+                            // A panel opened again before this close ended stays shown.
+                            if (ControlPanelClosed)
+                            {
+                                PerspectiveButtonsCanvas.SetActive(false);
+                            }
                         });      
     }
 
@@ -320,7 +328,11 @@ public class MainUIManagerEnglish : MonoBehaviour
         Seq.Append(PhoneMenu.DOSizeDelta(new Vector2(193,0), 0.3f).SetEase(Ease.OutSine))
            .AppendCallback(()=>
             {
-                PhoneMenuCanvas.SetActive(false);
+                // A panel opened again before this close ended stays shown.
+                if (PhoneMenuPanelClosed)
+                {
+                    PhoneMenuCanvas.SetActive(false);
+                }
             });
     }
 

@@ -214,14 +214,14 @@ public class ModelSwapperScript : MonoBehaviour
             {
                 CameraControls.SetStopCameraControls(true);
 
-                // If both flags are set in the same frame, both swaps run and they cancel out in
-                // index.
+                // If both flags are set, only the right swap runs, so two swaps never fight over
+                // the same models.
                 if (DoSwapRight)
                 {
                     SwapRight();
                 }
 
-                if (DoSwapLeft)
+                else if (DoSwapLeft)
                 {
                     SwapLeft();
                 }

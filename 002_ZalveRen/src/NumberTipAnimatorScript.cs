@@ -38,7 +38,7 @@ public class NumberTipAnimatorScript : MonoBehaviour
     {
         // Captured before the panel is moved off-screen below, so the show animation can slide the
         // title background back to its laid-out position.
-        InitTitleBackgroundRectXPos = TitleBackground.localPosition.x;
+        InitTitleBackgroundRectXPos = TitleBackground.anchoredPosition3D.x;
 
         VirtualCameraControls = GameObject.FindGameObjectWithTag("VirtualCamera").GetComponent<OrbitCameraControls>();
 

@@ -11,11 +11,13 @@ public class OpenSectionAnimator : MonoBehaviour
     public float AnimationTime = 0.3f;
     List<RectTransform> Cards = new List<RectTransform>();
     /// <summary>
-    /// Cards are appended on each call and the list is never cleared, so repeated calls animate the
-    /// same cards again.
+    /// Each call stops the running card animation and fills the list afresh, so a section opened
+    /// again animates each card once.
     /// </summary>
     public void PlayCardsAnimations()
     {
+        StopAllCoroutines();
+        Cards.Clear();
         foreach (Transform Card in transform)
         {
             Card.gameObject.SetActive(false);

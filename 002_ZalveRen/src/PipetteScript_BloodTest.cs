@@ -30,6 +30,9 @@ public class PipetteScript_BloodTest : MonoBehaviour
 
     GameObject Sample;
 
+    // Set while a dish drop runs, so a second touch of the same dish starts no second drop.
+    bool Dropping = false;
+
     [System.NonSerialized]
     public bool Filled = false;
 
@@ -71,7 +74,7 @@ public class PipetteScript_BloodTest : MonoBehaviour
 
         if (ExperimentStepManager.Instance.At(2))
         {
-            if (collision.collider.CompareTag("RightPlate"))
+            if (collision.collider.CompareTag("RightPlate") && !Dropping)
             {
                 StartCoroutine(PipetteDropPlate(RightPlateSample, "PipetteRightPlate Anim", "BloodColumn Down TopThird"));
             }
@@ -81,7 +84,7 @@ public class PipetteScript_BloodTest : MonoBehaviour
 
         if (ExperimentStepManager.Instance.At(3))
         {
-            if (collision.collider.CompareTag("MiddlePlate"))
+            if (collision.collider.CompareTag("MiddlePlate") && !Dropping)
             {
                 StartCoroutine(PipetteDropPlate(MiddlePlateSample, "PipetteMiddlePlate Anim", "BloodColumn Down MiddleThird"));
             }
@@ -91,7 +94,7 @@ public class PipetteScript_BloodTest : MonoBehaviour
 
         if (ExperimentStepManager.Instance.At(4))
         {
-            if (collision.collider.CompareTag("LeftPlate"))
+            if (collision.collider.CompareTag("LeftPlate") && !Dropping)
             {
                 StartCoroutine(PipetteDropPlate(LeftPlateSample, "PipetteLeftPlate Anim", "BloodColumn Down BottomThird"));
             }
@@ -131,6 +134,7 @@ public class PipetteScript_BloodTest : MonoBehaviour
 
     IEnumerator PipetteDropPlate(GameObject PlateSample, string PipetteAnimClipName, string BloodColumnClipName)
     {
+        Dropping = true;
         gameObject.GetComponent<Animation>().Play(PipetteAnimClipName);
         BloodColumn.GetComponent<Animation>().Play(BloodColumnClipName);
 
@@ -148,6 +152,7 @@ public class PipetteScript_BloodTest : MonoBehaviour
 
         // Each dish advances the step after 2.5 s. After the left dish the step reaches 5 and the
         // glass turns dirty.
+        Dropping = false;
         ExperimentStepManager.Instance.CurrentStep++;
         if (ExperimentStepManager.Instance.At(5))
         {

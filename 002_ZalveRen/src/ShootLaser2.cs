@@ -20,7 +20,7 @@ public class ShootLaser2 : MonoBehaviour
             GameObject.FindGameObjectWithTag("Break").layer = 0;
         }
 
-        Vector3 d2 = (transform.TransformPoint(lensCenter.position) - transform.TransformPoint(transform.gameObject.transform.position));
+        Vector3 d2 = (lensCenter.position - transform.gameObject.transform.position);
         beam2 = new LaserBeam(transform.gameObject.transform.position, d2, materialCenter,Color.green);
 
         // The green ray becomes the B line of the intersection.

@@ -79,6 +79,7 @@ public class ShowingPhoto : MonoBehaviour
             else
             {
                 GameObject.FindGameObjectWithTag("CandleGhost").transform.GetChild(0).gameObject.SetActive(false);
+                GameObject.FindGameObjectWithTag("CandleGhost").transform.GetChild(1).gameObject.SetActive(false);
                 transform.GetChild(0).gameObject.SetActive(false);
             }
         }

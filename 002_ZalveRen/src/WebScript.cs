@@ -9,5 +9,6 @@ public class WebScript : MonoBehaviour
         UnityWebRequest request = UnityWebRequest.Get("https://school-server.example/sqlconnect/webscript.php");
         yield return request.SendWebRequest();
         Debug.Log(request.downloadHandler.text);
+        request.Dispose();
     }
 }

@@ -153,8 +153,8 @@ namespace SchoolServer
                     body = Login(FormParser.ParseBody(req.ContentType, ReadBody(req)));
                     return;
                 case "/sqlconnect/loginGPT.php":
-                    if (method != "GET") { status = 405; body = "method_not_allowed"; return; }
-                    body = LoginGpt(FormParser.ParseUrlEncoded(req.Url.Query));
+                    if (method != "POST") { status = 405; body = "method_not_allowed"; return; }
+                    body = LoginGpt(FormParser.ParseBody(req.ContentType, ReadBody(req)));
                     return;
                 case "/sqlconnect/ExpVersion.php":
                     if (method != "POST") { status = 405; body = "method_not_allowed"; return; }
@@ -183,11 +183,11 @@ namespace SchoolServer
             return "exists|" + user.Name;
         }
 
-        string LoginGpt(Dictionary<string, string> query)
+        string LoginGpt(Dictionary<string, string> form)
         {
             string username, hashed;
-            query.TryGetValue("username", out username);
-            query.TryGetValue("password", out hashed);
+            form.TryGetValue("username", out username);
+            form.TryGetValue("password", out hashed);
             SchoolUser user = data.Find(username);
             if (user == null) return "user_not_found";
             if (!string.Equals(hashed, GptHash(user.Password), StringComparison.OrdinalIgnoreCase))

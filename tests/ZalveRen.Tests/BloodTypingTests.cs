@@ -146,6 +146,7 @@ public class BloodTypingTests : EngineTest
         foreach (var dish in new[] { right, middle, left })
         {
             EngineLoop.Collide(pipette.gameObject, dish);
+            EngineLoop.Collide(pipette.gameObject, dish);
             EngineLoop.Run(2.5f);
         }
         EngineLoop.Collide(pipette.gameObject, bin);

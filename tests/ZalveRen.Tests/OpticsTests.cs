@@ -36,6 +36,7 @@ public class OpticsTests : EngineTest
             red.N1 = N1;
             var green = Lab.Child(candle, "Green laser", true).AddComponent<ShootLaser2>();
             green.transform.localPosition = new Vector3(0f, Tip, 0f);
+            green.transform.localRotation = Quaternion.Euler(0f, 0f, 30f);
             green.lensCenter = lens.transform;
             green.materialCenter = new Material((Shader)null);
 
@@ -114,6 +115,12 @@ public class OpticsTests : EngineTest
         var toGreen = Points(Beam("Laser Beam2"));
         Assert.True(new Vector2(-LensHalfWidth, Tip) == (Vector2)toRed[0]);
         Assert.True(ShootLaser2.IntersectPoint == (Vector2)toRed[1] && ShootLaser2.IntersectPoint == (Vector2)toGreen[1]);
+        SetField(photo, "Object1", Lab.Off("Arrow"));
+        EngineLoop.Step();
+        Assert.True(ghost.transform.GetChild(1).gameObject.activeSelf);
+        candle.transform.position = new Vector3(-5f, 0f, 0f);
+        EngineLoop.Step(2);
+        Assert.False(ghost.transform.GetChild(1).gameObject.activeSelf);
     }
 
     [Fact]
@@ -153,6 +160,10 @@ public class OpticsTests : EngineTest
         red = Points(Beam("Laser Beam Red"));
         Assert.Equal(2, red.Length);
         Assert.Equal(30f, red[1].x - red[0].x, 3);
+        Box("Mirror", "Mirror", new Vector3(5f, 0f, 0f), new Vector3(0.2f, 10f, 1f));
+        Box("Mirror", "Mirror", new Vector3(-5f, 0f, 0f), new Vector3(0.2f, 10f, 1f));
+        EngineLoop.Step();
+        Assert.Equal(101, Beam("Laser Beam Red").positionCount);
         candle.SetActive(false);
         Assert.Null(GameObject.Find("Laser Beam Red"));
         Assert.Null(GameObject.Find("Laser Beam Green"));
