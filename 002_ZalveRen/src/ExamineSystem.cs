@@ -31,6 +31,7 @@ public class ExamineSystem : MonoBehaviour
     public int BlurAmount = 3;
     public bool AutoSelectDistanceFromCamera;
     bool IsOpen;
+    bool IsClosing;
     public bool HideMouse = true;
 
 
@@ -230,12 +231,12 @@ public class ExamineSystem : MonoBehaviour
         }
 
         // A single press either opens or closes the inspector, depending on IsOpen. Opening also
-        // requires that a valid ExamineObject was targeted this frame.
+        // requires that a valid ExamineObject was targeted this frame. A press while closing is ignored.
         if (ExInput.InspectButton && !IsOpen && InspectableObj)
         {
             OpenInspector();
         }
-        else if (ExInput.InspectButton && IsOpen)
+        else if (ExInput.InspectButton && IsOpen && !IsClosing)
         {
             StartCoroutine(CloseInspector());
         }
@@ -329,9 +330,9 @@ public class ExamineSystem : MonoBehaviour
 
     void LookingAtObject(ExamineObject target)
     {
-        // The target is latched only on the first frame it is looked at. Moving straight from one
-        // ExamineObject to another without a miss in between keeps the first target.
-        if (!Inspectable)
+        // The target is latched on the first frame it is looked at, and again whenever the cursor
+        // moves straight from one ExamineObject to another without a miss in between.
+        if (!Inspectable || InspectExamin != target)
         {
             Inspectable = true;
             InspectExamin = target;
@@ -480,6 +481,8 @@ public class ExamineSystem : MonoBehaviour
 
     IEnumerator CloseInspector()
     {
+        IsClosing = true;
+
         //Close Note Inventory
         if (TargetObj.GetComponent<ExamineObject>().NoteUI != null)
         {
@@ -534,7 +537,10 @@ public class ExamineSystem : MonoBehaviour
 
         foreach (GameObject go in DisablingList)
         {
-            go.SetActive(true);
+            if (go != null)
+            {
+                go.SetActive(true);
+            }
         }
 
         ToggleActiveCamera(false);
@@ -544,7 +550,7 @@ public class ExamineSystem : MonoBehaviour
 
         if (ExInput.Type == ExaminInputManager.InputType.KeyboardAndMouse && HideMouse)
         {
-            Cursor.lockState = CursorLockMode.None;
+            Cursor.lockState = CursorLockMode.Locked;
         }
 
         TargetObj.layer = ResetLayer;
@@ -588,6 +594,7 @@ public class ExamineSystem : MonoBehaviour
 
         DistanceFromCamera = 1f;
         IsOpen = false;
+        IsClosing = false;
 
     }
 
@@ -649,6 +656,8 @@ public class ExamineSystem : MonoBehaviour
                     var threadGroupsX = Mathf.CeilToInt(Mathf.RoundToInt(InspectCameraComp.pixelWidth) / 8f);
                     var threadGroupsY = Mathf.CeilToInt(Mathf.RoundToInt(InspectCameraComp.pixelHeight) / 8f);
                     compShader.Dispatch(0, threadGroupsX, threadGroupsY, 1);
+                    // The capture is only the shader's input, so it is freed once dispatched.
+                    Destroy(t);
 
                     BlurBG.texture = rt;
                     // Grey tinting darkens the blurred capture. The Low setting uses only a dim
@@ -657,8 +666,9 @@ public class ExamineSystem : MonoBehaviour
                 }
                 else
                 {
-                    // Only the High setting clears anything on close. The Low and Off settings
-                    // leave their tint in place.
+                    // Only the High setting clears anything on close, freeing the blurred
+                    // texture. The Low and Off settings leave their tint in place.
+                    Destroy(BlurBG.texture);
                     BlurBG.texture = null;
                 }
                 break;
@@ -773,6 +783,8 @@ public class ExamineSystem : MonoBehaviour
         {
             Renderer.SetActive(false);
             RenderImage.SetActive(false);
+            // The target made on open is freed on close.
+            Destroy(RendererCam.targetTexture);
         }
     }
 

@@ -200,7 +200,10 @@ public class ExamineTests : EngineTest
     {
         inputType = type;
         BuildRoom();
+        system.DisablingList = new[] { crosshair, null };
+        Cursor.lockState = CursorLockMode.Locked;
         OpenMicroscope();
+        Texture shot = system.compShader.Textures["Text"], bg = blur.texture, rt = rendererCamera.targetTexture;
         Press(KeyCode.F);
         Assert.True(examinePanel.activeSelf && notePanel.activeSelf);
         Input.SetMouseButton(0, true);
@@ -227,6 +230,8 @@ public class ExamineTests : EngineTest
         Assert.Equal(0, icons.childCount);
         Assert.True(basicInfo.activeSelf);
         Assert.Equal("Microscope", itemName.text);
+        Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+        Assert.True(shot == null && bg == null && rt == null);
     }
 
     [Fact]
@@ -239,7 +244,7 @@ public class ExamineTests : EngineTest
             far = Microscope("Far microscope", new Vector3(-1f, 0f, 4f));
             other = Microscope("Balance", new Vector3(1f, 0f, 1.5f));
         });
-        foreach (var (target, shown) in new[] { (item, true), (null, false), (other, true), (far, false) })
+        foreach (var (target, shown) in new[] { (null, false), (item, true), (other, true), (far, false) })
         {
             var place = target == null ? new Vector3(0f, 3f, 1.5f) : target.transform.position;
             Input.mousePosition = mainCamera.WorldToScreenPoint(place);
