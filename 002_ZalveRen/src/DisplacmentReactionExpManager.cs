@@ -97,9 +97,8 @@ public class DisplacmentReactionExpManager : MonoBehaviour
             // Each step lerps from the current colour rather than the start colour, so the change
             // eases out instead of being linear.
             Renderer.material.color = Color.Lerp(Renderer.material.color, TargetColor, t);
-            timeElapsed += Time.deltaTime;
-            // Steps happen every 0.1 s but elapsed time grows only by one frame's deltaTime per
-            // step, so the blend runs longer than duration in real time.
+            // Steps happen every 0.1 s, so elapsed time grows by 0.1 s per step.
+            timeElapsed += 0.1f;
             yield return new WaitForSeconds(0.1f);
         }
         Renderer.material.color = TargetColor;

@@ -59,6 +59,9 @@ public class Dropper_PrecipitationReaction : MonoBehaviour
     [Header("UI")]
     public GameObject ReturnObservationCameraButton;
 
+    // Counts the observation views opened; only the latest one closes the view when its time ends.
+    int ObservationCount = 0;
+
     private void Start()
     {
         // Renderer.material returns an instance copy, so later swaps on the lathe do not alter the
@@ -289,7 +292,7 @@ public class Dropper_PrecipitationReaction : MonoBehaviour
     }
     /// <summary>
     /// Adds Na2Co3 to the FeCl3 tube, then shows the observation camera for 10 s with a return
-    /// button; ReturnButton may close the camera earlier.
+    /// button; ReturnButton may close the camera earlier, and a newer observation keeps it open.
     /// </summary>
     IEnumerator FillTube1_SecondTime()
     {
@@ -302,12 +305,16 @@ public class Dropper_PrecipitationReaction : MonoBehaviour
         yield return new WaitForSeconds(1f);
         LiquidNa2Co3.SetActive(false);
         ObservationCamera.SetActive(true);
+        int Observation = ++ObservationCount;
         yield return new WaitForSeconds(1f);
         TestTube1_FeCl3.GetComponent<Animation>().Play("FeCl3WithNa2Co3Effect");
         ReturnObservationCameraButton.SetActive(true);
         yield return new WaitForSeconds(10f);
-        ReturnObservationCameraButton.SetActive(false);
-        ObservationCamera.SetActive(false);
+        if (Observation == ObservationCount)
+        {
+            ReturnObservationCameraButton.SetActive(false);
+            ObservationCamera.SetActive(false);
+        }
     }
     IEnumerator FillTube2_SecondTime()
     {
@@ -320,12 +327,16 @@ public class Dropper_PrecipitationReaction : MonoBehaviour
         yield return new WaitForSeconds(1f);
         LiquidNa2Co3.SetActive(false);
         ObservationCamera.SetActive(true);
+        int Observation = ++ObservationCount;
         yield return new WaitForSeconds(1f);
         TestTube2_AgNo3.GetComponent<Animation>().Play("AgNo3WithNa2Co3Effect");
         ReturnObservationCameraButton.SetActive(true);
         yield return new WaitForSeconds(10f);
-        ReturnObservationCameraButton.SetActive(false);
-        ObservationCamera.SetActive(false);
+        if (Observation == ObservationCount)
+        {
+            ReturnObservationCameraButton.SetActive(false);
+            ObservationCamera.SetActive(false);
+        }
     }
     /// <summary>
     /// Unlike the other second-time fills, no reaction effect animation is played on this tube.
@@ -341,11 +352,15 @@ public class Dropper_PrecipitationReaction : MonoBehaviour
         yield return new WaitForSeconds(1f);
         LiquidNaCl.SetActive(false);
         ObservationCamera.SetActive(true);
+        int Observation = ++ObservationCount;
         yield return new WaitForSeconds(1f);
         ReturnObservationCameraButton.SetActive(true);
         yield return new WaitForSeconds(10f);
-        ReturnObservationCameraButton.SetActive(false);
-        ObservationCamera.SetActive(false);
+        if (Observation == ObservationCount)
+        {
+            ReturnObservationCameraButton.SetActive(false);
+            ObservationCamera.SetActive(false);
+        }
     }
     IEnumerator FillTube4_SecondTime()
     {
@@ -358,12 +373,16 @@ public class Dropper_PrecipitationReaction : MonoBehaviour
         yield return new WaitForSeconds(1f);
         LiquidNaCl.SetActive(false);
         ObservationCamera.SetActive(true);
+        int Observation = ++ObservationCount;
         yield return new WaitForSeconds(1f);
         TestTube4_AgNo3.GetComponent<Animation>().Play("AgNo3WithNaClEffect");
         ReturnObservationCameraButton.SetActive(true);
         yield return new WaitForSeconds(10f);
-        ReturnObservationCameraButton.SetActive(false);
-        ObservationCamera.SetActive(false);
+        if (Observation == ObservationCount)
+        {
+            ReturnObservationCameraButton.SetActive(false);
+            ObservationCamera.SetActive(false);
+        }
     }
     /// <summary>
     /// Turns on every material lerper for 10 s after switching to the observation camera; disabling

@@ -27,7 +27,12 @@ public class MaterialLerper_PrecipitationReactions : MonoBehaviour
 
         // Lerp between the two materials and update the renderer
         Material lerpMaterial = LerpMaterials(materialA, materialB, lerpValue);
-        // A new Material is created every frame, even after lerpValue reaches 1.
+        // A new Material is created every frame, even after lerpValue reaches 1, so the previous
+        // frame's blend is destroyed; the starting material stays.
+        if (renderer.sharedMaterial != materialA)
+        {
+            Destroy(renderer.sharedMaterial);
+        }
         renderer.material = lerpMaterial;
     }
 

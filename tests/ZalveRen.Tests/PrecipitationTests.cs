@@ -145,6 +145,9 @@ public class PrecipitationTests : EngineTest
         lab.Bring(lab.Tube1, 4f);
         lab.Return.Press();
         Assert.False(lab.ObservationCamera.activeSelf || lab.Return.gameObject.activeSelf);
+        lab.Bring(lab.Na2CO3, 3f);
+        lab.Bring(lab.Tube2, 8f);
+        Assert.True(lab.ObservationCamera.activeSelf);
     }
 
     [Fact]
@@ -181,11 +184,13 @@ public class PrecipitationTests : EngineTest
         EngineLoop.Run(1f);
         Assert.Equal(0.5f, renderer.material.color.b, 2);
         Assert.Equal(0.5f, renderer.material.GetFloat("_Smoothness"), 2);
+        var blend = renderer.material;
         lerper.enabled = false;
         EngineLoop.Run(1f);
         Assert.Equal(0.5f, renderer.material.color.r, 2);
         lerper.enabled = true;
         EngineLoop.Run(1.5f);
         Assert.Equal(Color.blue, renderer.material.color);
+        Assert.True(blend == null);
     }
 }
