@@ -36,10 +36,10 @@ public class CoolerScript : MonoBehaviour
     }
     private void OnCollisionEnter(Collision collision)
     {
-        // Only a collision with the cup during step 10 starts cooling.
+        // Only a collision with the cup during step 10, while no cooling runs, starts cooling.
         if (collision.collider.CompareTag("Cup"))
         {
-            if(ExperimentStepManager.Instance.At(10))
+            if(ExperimentStepManager.Instance.At(10) && !ExperimentStepManager.Instance.IsCurrentStepRunning())
             StartCoroutine(Cooling());
         }
     }
@@ -48,7 +48,8 @@ public class CoolerScript : MonoBehaviour
     {
         GetComponent<Animation>().Play("CoolerOpen Anim");
         yield return new WaitForSeconds(2f);
-        ExperimentStepManager.Instance.CurrentStep++;
+        // Set, not incremented, so a second click within the 2 s cannot skip the cooling step.
+        ExperimentStepManager.Instance.CurrentStep = 10;
     }
     /// <summary>
     /// Each phase waits for its animation before going on; the cup cannot be dragged again until
@@ -56,6 +57,7 @@ public class CoolerScript : MonoBehaviour
     /// </summary>
     IEnumerator Cooling()
     {
+        ExperimentStepManager.Instance.BeginStep();
         Cup.GetComponent<MouseTarget2D>().enabled = false;
         Cup.transform.position = CupCoolerTransfrom.position;
         CoolerTimerCanvas.SetActive(true);
@@ -73,6 +75,6 @@ public class CoolerScript : MonoBehaviour
         GetComponent<Animation>().Play("CoolerClose Anim");
         yield return new WaitForSeconds(2f);
         CoolerTimerCanvas.SetActive(false);
-        ExperimentStepManager.Instance.CurrentStep++;
+        ExperimentStepManager.Instance.EndStep();
     }
 }

@@ -9,14 +9,17 @@ public class CounterDown : MonoBehaviour
     public int Seconds = 59;
     public bool StartCount = false;
     public Animator Anim;
+    // Time gathered towards the next whole second.
+    float SecondTimer;
     void Update()
     {
         
         if(StartCount)
         {
-            // The int cast truncates each frame, so Seconds drops by one per frame instead of by
-            // real time.
-            Seconds = (int)((Seconds - (Time.deltaTime * 0.01f))%60);
+            // Seconds drops by one for each whole second of game time gathered in SecondTimer.
+            SecondTimer += Time.deltaTime;
+            Seconds = (int)((Seconds - (int)SecondTimer)%60);
+            SecondTimer %= 1f;
             if(Seconds == 0)
             {
                 Minutes--;

@@ -48,7 +48,8 @@ public class Crusable_PreparationOfAnIonicCompound : MonoBehaviour
         {
             if (Weight < CrusableWeightValue)
             {
-                Weight += Time.deltaTime * TextCounterSpeed;
+                // One step covers the 0.1 s wait below, not one frame.
+                Weight += 0.1f * TextCounterSpeed;
             }
             else
             {

@@ -27,7 +27,8 @@ public class SpoonScript : MonoBehaviour
         }
         if (collision.collider.CompareTag("Cup"))
         {
-            if(ExperimentStepManager.Instance.At(4))
+            // Running while a drop plays, so touching the cup again starts no second drop.
+            if(ExperimentStepManager.Instance.At(4) && !ExperimentStepManager.Instance.IsCurrentStepRunning())
                 
             StartCoroutine(DropBorax());
         }
@@ -44,6 +45,7 @@ public class SpoonScript : MonoBehaviour
 
     IEnumerator DropBorax()
     {
+        ExperimentStepManager.Instance.BeginStep();
         GetComponent<Animation>().Play("SpoonDropBorax Anim");
         yield return new WaitForSeconds(2f);
         Borax_PS.Play();
@@ -51,7 +53,7 @@ public class SpoonScript : MonoBehaviour
         // The 6 s give the balance time to show the second value before it is reset.
         yield return new WaitForSeconds(6f);
         yield return new WaitForSeconds(1f);
-        ExperimentStepManager.Instance.CurrentStep = 5;
+        ExperimentStepManager.Instance.EndStep(5);
         Cup.GetComponent<MouseTarget2D>().enabled = true;
 
         CupWeightCanvas.SetActive(false);

@@ -56,7 +56,6 @@ public class exp5Dropper : MonoBehaviour
                 StartCoroutine(DropperGetLiquid());
 
                 GameSteps.GameManag += 1;
-                MouseTarget.enabled = true;
             }
         }
 
@@ -93,7 +92,6 @@ public class exp5Dropper : MonoBehaviour
                 StartCoroutine(DropperGetLiquid());
 
                 GameSteps.GameManag += 1;
-                MouseTarget.enabled = true;
             }
         }
 
@@ -108,7 +106,6 @@ public class exp5Dropper : MonoBehaviour
                 StartCoroutine(DropperGetLiquid());
 
                 GameSteps.GameManag += 1;
-                MouseTarget.enabled = true;
             }
         }
 
@@ -123,7 +120,6 @@ public class exp5Dropper : MonoBehaviour
                 StartCoroutine(DropperGetLiquid());
 
                 GameSteps.GameManag += 1;
-                MouseTarget.enabled = true;
             }
         }
     }

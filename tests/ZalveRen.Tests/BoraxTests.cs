@@ -164,6 +164,7 @@ public class BoraxTests : EngineTest
         Assert.False(lab.Spoon.BoraxSphere.activeSelf);
         EngineLoop.Run(2.1f);
         Assert.True(lab.Spoon.Borax_PS.isPlaying);
+        EngineLoop.Collide(lab.Spoon.gameObject, lab.Cup.gameObject);
         EngineLoop.Run(3f);
         Assert.Equal("1.000", Display(lab));
         EngineLoop.Run(4f);
@@ -171,6 +172,7 @@ public class BoraxTests : EngineTest
         Assert.False(lab.Cup.CupCanvas.activeSelf);
         Assert.True(lab.Cup.GetComponent<MouseTarget2D>().enabled);
         Assert.Equal("0.000", Display(lab));
+        Assert.Equal(2, spoonAnim.Played.Count);
     }
 
     [Fact]
@@ -199,10 +201,12 @@ public class BoraxTests : EngineTest
         Assert.Equal("30:59", lab.Panel.SmallTimeText.text);
         Press(lab.Up);
         Assert.Equal("30:00", lab.Panel.TimeText.text);
+        EngineLoop.Run(59.5f);
+        Assert.Equal("29:59", lab.Panel.SmallTimeText.text);
 
         EngineLoop.Click(lab.Oven.gameObject);
         Assert.Equal("OvenDoorClose Anim", lab.Oven.DoorAnim.LastPlayed);
-        Assert.True(EngineLoop.RunUntil(() => lab.Panel.Finished, 3000));
+        Assert.True(EngineLoop.RunUntil(() => lab.Panel.Finished, 90000));
         Assert.Equal("00:00", lab.Panel.SmallTimeText.text);
         Assert.False(lab.Panel.ControlPanelCamera.activeSelf || lab.Panel.SmallTimeAnimator.GetBool("StartTimer"));
         Assert.Equal(new Color(0f, 0.2f, 1f), lab.Panel.Lamp.GetComponent<MeshRenderer>().material.color);
@@ -278,6 +282,7 @@ public class BoraxTests : EngineTest
     {
         var lab = BuildLab(9);
         var coolerAnim = lab.Cooler.GetComponent<Animation>();
+        EngineLoop.Click(lab.Cooler.gameObject);
         EngineLoop.Click(lab.Cooler.gameObject);
         Assert.Equal("CoolerOpen Anim", coolerAnim.LastPlayed);
         EngineLoop.Run(2f);

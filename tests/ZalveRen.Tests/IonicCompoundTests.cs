@@ -49,7 +49,7 @@ public class IonicCompoundTests : EngineTest
         Collide(crucible.gameObject, balance);
         Step(6);
         Assert.InRange(float.Parse(display.text), 1f, 170f);
-        Assert.True(RunUntil(() => display.text == "170.700", 200));
+        Assert.True(RunUntil(() => display.text == "170.700", 25));
         crucible.EmptyCrusableWeightInputField.text = "170.7000";
         crucible.RecordEmptyCrusableWeight();
         Assert.True(crucible.ErrorMessage.activeSelf);
