@@ -56,6 +56,7 @@ public class exp5Dropper : MonoBehaviour
                 StartCoroutine(DropperGetLiquid());
 
                 GameSteps.GameManag += 1;
+                MouseTarget.enabled = true;
             }
         }
 
@@ -92,6 +93,7 @@ public class exp5Dropper : MonoBehaviour
                 StartCoroutine(DropperGetLiquid());
 
                 GameSteps.GameManag += 1;
+                MouseTarget.enabled = true;
             }
         }
 
@@ -106,6 +108,7 @@ public class exp5Dropper : MonoBehaviour
                 StartCoroutine(DropperGetLiquid());
 
                 GameSteps.GameManag += 1;
+                MouseTarget.enabled = true;
             }
         }
 
@@ -120,6 +123,7 @@ public class exp5Dropper : MonoBehaviour
                 StartCoroutine(DropperGetLiquid());
 
                 GameSteps.GameManag += 1;
+                MouseTarget.enabled = true;
             }
         }
     }

@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Drives the flame-test steps 33 to 35 of GameSteps.GameManag, after the last precipitate (the
-/// other exp5 tools hold 0 to 32). Each step needs a matching tag, and each accepted collision
-/// advances the step by exactly one.
+/// Drives the flame-test steps 17 to 19 of GameSteps.GameManag. Each step needs a matching tag, and
+/// each accepted collision advances the step by exactly one.
 /// </summary>
 public class exp5Wire : MonoBehaviour
 {
@@ -28,7 +27,7 @@ public class exp5Wire : MonoBehaviour
     /// </summary>
     private void OnCollisionEnter(Collision collision)
     {
-        if (GameSteps.GameManag == 33)
+        if (GameSteps.GameManag == 17)
         {
             if (collision.collider.CompareTag("HCL"))
             {
@@ -37,12 +36,12 @@ public class exp5Wire : MonoBehaviour
                 {
                     StartCoroutine(WireInHCL());
                     // The step is advanced before the coroutine runs, so later collisions already
-                    // see step 34 while the animation plays.
+                    // see step 18 while the animation plays.
                     GameSteps.GameManag += 1;
                 }
             }
         }
-        if (GameSteps.GameManag == 34)
+        if (GameSteps.GameManag == 18)
         {
             if (collision.collider.CompareTag("Salt"))
             {
@@ -50,11 +49,11 @@ public class exp5Wire : MonoBehaviour
                 GameSteps.GameManag += 1;
             }
         }
-        if (GameSteps.GameManag == 35)
+        if (GameSteps.GameManag == 19)
         {
             if (collision.collider.CompareTag("Fire"))
             {
-                // Touching an unlit burner is ignored and the step stays at 35.
+                // Touching an unlit burner is ignored and the step stays at 19.
                 if (StartFireScript.IsFireActive)
                 {
                     StartCoroutine(WireInFire());

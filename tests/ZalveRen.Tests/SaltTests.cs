@@ -177,14 +177,11 @@ public class SaltTests : EngineTest
         Click(caps["HCL"]);
         Click(burner);
         Collide(wire, bottles["HCL"]);
-        Assert.Equal(17, steps.GameManag);
-        steps.GameManag = 33;
-        Collide(wire, bottles["HCL"]);
         Collide(wire, salt);
         Collide(wire, burner);
         wire.SendMessage("ShowVioltFire");
         Assert.True(Part("violit_Fire").activeSelf);
-        Assert.Equal(36, steps.GameManag);
+        Assert.Equal(20, steps.GameManag);
     }
 
     [Fact]
