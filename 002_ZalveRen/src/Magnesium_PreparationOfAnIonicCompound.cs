@@ -63,7 +63,7 @@ public class Magnesium_PreparationOfAnIonicCompound : MonoBehaviour
         {
             if (Weight < Value)
             {
-                Weight += Time.deltaTime * TextCounterSpeed;
+                Weight += 0.1f * TextCounterSpeed;
             }
             else
             {
@@ -88,7 +88,7 @@ public class Magnesium_PreparationOfAnIonicCompound : MonoBehaviour
         {
             if (Weight > CrusableScript.CrusableWeightValue)
             {
-                Weight -= Time.deltaTime * TextCounterSpeed;
+                Weight -= 0.1f * TextCounterSpeed;
             }
             else
             {
