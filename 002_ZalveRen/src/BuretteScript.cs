@@ -208,7 +208,7 @@ public class BuretteScript : MonoBehaviour
         TestTubeLeftLiquid.SetActive(true);
         yield return new WaitForSeconds(3f);
 
-        SecondFilled = true;
+        ThirdFilled = true;
         BuretteTopLiquidPart.SetActive(false);
         TestTubeLeftObject.GetComponent<MouseTarget2D>().enabled = true;
         TestTubeLeft.LeftTestTubeInPlace = false;

@@ -133,9 +133,9 @@ public class ControlPanelScript : MonoBehaviour
             Temp = Mathf.Clamp((float)Temp, 0, 999);
 
             TempText.text = Temp.ToString() + ".00";
-            // At exactly 100 the readout gains a third digit, so the image is shifted and shrunk
-            // to 0.8; stepping down through 100 undoes this.
-            if (Temp == 100)
+            // On reaching 100 from below (100, or 109 after stepping down from 999) the readout gains a
+            // third digit, so the image is shifted and shrunk to 0.8; stepping down through 100 undoes this.
+            if (Temp >= 100 && Temp < 110)
             {
                 Vector3 newpos = TempImage.GetComponent<Transform>().position;
                 newpos.x -= 0.003f;
@@ -183,8 +183,8 @@ public class ControlPanelScript : MonoBehaviour
 
             TempText.text = Temp.ToString() + ".00";
             // Mirror of the shift and scale applied when going up to 100, restoring the original
-            // position and a scale of 1.
-            if(Temp == 100)
+            // position and a scale of 1 on dropping below 100 (90, or 99 after stepping down from 999).
+            if(Temp < 100 && Temp >= 90)
             {
                 Vector3 newpos = TempImage.GetComponent<Transform>().position;
                 newpos.x += 0.003f;
@@ -241,6 +241,15 @@ public class ControlPanelScript : MonoBehaviour
 
         if (CurrentTemp)
         {
+            // Undoes the three-digit shift and scale and hides the warning, as stepping down to 0 would.
+            if (Temp >= 100)
+            {
+                Vector3 newpos = TempImage.GetComponent<Transform>().position;
+                newpos.x += 0.003f;
+                TempImage.GetComponent<Transform>().position = newpos;
+                TempImage.GetComponent<Transform>().localScale = new Vector3(1, 1, 1);
+            }
+            WarningSign.SetActive(false);
             Temp = 0;
             TempText.text = "00.00";
         }else if(CurrentTime)

@@ -11,6 +11,7 @@ public class GlowManager : MonoBehaviour
 /// <summary>
 /// Objects to glow when a step sits untouched; Step must be unique across GlowSteps.
 /// </summary>
+[System.Serializable]
 public class GlowStep
 {
     public int Step;

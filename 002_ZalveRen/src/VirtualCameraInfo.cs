@@ -11,8 +11,8 @@ public class VirtualCameraInfo : MonoBehaviour
     {
         sss = MainCamera.transform.position.x;
         
-        // Exact float comparison: GS turns on only if x lands on this value exactly.
-        if(sss == -0.8358f)
+        // Approximate float comparison: GS turns on when x lands on this value, give or take rounding.
+        if(Mathf.Approximately(sss, -0.8358f))
         {
             GS.SetActive(true);
         }

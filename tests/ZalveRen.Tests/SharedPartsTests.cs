@@ -66,6 +66,7 @@ public class SharedPartsTests : EngineTest
         EngineLoop.Run(0.2f);
         Assert.True(Lit(second));
         Assert.False(Lit(first));
+        Assert.Contains("\"Step\":1", JsonUtility.ToJson(Object.FindObjectOfType<GlowManagerScript>()));
     }
 
     [Fact]
