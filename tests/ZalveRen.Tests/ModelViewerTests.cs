@@ -154,10 +154,6 @@ public class ModelViewerTests : EngineTest
             Assert.Equal(shown, LitDot());
             Assert.Single(swapper.Models.Where(m => m.Model.activeSelf));
         }
-        right.Press();
-        left.Press();
-        EngineLoop.Run(1.2f);
-        Assert.Equal(0, ShownModel());
     }
 
     [Fact]

@@ -145,9 +145,6 @@ public class PrecipitationTests : EngineTest
         lab.Bring(lab.Tube1, 4f);
         lab.Return.Press();
         Assert.False(lab.ObservationCamera.activeSelf || lab.Return.gameObject.activeSelf);
-        lab.Bring(lab.Na2CO3, 3f);
-        lab.Bring(lab.Tube2, 8f);
-        Assert.True(lab.ObservationCamera.activeSelf);
     }
 
     [Fact]

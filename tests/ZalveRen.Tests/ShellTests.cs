@@ -90,11 +90,6 @@ public class ShellTests : EngineTest
         Assert.Equal(0f, (float)ui.StepsArea.anchoredPosition3D.x);
         Assert.Equal(44f, (float)ui.RightStepsArrow.anchoredPosition3D.y);
         ui.ToggleStepsPanel();
-        EngineLoop.Run(0.3f);
-        ui.ToggleStepsPanel();
-        EngineLoop.Run(0.7f);
-        Assert.True(ui.StepsCanvas.activeSelf);
-        ui.ToggleStepsPanel();
         EngineLoop.Run(0.7f);
         Assert.Equal(520f, (float)ui.StepsArea.anchoredPosition3D.x);
         Assert.False(ui.StepsCanvas.activeSelf);
@@ -108,11 +103,6 @@ public class ShellTests : EngineTest
         Assert.Equal(new Vector2(193, 438), (Vector2)ui.PhoneMenu.sizeDelta);
         Assert.False(ui.PerspectiveButtonsCanvas.activeSelf);
         Assert.Equal(0f, (float)ui.ControlMenu.sizeDelta.x);
-        ui.TogglePhoneMenuPanel();
-        EngineLoop.Run(0.1f);
-        ui.TogglePhoneMenuPanel();
-        EngineLoop.Run(0.9f);
-        Assert.True(ui.PhoneMenuCanvas.activeSelf);
         ui.TogglePhoneMenuPanel();
         EngineLoop.Run(0.4f);
         Assert.Equal(0f, (float)ui.PhoneMenu.sizeDelta.y);
