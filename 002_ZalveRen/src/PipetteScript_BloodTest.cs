@@ -30,9 +30,6 @@ public class PipetteScript_BloodTest : MonoBehaviour
 
     GameObject Sample;
 
-    // Set while a dish drop runs, so a second touch of the same dish starts no second drop.
-    bool Dropping = false;
-
     [System.NonSerialized]
     public bool Filled = false;
 
@@ -74,7 +71,7 @@ public class PipetteScript_BloodTest : MonoBehaviour
 
         if (ExperimentStepManager.Instance.At(2))
         {
-            if (collision.collider.CompareTag("RightPlate") && !Dropping)
+            if (collision.collider.CompareTag("RightPlate") && !ExperimentStepManager.Instance.IsCurrentStepRunning())
             {
                 StartCoroutine(PipetteDropPlate(RightPlateSample, "PipetteRightPlate Anim", "BloodColumn Down TopThird"));
             }
@@ -84,7 +81,7 @@ public class PipetteScript_BloodTest : MonoBehaviour
 
         if (ExperimentStepManager.Instance.At(3))
         {
-            if (collision.collider.CompareTag("MiddlePlate") && !Dropping)
+            if (collision.collider.CompareTag("MiddlePlate") && !ExperimentStepManager.Instance.IsCurrentStepRunning())
             {
                 StartCoroutine(PipetteDropPlate(MiddlePlateSample, "PipetteMiddlePlate Anim", "BloodColumn Down MiddleThird"));
             }
@@ -94,7 +91,7 @@ public class PipetteScript_BloodTest : MonoBehaviour
 
         if (ExperimentStepManager.Instance.At(4))
         {
-            if (collision.collider.CompareTag("LeftPlate") && !Dropping)
+            if (collision.collider.CompareTag("LeftPlate") && !ExperimentStepManager.Instance.IsCurrentStepRunning())
             {
                 StartCoroutine(PipetteDropPlate(LeftPlateSample, "PipetteLeftPlate Anim", "BloodColumn Down BottomThird"));
             }
@@ -134,7 +131,8 @@ public class PipetteScript_BloodTest : MonoBehaviour
 
     IEnumerator PipetteDropPlate(GameObject PlateSample, string PipetteAnimClipName, string BloodColumnClipName)
     {
-        Dropping = true;
+        // The step runs while the drop plays, so a second touch of the same dish starts no second drop.
+        ExperimentStepManager.Instance.BeginStep();
         gameObject.GetComponent<Animation>().Play(PipetteAnimClipName);
         BloodColumn.GetComponent<Animation>().Play(BloodColumnClipName);
 
@@ -152,8 +150,7 @@ public class PipetteScript_BloodTest : MonoBehaviour
 
         // Each dish advances the step after 2.5 s. After the left dish the step reaches 5 and the
         // glass turns dirty.
-        Dropping = false;
-        ExperimentStepManager.Instance.CurrentStep++;
+        ExperimentStepManager.Instance.EndStep();
         if (ExperimentStepManager.Instance.At(5))
         {
             PipetteGlass.GetComponent<MeshRenderer>().material = PipetteGlassDirtyMaterial;
