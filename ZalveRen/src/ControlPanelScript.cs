@@ -161,7 +161,7 @@ public class ControlPanelScript : MonoBehaviour
         {
             Minutes++;
             // Only the lower bound of 0 has any effect, since the upper bound is Minutes itself.
-            Minutes = (int)Mathf.Clamp(Minutes, 0, Minutes);
+            Minutes = Mathf.Clamp(Minutes, 0, Minutes);
             if (Minutes <= 9)
                 TimeText.text = "0" + Minutes.ToString() + ":00";
             else
@@ -205,7 +205,7 @@ public class ControlPanelScript : MonoBehaviour
         else if (CurrentTime)
         {
             Minutes -= 1;
-            Minutes = (int)Mathf.Clamp(Minutes, 0, Minutes);
+            Minutes = Mathf.Clamp(Minutes, 0, Minutes);
             if (Minutes <= 9)
                 TimeText.text ="0"+ Minutes.ToString()+  ":00";
             else

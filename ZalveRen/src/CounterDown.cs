@@ -18,7 +18,7 @@ public class CounterDown : MonoBehaviour
         {
             // Seconds drops by one for each whole second of game time gathered in SecondTimer.
             SecondTimer += Time.deltaTime;
-            Seconds = (int)((Seconds - (int)SecondTimer)%60);
+            Seconds = (Seconds - (int)SecondTimer)%60;
             SecondTimer %= 1f;
             if(Seconds == 0)
             {
