@@ -128,8 +128,7 @@ public class BalanceScript : MonoBehaviour
         if (ResetOnce == false)
             return;
         // The typed reading must be what the balance shows, three decimals included ("12.500").
-        string weightMessage = text;
-        if (CursableWeightText.text == weightMessage)
+        if (CursableWeightText.text == text)
         {
             CursableWeightText.interactable= false;
             WrongValue1.SetActive(false);
@@ -144,8 +143,7 @@ public class BalanceScript : MonoBehaviour
         // Accepted only at step 12, so early entries are ignored.
         if (!ExperimentStepManager.Instance.At(12))
             return;
-        string weightMessage = text;
-        if (BoraxleWeightText.text == weightMessage)
+        if (BoraxleWeightText.text == text)
         {
             BoraxleWeightText.interactable = false;
             WrongValue2.SetActive(false);

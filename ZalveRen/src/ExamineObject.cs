@@ -69,8 +69,7 @@ public class ExamineObject : MonoBehaviour
         newNoteParent.name = "Note_" + Notes.Count.ToString();
         newNoteParent.layer = LayerMask.NameToLayer("Notes");
 
-        NoteStracture b = new NoteStracture(newNoteParent, "", false);
-        Notes.Add(b);
+        Notes.Add(new NoteStracture(newNoteParent, "", false));
         newNoteParent.hideFlags = HideFlags.NotEditable;
     }
 
@@ -78,8 +77,7 @@ public class ExamineObject : MonoBehaviour
     {
         // The index must be within 0 to Count-1.
         DestroyImmediate(Notes[index].NoteObject);
-        NoteStracture temp = Notes[index];
-        Notes.Remove(temp);
+        Notes.Remove(Notes[index]);
     }
 
     void OnDrawGizmos()
