@@ -16,7 +16,7 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
 
         Texture2D tex = _image.sprite.texture;
 
-        bool isReadable = false;
+        bool isInvalid = false;
 
         if (tex != null)
         {
@@ -29,15 +29,15 @@ public class AlphaButtonClickMask : MonoBehaviour, ICanvasRaycastFilter
             catch (UnityException e)
             {
                 Debug.LogError(e.Message);
-                isReadable = true;
+                isInvalid = true;
             }
         }
         else
         {
-            isReadable = true;
+            isInvalid = true;
         }
 
-        if (isReadable)
+        if (isInvalid)
         {
             Debug.LogError("This script need an Image with a readbale Texture2D to work.");
         }

@@ -24,11 +24,11 @@ public class DoubleSlit_Young : MonoBehaviour
         Vector3 NextPos = transform.position;
 
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-        RaycastHit NextPosition;
+        RaycastHit Hit;
 
-        if (Physics.Raycast(ray, out NextPosition))
+        if (Physics.Raycast(ray, out Hit))
         {
-            NextPos.x = NextPosition.point.x;    
+            NextPos.x = Hit.point.x;    
         } 
 
         // The slider's x is kept between MinX and MaxX, so the normalized value used below always

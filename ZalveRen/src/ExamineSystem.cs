@@ -62,7 +62,7 @@ public class ExamineSystem : MonoBehaviour
     RectTransform NotePanel;
     Transform NoteSearchIcons;
     RawImage BlurBG;
-    int mask;
+    int notesLayer;
     GameObject TargetObj;
     bool RotateAnimation;
     int ResetLayer;
@@ -166,7 +166,7 @@ public class ExamineSystem : MonoBehaviour
         RendererCam = Renderer.GetComponent<Camera>();
         RendererCam.cullingMask = LayerMask.GetMask("Inspect");
 
-        mask = LayerMask.NameToLayer("Notes");
+        notesLayer = LayerMask.NameToLayer("Notes");
 
         InspectCameraComp = InspectorCamera.GetComponent<Camera>();
     }
@@ -837,8 +837,8 @@ public class ExamineSystem : MonoBehaviour
     {
         // The screen point comes from the inspector camera. It is mapped into the examine panel's
         // local space with no camera, which assumes a screen-space overlay canvas.
-        Vector2 viewportPosition = InspectCameraComp.WorldToScreenPoint(pos);
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(CanvasTransform, viewportPosition, null, out Vector2 OutPut);
+        Vector2 screenPosition = InspectCameraComp.WorldToScreenPoint(pos);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(CanvasTransform, screenPosition, null, out Vector2 OutPut);
 
         return OutPut;
     }
