@@ -13,11 +13,11 @@ public class NoteStracture
     public Vector3 Position;
     public bool ShowIcon;
 
-    public NoteStracture(GameObject x, string y, bool z)
+    public NoteStracture(GameObject noteObject, string noteText, bool showIcon)
     {
-        NoteObject = x;
-        NoteText = y;
-        ShowIcon = z;
+        NoteObject = noteObject;
+        NoteText = noteText;
+        ShowIcon = showIcon;
     }
 }
 
