@@ -12,7 +12,7 @@ public class AlligatorClip_VolaticCells : MonoBehaviour
         // Red clip goes to the zinc rod at step 3; black clip goes to the copper rod at step 2.
         var ClipTag = (AlligatorClipType == AlligatorClipType.RedClip) ? "ZincRode" : "CopperRode";
         var ClipStep = (AlligatorClipType == AlligatorClipType.RedClip) ? 3 : 2;
-        if (collision.collider.CompareTag($"{ClipTag}") && ExperimentStepManager.Instance.CurrentStep == ClipStep)
+        if (collision.collider.CompareTag(ClipTag) && ExperimentStepManager.Instance.CurrentStep == ClipStep)
         {
             StartCoroutine(ClipAlligatorClip());
         }

@@ -37,7 +37,7 @@ public class DropperScript_BloodTest : MonoBehaviour
             if (collision.collider.CompareTag("RightPlate"))
             {
                 // A dish that already holds a reagent is never refilled.
-                if (ExpManag.RightPlateState == global::BloodPlateState.UnFilled)
+                if (ExpManag.RightPlateState == BloodPlateState.UnFilled)
                 {
                     if(ChangePlateState(Type, "Right"))
                     {
@@ -51,7 +51,7 @@ public class DropperScript_BloodTest : MonoBehaviour
 
             if (collision.collider.CompareTag("MiddlePlate"))
             {
-                if (ExpManag.MiddlePlateState == global::BloodPlateState.UnFilled)
+                if (ExpManag.MiddlePlateState == BloodPlateState.UnFilled)
                 {
                     if (ChangePlateState(Type, "Middle"))
                     {
@@ -63,7 +63,7 @@ public class DropperScript_BloodTest : MonoBehaviour
 
             if (collision.collider.CompareTag("LeftPlate"))
             {
-                if (ExpManag.LeftPlateState == global::BloodPlateState.UnFilled)
+                if (ExpManag.LeftPlateState == BloodPlateState.UnFilled)
                 {
                     if (ChangePlateState(Type, "Left"))
                     {
