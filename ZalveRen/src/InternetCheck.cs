@@ -10,8 +10,7 @@ public class InternetCheck : MonoBehaviour
     {
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
-            int temp = (int)LanguageManager.CurrentLanguage - 1;
-            NoInternetMessages[temp].SetActive(true);
+            NoInternetMessages[(int)LanguageManager.CurrentLanguage - 1].SetActive(true);
             StartCoroutine(QuiteApplicationSoon());
         }
     }
