@@ -36,11 +36,11 @@ public class GlowManagerScript : MonoBehaviour
     void Start()
     {
         ResetTimer();
-        List<GlowStep> glowindex = GlowSteps;
-        for (int i =0; i < glowindex.Count; i++) 
+        List<GlowStep> glowSteps = GlowSteps;
+        for (int i =0; i < glowSteps.Count; i++) 
         {
             
-            var item = glowindex[i];
+            var item = glowSteps[i];
             // Dictionary.Add throws on a duplicate Step.
             GlowStepsMap.Add(item.Step, item);
         }
