@@ -155,9 +155,9 @@ public class ModelSwapperScript : MonoBehaviour
 
             // The old model leaves in 0.5 seconds, then the new one enters in 0.5 seconds; the
             // arrows stay disabled until both finish.
-            Sequence emailSeq = DOTween.Sequence();
-            emailSeq.Append(Models[previous].Model.transform.DOLocalMoveX(-SwapXTarget, 0.5f).SetEase(Ease.InCubic));              
-            emailSeq.Append(Models[Current].Model.transform.DOLocalMoveX(ModelOriginalXpos[Current], 0.5f).SetEase(Ease.OutBack))
+            Sequence swapSeq = DOTween.Sequence();
+            swapSeq.Append(Models[previous].Model.transform.DOLocalMoveX(-SwapXTarget, 0.5f).SetEase(Ease.InCubic));              
+            swapSeq.Append(Models[Current].Model.transform.DOLocalMoveX(ModelOriginalXpos[Current], 0.5f).SetEase(Ease.OutBack))
                 .AppendCallback(() =>
                 {
                     // The callback hides the old model, shows the new tips and gives control back
@@ -178,9 +178,9 @@ public class ModelSwapperScript : MonoBehaviour
             Models[Current].Model.transform.localPosition = new Vector3(-SwapXTarget, Models[Current].Model.transform.localPosition.y, Models[Current].Model.transform.localPosition.z);
             Models[Current].Model.SetActive(true);
 
-            Sequence emailSeq = DOTween.Sequence();
-            emailSeq.Append(Models[previous].Model.transform.DOLocalMoveX(SwapXTarget, 0.5f).SetEase(Ease.InCubic));
-            emailSeq.Append(Models[Current].Model.transform.DOLocalMoveX(ModelOriginalXpos[Current], 0.5f).SetEase(Ease.OutBack))
+            Sequence swapSeq = DOTween.Sequence();
+            swapSeq.Append(Models[previous].Model.transform.DOLocalMoveX(SwapXTarget, 0.5f).SetEase(Ease.InCubic));
+            swapSeq.Append(Models[Current].Model.transform.DOLocalMoveX(ModelOriginalXpos[Current], 0.5f).SetEase(Ease.OutBack))
                 .AppendCallback(() =>
                 {
                     Models[previous].Model.SetActive(false);
