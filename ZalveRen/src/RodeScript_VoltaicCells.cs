@@ -11,7 +11,7 @@ public class RodeScript_VoltaicCells : MonoBehaviour
         // Copper goes into CuSo4 at step 0 and zinc into ZnSo4 at step 1, so copper must go first.
         var Chemical = RodeType == RodeType.Copper ? "CuSo4" : "ZnSo4";
         var ImmersionStep = RodeType == RodeType.Copper ? 0 : 1;
-        if(collision.collider.CompareTag($"{Chemical}") && ExperimentStepManager.Instance.CurrentStep == ImmersionStep)
+        if(collision.collider.CompareTag(Chemical) && ExperimentStepManager.Instance.CurrentStep == ImmersionStep)
         {
             StartCoroutine(CopperRodeImmersion());
         }
