@@ -13,11 +13,11 @@ public class RodeScript_VoltaicCells : MonoBehaviour
         var ImmersionStep = RodeType == RodeType.Copper ? 0 : 1;
         if(collision.collider.CompareTag(Chemical) && ExperimentStepManager.Instance.CurrentStep == ImmersionStep)
         {
-            StartCoroutine(CopperRodeImmersion());
+            StartCoroutine(RodeImmersion());
         }
     }
 
-    IEnumerator CopperRodeImmersion()
+    IEnumerator RodeImmersion()
     {
         GetComponent<MouseTarget2D>().enabled = false;
         GetComponent<Animation>().Play(RodeType == RodeType.Copper ? "CopperRodeImmersion Anim" : "ZincRodeImmersion Anim");
