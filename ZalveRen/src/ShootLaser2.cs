@@ -6,7 +6,7 @@ public class ShootLaser2 : MonoBehaviour
 
     public Transform lensCenter;
     public Material materialCenter;
-    bool what = false;
+    bool found = false;
     public static Vector2 IntersectPoint;
     private void Update()
     {
@@ -28,9 +28,9 @@ public class ShootLaser2 : MonoBehaviour
         DetectPoint.B2 = beam2.GreenPoint2;  
         
         //to get point of intersection between to line
-        DetectPoint.GetIntersectionPointCoordinates(DetectPoint.A1, DetectPoint.A2, DetectPoint.B1, DetectPoint.B2, out what);
+        DetectPoint.GetIntersectionPointCoordinates(DetectPoint.A1, DetectPoint.A2, DetectPoint.B1, DetectPoint.B2, out found);
         // Read by ShowingPhoto in LateUpdate; Vector2.zero when the two lines are parallel.
-        IntersectPoint = DetectPoint.GetIntersectionPointCoordinates(DetectPoint.A1, DetectPoint.A2, DetectPoint.B1, DetectPoint.B2, out what);
+        IntersectPoint = DetectPoint.GetIntersectionPointCoordinates(DetectPoint.A1, DetectPoint.A2, DetectPoint.B1, DetectPoint.B2, out found);
     }
 
     private void OnDisable()
