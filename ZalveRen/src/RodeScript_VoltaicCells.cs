@@ -11,13 +11,13 @@ public class RodeScript_VoltaicCells : MonoBehaviour
         // Copper goes into CuSo4 at step 0 and zinc into ZnSo4 at step 1, so copper must go first.
         var Chemical = RodeType == RodeType.Copper ? "CuSo4" : "ZnSo4";
         var ImmersionStep = RodeType == RodeType.Copper ? 0 : 1;
-        if(collision.collider.CompareTag($"{Chemical}") && ExperimentStepManager.Instance.CurrentStep == ImmersionStep)
+        if(collision.collider.CompareTag(Chemical) && ExperimentStepManager.Instance.CurrentStep == ImmersionStep)
         {
-            StartCoroutine(CopperRodeImmersion());
+            StartCoroutine(RodeImmersion());
         }
     }
 
-    IEnumerator CopperRodeImmersion()
+    IEnumerator RodeImmersion()
     {
         GetComponent<MouseTarget2D>().enabled = false;
         GetComponent<Animation>().Play(RodeType == RodeType.Copper ? "CopperRodeImmersion Anim" : "ZincRodeImmersion Anim");
