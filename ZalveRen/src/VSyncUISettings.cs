@@ -8,7 +8,7 @@ public class VSyncUISettings : MonoBehaviour
 
     public bool IsOn;
 
-    [Header(header: "Frame Per Seconds Toggle")]
+    [Header("Frame Per Seconds Toggle")]
     public Toggle FpsToggle;
 
     public GameObject FpsCanvas;
