@@ -36,11 +36,10 @@ public class GlowManagerScript : MonoBehaviour
     void Start()
     {
         ResetTimer();
-        List<GlowStep> glowSteps = GlowSteps;
-        for (int i =0; i < glowSteps.Count; i++) 
+        for (int i =0; i < GlowSteps.Count; i++) 
         {
             
-            var item = glowSteps[i];
+            var item = GlowSteps[i];
             // Dictionary.Add throws on a duplicate Step.
             GlowStepsMap.Add(item.Step, item);
         }
